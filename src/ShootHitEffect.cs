@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ShootHitEffect : MonoBehaviour {
+
+    private void EffectPlayEnd()
+    {
+        GameObject.Destroy(this.transform.parent.gameObject);
+    }
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Button type that adds nothing to UIButton.
+/// </summary>
+public class UITweenButton : UIButton
+{
+	
+}
