@@ -1,12 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Members take 0 to 3 in declaration order, so an unset field reads as NoLimit.
+/// Members take 0 to 4 in declaration order, so an unset field reads as NoLimit.
 /// </summary>
 public enum AbilityTargetArea
 {
     NoLimit,
     Tower,
     Road,
-    Seed
+    Seed,
+    EmptySpace
 }

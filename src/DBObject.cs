@@ -104,11 +104,3 @@ public class ShopItemExchange
     public string PayCode;
     public string CDMAIAP;
 }
-public class PaymentObject
-{
-    public string AndroidNumber;
-    public string ExchangeCallbackGameObject;
-    public string ExchangeCallback;
-    public string PayCode;
-    public string CDMAIAP;
-}

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using Assets.Scrpit.Data.Dynamic;
 using Assets.Scrpit.Data;
-using MessageWindow;
+using static MessageWindow;
 
 public class ExchangeButton : MonoBehaviour {
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Assets.Scrpit.Data.Dynamic;
 using Assets.Scrpit.Data;
-using MessageWindow;
+using static MessageWindow;
 
 public class ExchangeButton_Recharge : ExchangeButton {
 
@@ -13,7 +13,7 @@ public class ExchangeButton_Recharge : ExchangeButton {
 		DiamondLabel.text = Global.Player.GetDiamond().ToString();
 	}
 
-	public override void SetParameters(global::Assets.Scrpit.Data.Dynamic.ShopItemExchange item)
+	public override void SetParameters(ShopItemExchange item)
 	{
 	}
 

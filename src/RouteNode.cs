@@ -559,7 +559,7 @@ public class RouteNode : MonoBehaviour
     /// Linear scan over the whole grid; returns null when no cell fits the mode or the graph is
     /// empty.
     /// </summary>
-    static public NodeCell GetNearestNode(Vector3 point, NodeCell[] graph, int searchMode)
+    static public NodeCell GetNearestNode(Vector3 point, NodeCell[] graph, int searchMode = (int)NodeSearchMode.ALL)
     {
         float hDistance = float.PositiveInfinity;
         float minDistSqr = float.PositiveInfinity;

@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class CreepListPrefab : MonoBehaviour {
+
+	public List<UnitCreep> creepList;
+}

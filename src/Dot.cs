@@ -1,0 +1,5 @@
+[System.Serializable]
+public class Dot {
+
+	public Dot Clone() { throw new System.NotImplementedException("Towers"); }
+}

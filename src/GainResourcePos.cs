@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GainResourcePos {
+
+	public Vector3 pos;
+	public int[] value;
+}

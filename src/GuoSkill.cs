@@ -1,0 +1,6 @@
+/// <summary>
+/// Wok skill effect.
+/// </summary>
+public class GuoSkill : AbilityBase
+{
+}

@@ -1,0 +1,6 @@
+public class HurtInfo {
+
+	public UnitCreep creep;
+	public int dotTick;
+	public float startTime;
+}

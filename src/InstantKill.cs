@@ -1,0 +1,5 @@
+[System.Serializable]
+public class InstantKill {
+
+	public InstantKill Clone() { throw new System.NotImplementedException("Towers"); }
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Button layout of MessageWindow.Show; default_ shows no close button.
+/// </summary>
+public enum MessageButtonType
+{
+    Ok,
+    OkCancel,
+    GoldInadequate,
+    default_
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PathSection {
+
+	public Vector3 pos;
+}

@@ -1,0 +1,6 @@
+[System.Serializable]
+public class TowerAvailability {
+
+	public int ID;
+	public bool enabledInLvl;
+}

@@ -1,0 +1,7 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class TowerListPrefab : MonoBehaviour {
+
+	public List<UnitTower> towerList;
+}

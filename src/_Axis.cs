@@ -1,0 +1,3 @@
+public enum _Axis {
+	X, Y, Z
+}

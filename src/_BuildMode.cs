@@ -1,0 +1,3 @@
+public enum _BuildMode {
+	PointNBuild, DragNDrop, NodePointSet
+}

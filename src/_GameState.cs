@@ -1,0 +1,3 @@
+public enum _GameState {
+	Init, Started, Ended
+}

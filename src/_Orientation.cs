@@ -1,0 +1,3 @@
+public enum _Orientation {
+	Left, Right, Down, Up
+}

@@ -1,0 +1,3 @@
+public enum _TileStatus {
+	Available, Blocked, Unavailable
+}

@@ -1,0 +1,21 @@
+// Stand-in for the Unity engine's WWW: reads file:// URLs at once; any other URL fails with an error.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+	public class WWW : IDisposable
+	{
+		public WWW(string url)
+		{
+			if (!url.StartsWith("file://")) { error = "Unsupported URL: " + url; return; }
+			try { bytes = File.ReadAllBytes(url.Substring("file://".Length)); }
+			catch (Exception e) { error = e.Message; }
+		}
+
+		public bool isDone { get { return true; } }
+		public byte[] bytes { get; private set; }
+		public string error { get; private set; }
+		public void Dispose() { }
+	}
+}
