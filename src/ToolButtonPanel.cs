@@ -98,6 +98,7 @@ public class ToolButtonPanel : MonoBehaviour {
         // resources.
         PlayerPrefs.DeleteAll();
         Global.Player.InitPlayerResource();
+        Global.Player.SetVersion(Global.PlayerVersion);
     }
 
 
