@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's Application, Resources, Debug and Time.
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 
 namespace UnityEngine
@@ -34,18 +33,48 @@ namespace UnityEngine
 			}
 		}
 
-		public static string loadedLevelName { get { throw new NotImplementedException("Start"); } }
-		public static void LoadLevel(string name) { throw new NotImplementedException("Start"); }
-		public static AsyncOperation LoadLevelAsync(string name) { throw new NotImplementedException("Start"); }
-		public static void Quit() { throw new NotImplementedException("Start"); }
+		public static string loadedLevelName { get; internal set; } = "";
+
+		// At the end of the frame (at once outside a frame), through Engine.Scenes.
+		public static void LoadLevel(string name) { Engine.LoadScene(name); }
+		public static AsyncOperation LoadLevelAsync(string name) { return Engine.LoadScene(name); }
+
+		public static void Quit()
+		{
+			Engine.quitRequested = true;
+			Console.WriteLine("quit");
+		}
 	}
 
+	// Assets are what the host registers by path; nothing to unload.
 	public static class Resources
 	{
-		public static Object Load(string path) { throw new NotImplementedException("Start"); }
-		public static Object Load(string path, Type systemTypeInstance) { throw new NotImplementedException("Start"); }
-		public static void UnloadAsset(Object assetToUnload) { throw new NotImplementedException("Start"); }
-		public static AsyncOperation UnloadUnusedAssets() { throw new NotImplementedException("Start"); }
+		internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+
+		// A GameObject registered here is a prefab: never active in the scene, so not found, woken or updated.
+		public static void Register(string path, Object obj)
+		{
+			assets[path] = obj;
+			if (obj is GameObject) ((GameObject)obj).asset = true;
+		}
+
+		public static Object Load(string path)
+		{
+			Object found;
+			assets.TryGetValue(path, out found);
+			return found;
+		}
+
+		// The asset if it is of the type, or a prefab's component of it; else null.
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			Object found = Load(path);
+			if (found is GameObject && typeof(Component).IsAssignableFrom(systemTypeInstance)) return ((GameObject)found).GetComponent(systemTypeInstance);
+			return systemTypeInstance.IsInstanceOfType(found) ? found : null;
+		}
+
+		public static void UnloadAsset(Object assetToUnload) { }
+		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true }; }
 
 		// Every live object of the type, inactive ones too.
 		public static T[] FindObjectsOfTypeAll<T>() where T : Object
@@ -66,13 +95,14 @@ namespace UnityEngine
 		public static void LogError(object message) { Console.WriteLine(message); }
 	}
 
+	// Advanced by Engine.Step: realtimeSinceStartup by the frame times given, time and deltaTime scaled.
 	public static class Time
 	{
-		static readonly Stopwatch clock = Stopwatch.StartNew();
 		public static float timeScale { get; set; } = 1;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
-		public static float time { get { throw new NotImplementedException("Start"); } }
-		public static float deltaTime { get { throw new NotImplementedException("Start"); } }
+		public static float realtimeSinceStartup { get; internal set; }
+		public static float time { get; internal set; }
+		public static float deltaTime { get; internal set; }
+		internal static int frameCount;
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's GameObject: components, active state, finding by name or path, messages by name.
+// Stand-in for the Unity engine's GameObject: components, active state and its messages, finding by name or path, messages by name.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -12,6 +12,7 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		readonly Transform mTransform;
 		bool mActive = true;
+		internal bool asset, keep; // on a root: a registered prefab (never active in the scene); kept across scene loads
 
 		public GameObject() : this("New Game Object") { }
 
@@ -31,15 +32,34 @@ namespace UnityEngine
 		public int layer { get; set; }
 
 		public bool activeSelf { get { return mActive; } }
-		public bool activeInHierarchy { get { return mActive && (mTransform.parent == null || mTransform.parent.gameObject.activeInHierarchy); } }
-		public void SetActive(bool value) { mActive = value; }
+		public bool activeInHierarchy { get { return mActive && (mTransform.parent == null ? !asset : mTransform.parent.gameObject.activeInHierarchy); } }
+
+		public void SetActive(bool value)
+		{
+			bool was = activeInHierarchy;
+			mActive = value;
+			if (was != activeInHierarchy && !(value && Engine.building)) Activate(value, false);
+		}
+
+		// Over this object and its active children: Awake (once) and OnEnable, or OnDisable; onlyNew: only scripts not yet awake.
+		internal void Activate(bool on, bool onlyNew)
+		{
+			foreach (Component c in components.ToArray())
+			{
+				MonoBehaviour m = c as MonoBehaviour;
+				if (m == null) continue;
+				if (!m.awoken) { if (on) m.Wake(); }
+				else if (m.enabled && !onlyNew) Call(m, on ? "OnEnable" : "OnDisable");
+			}
+			foreach (Transform child in mTransform.children.ToArray()) if (child.gameObject.mActive) child.gameObject.Activate(on, onlyNew);
+		}
 
 		public Component AddComponent(Type type)
 		{
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
 			components.Add(c);
-			if (activeInHierarchy) Call(c, "Awake");
+			if (c is MonoBehaviour && activeInHierarchy && !Engine.building) ((MonoBehaviour)c).Wake();
 			return c;
 		}
 
@@ -78,29 +98,71 @@ namespace UnityEngine
 			if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		// Calls the named method (public or not, declared on the component's class or a base) if it has one; false if not.
+		static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+
+		// The named method (public or not, declared on the type or a base below Component) taking at most argCount arguments, or null; cached.
+		internal static MethodInfo Method(Type type, string methodName, int argCount)
+		{
+			MethodInfo found;
+			if (methods.TryGetValue((type, methodName, argCount), out found)) return found;
+			for (Type t = type; found == null && t != null && t != typeof(Component); t = t.BaseType)
+				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (m.Name == methodName && m.GetParameters().Length <= argCount) { found = m; break; }
+			return methods[(type, methodName, argCount)] = found;
+		}
+
+		// Calls the named method if the component has one; false if not.
 		internal static bool Call(Component target, string methodName, params object[] args)
 		{
-			for (Type t = target.GetType(); t != null && t != typeof(Component); t = t.BaseType)
-				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-				{
-					int n = m.GetParameters().Length;
-					if (m.Name != methodName || n > args.Length) continue;
-					try { m.Invoke(target, n == args.Length ? args : new object[0]); }
-					catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
-					return true;
-				}
-			return false;
+			MethodInfo m = Method(target.GetType(), methodName, args.Length);
+			if (m == null) return false;
+			try { m.Invoke(target, m.GetParameters().Length == args.Length ? args : new object[0]); }
+			catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+			return true;
 		}
 
 		internal void DestroyTree()
 		{
 			foreach (Transform child in mTransform.children.ToArray()) child.gameObject.DestroyTree();
+			foreach (Component c in components.ToArray()) Remove(c);
 			mTransform.Detach();
-			foreach (Component c in components) c.destroyed = true;
-			components.Clear();
 			live.Remove(this);
 			destroyed = true;
+		}
+
+		// OnDisable (if it was enabled) and OnDestroy for a script that was awake.
+		internal void Remove(Component c)
+		{
+			MonoBehaviour m = c as MonoBehaviour;
+			if (m != null && m.awoken)
+			{
+				if (m.enabled && activeInHierarchy) Call(m, "OnDisable");
+				Call(m, "OnDestroy");
+			}
+			components.Remove(c);
+			c.destroyed = true;
+		}
+
+		// A copy of this tree (each object active or not as its original), not awake yet; map gets each original GameObject and component with its copy.
+		internal GameObject Copy(Dictionary<object, object> map, Transform parent)
+		{
+			GameObject g = new GameObject(name) { mActive = mActive, layer = layer };
+			g.transform.parent = parent;
+			g.transform.localPosition = transform.localPosition;
+			g.transform.localRotation = transform.localRotation;
+			g.transform.localScale = transform.localScale;
+			map[this] = g;
+			map[transform] = g.transform;
+			foreach (Component c in components)
+			{
+				if (c is Transform) continue;
+				Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
+				copy.gameObject = g;
+				g.components.Add(copy);
+				map[c] = copy;
+			}
+			foreach (Transform child in mTransform.children) child.gameObject.Copy(map, g.transform);
+			return g;
 		}
 
 		// An active object by name, or by path "a/b" (a leading "/" means from a root).

@@ -18,9 +18,15 @@ namespace UnityEngine
 	public static class Screen
 	{
 		public static bool showCursor { get; set; } = true;
-		public static int width { get { throw new NotImplementedException("Start"); } }
-		public static int height { get { throw new NotImplementedException("Start"); } }
-		public static void SetResolution(int width, int height, bool fullscreen) { throw new NotImplementedException("Start"); }
+		// The game's portrait reference size until SetResolution.
+		public static int width { get; private set; } = 640;
+		public static int height { get; private set; } = 1136;
+
+		public static void SetResolution(int width, int height, bool fullscreen)
+		{
+			Screen.width = width;
+			Screen.height = height;
+		}
 	}
 
 	public static class GUI
