@@ -2,5 +2,12 @@ using UnityEngine;
 
 public class CameraControl : MonoBehaviour {
 
-	public static void Disable() { throw new System.NotImplementedException("Battle"); }
+	private static CameraControl instance;
+
+	void Awake() { instance = this; }
+
+	// Stops the battle camera control, as at game over.
+	public static void Disable() {
+		if (instance != null) instance.enabled = false;
+	}
 }

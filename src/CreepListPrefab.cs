@@ -3,5 +3,5 @@ using UnityEngine;
 
 public class CreepListPrefab : MonoBehaviour {
 
-	public List<UnitCreep> creepList;
+	public List<UnitCreep> creepList = new List<UnitCreep>();
 }

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 [System.Serializable]
 public class HPAttribute {
 
@@ -5,5 +7,13 @@ public class HPAttribute {
 	public float fullHP;
 	public float fullHPDefault;
 
-	public void UpdateOverlay() { throw new System.NotImplementedException("Battle"); }
+	// Optional HP bar: its x scale follows HP / fullHP.
+	public Transform overlayHP;
+
+	public void UpdateOverlay() {
+		if (overlayHP == null || fullHP <= 0) return;
+		Vector3 scale = overlayHP.localScale;
+		scale.x = HP > 0 ? HP / fullHP : 0;
+		overlayHP.localScale = scale;
+	}
 }

@@ -2,7 +2,11 @@ using UnityEngine;
 
 public class ResourceManager : MonoBehaviour {
 
-	public Resource[] resources;
+	public Resource[] resources = new Resource[] { new Resource() };
 
-	public static Resource[] GetResourceList() { throw new System.NotImplementedException("Battle"); }
+	private static ResourceManager instance;
+
+	void Awake() { instance = this; }
+
+	public static Resource[] GetResourceList() { return instance.resources; }
 }

@@ -3,5 +3,5 @@ using UnityEngine;
 
 public class TowerListPrefab : MonoBehaviour {
 
-	public List<UnitTower> towerList;
+	public List<UnitTower> towerList = new List<UnitTower>();
 }

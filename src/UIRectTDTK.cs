@@ -2,5 +2,6 @@ using UnityEngine;
 
 public static class UIRectTDTK {
 
-	public static bool IsCursorOnUI(Vector3 pointer) { throw new System.NotImplementedException("Battle"); }
+	// The battle UI decides: UINGUI checks the point against its UI camera.
+	public static bool IsCursorOnUI(Vector3 pointer) { return UINGUI.IsCursorOnUI(pointer); }
 }

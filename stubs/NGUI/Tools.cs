@@ -3,15 +3,23 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
+// A callback kept as its target script and method name, so a copied (Instantiate) button calls the copied script.
+[Serializable]
 public class EventDelegate
 {
 	public delegate void Callback();
 
-	readonly Callback mCallback;
-	readonly MonoBehaviour mTarget;
-	readonly string mMethodName;
+	[NonSerialized] readonly Callback mCallback;
+	MonoBehaviour mTarget;
+	string mMethodName;
 
-	public EventDelegate(Callback call) { mCallback = call; }
+	public EventDelegate(Callback call)
+	{
+		mCallback = call;
+		mTarget = call.Target as MonoBehaviour;
+		mMethodName = call.Method.Name;
+	}
+
 	public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
 
 	// Adds the callback unless the list has it already.
@@ -23,13 +31,14 @@ public class EventDelegate
 		return ed;
 	}
 
-	internal void Execute()
+	// A destroyed target is skipped; a callback that is not a script's method is called as it is.
+	public void Execute()
 	{
-		if (mCallback != null) mCallback();
-		else if (mTarget != null) GameObject.Call(mTarget, mMethodName);
+		if ((object)mTarget != null) { if (mTarget != null) GameObject.Call(mTarget, mMethodName); }
+		else if (mCallback != null) mCallback();
 	}
 
-	internal static void Execute(List<EventDelegate> list)
+	public static void Execute(List<EventDelegate> list)
 	{
 		foreach (EventDelegate d in list.ToArray()) d.Execute();
 	}
@@ -67,7 +76,23 @@ public static class NGUITools
 
 public static class NGUIMath
 {
-	public static Bounds CalculateAbsoluteWidgetBounds(Transform trans) { throw new NotImplementedException("Start"); }
+	// The world box around the active widgets at and below trans (each width by height, centred on its object).
+	public static Bounds CalculateAbsoluteWidgetBounds(Transform trans)
+	{
+		Bounds b = new Bounds();
+		Vector3 min = Vector3.zero, max = Vector3.zero;
+		bool any = false;
+		foreach (UIWidget w in trans.GetComponentsInChildren<UIWidget>())
+			for (int i = 0; i < 4; i++)
+			{
+				Vector3 p = w.transform.TransformPoint(new Vector3((i % 2 - 0.5f) * w.width, (i / 2 - 0.5f) * w.height, 0));
+				if (!any) { min = max = p; any = true; }
+				min = new Vector3(Math.Min(min.x, p.x), Math.Min(min.y, p.y), Math.Min(min.z, p.z));
+				max = new Vector3(Math.Max(max.x, p.x), Math.Max(max.y, p.y), Math.Max(max.z, p.z));
+			}
+		b.size = max - min;
+		return b;
+	}
 }
 
 public static class NGUIText

@@ -1,10 +1,17 @@
 // Stand-in for NGUI 3.x widgets: UIRect, UIWidget, UIBasicSprite, UISprite, UILabel, UIPanel, UIAtlas, UIFont, UIRoot, UIAnchor, UIDrawCall.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
-public abstract class UIRect : MonoBehaviour { }
+public abstract class UIRect : MonoBehaviour
+{
+	public virtual float alpha { get; set; } = 1;
+}
 
-public class UIPanel : UIRect { }
+public class UIPanel : UIRect
+{
+	public int depth;
+}
 
 public class UIWidget : UIRect
 {
@@ -18,6 +25,7 @@ public class UIWidget : UIRect
 	}
 
 	public Color color { get; set; } = Color.white;
+	public override float alpha { get { return color.a; } set { Color c = color; c.a = value; color = c; } }
 	public int depth { get; set; }
 	public int width { get; set; } = 100;
 	public int height { get; set; } = 100;
@@ -33,7 +41,14 @@ public class UISprite : UIBasicSprite
 {
 	public UIAtlas atlas { get; set; }
 	public string spriteName { get; set; }
-	public void MakePixelPerfect() { throw new NotImplementedException("Start"); }
+	// The sprite's size in the atlas, if the atlas has it.
+	public void MakePixelPerfect()
+	{
+		UISpriteData data = atlas != null ? atlas.GetSprite(spriteName) : null;
+		if (data == null) return;
+		width = data.width;
+		height = data.height;
+	}
 }
 
 public class UILabel : UIWidget
@@ -44,15 +59,34 @@ public class UILabel : UIWidget
 	public Effect effectStyle { get; set; }
 	public Color effectColor { get; set; } = Color.black;
 	public Vector2 effectDistance { get; set; } = new Vector2(1, 1);
-	public Vector2 printedSize { get { throw new NotImplementedException("Start"); } }
+	public int fontSize = 16;
+
+	// No font metrics here: each character is a square of fontSize.
+	public Vector2 printedSize
+	{
+		get
+		{
+			string[] lines = text.Split('\n');
+			int longest = 0;
+			foreach (string line in lines) longest = Math.Max(longest, line.Length);
+			return new Vector2(longest * fontSize, lines.Length * fontSize);
+		}
+	}
 }
 
-public class UISpriteData { }
+public class UISpriteData
+{
+	public string name = "";
+	public int width, height;
+}
 
 public class UIAtlas : MonoBehaviour
 {
 	public Material spriteMaterial { get; set; }
-	public UISpriteData GetSprite(string name) { throw new NotImplementedException("Start"); }
+	public List<UISpriteData> spriteList = new List<UISpriteData>();
+
+	// The sprite of that name, or null.
+	public UISpriteData GetSprite(string name) { return spriteList.Find(s => s.name == name); }
 }
 
 public class UIFont : MonoBehaviour { }
@@ -74,5 +108,6 @@ public class UIAnchor : MonoBehaviour
 
 public class UIDrawCall : MonoBehaviour
 {
-	public static void ReleaseAll() { throw new NotImplementedException("Start"); }
+	// No renderer: nothing to release.
+	public static void ReleaseAll() { }
 }

@@ -9,7 +9,15 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static RuntimePlatform platform { get { return RuntimePlatform.WindowsPlayer; } }
+		// UNITY_PLATFORM (e.g. Android, for its back key), else a standalone Windows player.
+		public static RuntimePlatform platform
+		{
+			get
+			{
+				string name = Environment.GetEnvironmentVariable("UNITY_PLATFORM");
+				return string.IsNullOrEmpty(name) ? RuntimePlatform.WindowsPlayer : (RuntimePlatform)Enum.Parse(typeof(RuntimePlatform), name);
+			}
+		}
 
 		// UNITY_DATA_PATH, else the folder of the program.
 		public static string dataPath

@@ -30,6 +30,7 @@ namespace UnityEngine
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public int layer { get; set; }
+		public string tag { get; set; } = "Untagged";
 
 		public bool activeSelf { get { return mActive; } }
 		public bool activeInHierarchy { get { return mActive && (mTransform.parent == null ? !asset : mTransform.parent.gameObject.activeInHierarchy); } }
@@ -146,7 +147,7 @@ namespace UnityEngine
 		// A copy of this tree (each object active or not as its original), not awake yet; map gets each original GameObject and component with its copy.
 		internal GameObject Copy(Dictionary<object, object> map, Transform parent)
 		{
-			GameObject g = new GameObject(name) { mActive = mActive, layer = layer };
+			GameObject g = new GameObject(name) { mActive = mActive, layer = layer, tag = tag };
 			g.transform.parent = parent;
 			g.transform.localPosition = transform.localPosition;
 			g.transform.localRotation = transform.localRotation;
@@ -180,7 +181,8 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static GameObject FindGameObjectWithTag(string tag) { throw new NotImplementedException("Start"); }
-		public static GameObject[] FindGameObjectsWithTag(string tag) { throw new NotImplementedException("Start"); }
+		// Active objects with the tag, in creation order.
+		public static GameObject FindGameObjectWithTag(string tag) { return live.Find(go => go.tag == tag && go.activeInHierarchy); }
+		public static GameObject[] FindGameObjectsWithTag(string tag) { return live.FindAll(go => go.tag == tag && go.activeInHierarchy).ToArray(); }
 	}
 }

@@ -1,18 +1,87 @@
 // Stand-in for the Unity engine's device and drawing services: Input, Screen, GUI, Gizmos, Physics, Handheld, Android bridge.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public enum KeyCode { K = 107, Escape = 27 }
 	public enum ScaleMode { ScaleToFit }
 
+	// Input driven by the host: Tap and UICamera.Drag press the mouse (down the next frame, up the frame
+	// after), PressKey presses a key for the next frame; raycasts answer with the pressed object meanwhile.
 	public static class Input
 	{
-		public static Vector3 acceleration { get { throw new NotImplementedException("Start"); } }
-		public static Vector3 mousePosition { get { throw new NotImplementedException("Start"); } }
-		public static bool GetKeyDown(KeyCode key) { throw new NotImplementedException("Start"); }
-		public static bool GetMouseButtonDown(int button) { throw new NotImplementedException("Start"); }
-		public static bool GetMouseButtonUp(int button) { throw new NotImplementedException("Start"); }
+		static GameObject pressed;
+		static int downFrame = -1, upFrame = -1, seen;
+		static Vector3 downPos, upPos;
+		static readonly Dictionary<KeyCode, int> keys = new Dictionary<KeyCode, int>();
+
+		public static Vector3 acceleration { get; private set; }
+		public static void SetAcceleration(Vector3 value) { acceleration = value; }
+
+		public static Vector3 mousePosition { get { Sync(); return Time.frameCount >= upFrame ? upPos : downPos; } }
+		public static bool GetMouseButtonDown(int button) { Sync(); return button == 0 && Time.frameCount == downFrame; }
+		public static bool GetMouseButtonUp(int button) { Sync(); return button == 0 && Time.frameCount == upFrame; }
+
+		public static bool GetKeyDown(KeyCode key)
+		{
+			int frame;
+			Sync();
+			return keys.TryGetValue(key, out frame) && frame == Time.frameCount;
+		}
+
+		public static void PressKey(KeyCode key) { Sync(); keys[key] = Time.frameCount + 1; }
+
+		// Frames counting from 0 again mean Engine.Reset: earlier presses are forgotten.
+		static void Sync()
+		{
+			if (Time.frameCount < seen) { pressed = null; downFrame = upFrame = -1; downPos = upPos = Vector3.zero; keys.Clear(); }
+			seen = Time.frameCount;
+		}
+
+		// A touch on a world object at its Camera.main screen point; not over the UI. On release the
+		// object gets OnMouseUpAsButton, as Unity sends to a clicked collider.
+		public static void Tap(GameObject go)
+		{
+			Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);
+			p.z = 0;
+			Press(go, p, p);
+			UICamera.hoveredObject = null;
+			if (go.GetComponent<TapRelease>() == null) go.AddComponent<TapRelease>();
+		}
+
+		internal static void Press(GameObject go, Vector3 from, Vector3 to)
+		{
+			Sync();
+			pressed = go;
+			downPos = from;
+			upPos = to;
+			downFrame = Time.frameCount + 1;
+			upFrame = downFrame + 1;
+		}
+
+		// The pressed object's enabled collider, until the release frame is over, if its layer is in the mask.
+		internal static bool Hit(int layerMask, out RaycastHit hit)
+		{
+			hit = new RaycastHit();
+			Sync();
+			if (pressed == null || Time.frameCount > upFrame || !pressed.activeInHierarchy || (layerMask & 1 << pressed.layer) == 0) return false;
+			Collider c = pressed.GetComponent<Collider>();
+			if (c == null || !c.enabled) return false;
+			hit = new RaycastHit { collider = c, point = pressed.transform.position };
+			return true;
+		}
+
+		sealed class TapRelease : MonoBehaviour
+		{
+			void Update()
+			{
+				if (Time.frameCount < upFrame) return;
+				Destroy(this);
+				if (Time.frameCount == upFrame && pressed == gameObject)
+					foreach (Component c in gameObject.components.ToArray()) GameObject.Call(c, "OnMouseUpAsButton");
+			}
+		}
 	}
 
 	public static class Screen
@@ -29,33 +98,42 @@ namespace UnityEngine
 		}
 	}
 
+	// No renderer: drawing does nothing.
 	public static class GUI
 	{
 		public static int depth { get; set; }
-		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) { throw new NotImplementedException("Start"); }
-		public static void Label(Rect position, string text) { throw new NotImplementedException("Start"); }
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect) { }
+		public static void Label(Rect position, string text) { }
 	}
 
 	public static class Gizmos
 	{
 		public static Color color { get; set; } = Color.white;
 		public static Matrix4x4 matrix { get; set; } = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, Vector3.one);
-		public static void DrawLine(Vector3 from, Vector3 to) { throw new NotImplementedException("Start"); }
-		public static void DrawSphere(Vector3 center, float radius) { throw new NotImplementedException("Start"); }
-		public static void DrawWireSphere(Vector3 center, float radius) { throw new NotImplementedException("Start"); }
+		public static void DrawLine(Vector3 from, Vector3 to) { }
+		public static void DrawSphere(Vector3 center, float radius) { }
+		public static void DrawWireSphere(Vector3 center, float radius) { }
 	}
 
 	public static class Physics
 	{
-		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) { throw new NotImplementedException("Start"); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { throw new NotImplementedException("Start"); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { throw new NotImplementedException("Start"); }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) { throw new NotImplementedException("Start"); }
+		// Colliders of active objects whose position is within radius, on a layer in the mask.
+		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
+		{
+			return Array.FindAll(Object.FindObjectsOfType<Collider>(), c => c.enabled && (layerMask & 1 << c.gameObject.layer) != 0 && Vector3.Distance(c.transform.position, position) <= radius);
+		}
+
+		// A ray from the screen hits what Input.Tap or UICamera.Drag pressed (see Input.Hit); default mask: all but layer 2.
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Input.Hit(~4, out hitInfo); }
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { return Input.Hit(layerMask, out hitInfo); }
+		// No collider shapes here: a ray between world points (the battle grid's) is the battle's part.
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) { throw new NotImplementedException("Battle"); }
 	}
 
+	// No device to vibrate.
 	public static class Handheld
 	{
-		public static void Vibrate() { throw new NotImplementedException("Start"); }
+		public static void Vibrate() { }
 	}
 
 	public class AndroidJavaObject
