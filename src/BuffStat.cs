@@ -1,5 +1,9 @@
+using UnityEngine;
+
 [System.Serializable]
 public class BuffStat {
 
-	public BuffStat Clone() { throw new System.NotImplementedException("Towers"); }
+	public GameObject effect;		// shown on a creep the tower stuns, until the stun ends (UnitCreep.ApplyBuff)
+
+	public BuffStat Clone() { return new BuffStat() { effect = effect }; }
 }

@@ -1,5 +1,8 @@
 [System.Serializable]
 public class Critical {
 
-	public Critical Clone() { throw new System.NotImplementedException("Towers"); }
+	public float chance;			// 0..1, per hit
+	public float dmgMultiplier = 2;
+
+	public Critical Clone() { return new Critical() { chance = chance, dmgMultiplier = dmgMultiplier }; }
 }

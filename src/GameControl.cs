@@ -70,6 +70,12 @@ public class GameControl : MonoBehaviour {
 	public static int GetPlayerLifeCap() { return gameControl.playerLifeCap; }
 	public static void SetPlayerLifeDefense(bool flag) { lifeDefense = flag; }
 
+	// Life given back (by perks), up to the cap.
+	public static void GainLife(int val) {
+		gameControl.playerLife = Mathf.Min(gameControl.playerLifeCap, gameControl.playerLife + val);
+		if (onLifeE != null) onLifeE();
+	}
+
 	/// <summary>
 	/// A creep got through. While the life defense is up the loss is blocked and OnLifeDefense raised;
 	/// at 0 life the game is lost.
@@ -149,6 +155,8 @@ public class GameControl : MonoBehaviour {
 		if (selectedCreep == null || selectedCreep.dead) ClearIndicator();
 		else selectCreepEffect.transform.position = selectedCreep.thisT.position;
 	}
+
+	public static Unit GetSelectedCreep() { return selectedCreep; }
 
 	public static UnitSeed SelectSeed(Vector3 pointer) { return Pick<UnitSeed>(pointer, 1 << LayerManager.LayerSeed()); }
 	public static AbilityBase SelectAbility(Vector3 pointer) { return Pick<AbilityBase>(pointer, ~0); }

@@ -1,5 +1,7 @@
 [System.Serializable]
 public class InstantKill {
 
-	public InstantKill Clone() { throw new System.NotImplementedException("Towers"); }
+	public float chance;			// 0..1, per hit on a creep
+
+	public InstantKill Clone() { return new InstantKill() { chance = chance }; }
 }

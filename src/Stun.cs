@@ -1,5 +1,8 @@
 [System.Serializable]
 public class Stun {
 
-	public Stun Clone() { throw new System.NotImplementedException("Towers"); }
+	public float duration;
+	public float chance;			// 0..1, per hit
+
+	public Stun Clone() { return new Stun() { duration = duration, chance = chance }; }
 }

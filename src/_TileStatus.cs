@@ -1,3 +1,3 @@
 public enum _TileStatus {
-	Available, Blocked, Unavailable
+	Available, Blocked, Unavailable, NoPlatform
 }

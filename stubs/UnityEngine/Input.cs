@@ -126,8 +126,31 @@ namespace UnityEngine
 		// A ray from the screen hits what Input.Tap or UICamera.Drag pressed (see Input.Hit); default mask: all but layer 2.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Input.Hit(~4, out hitInfo); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { return Input.Hit(layerMask, out hitInfo); }
-		// No collider shapes here: a ray between world points (the battle grid's) is the battle's part.
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) { throw new NotImplementedException("Battle"); }
+		// A ray between world points: each enabled collider is the axis-aligned box of its object's
+		// position and scale; the nearest box the ray enters within distance is hit.
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask)
+		{
+			hitInfo = new RaycastHit();
+			float best = distance;
+			foreach (Collider c in Object.FindObjectsOfType<Collider>())
+			{
+				if (!c.enabled || (layerMask & 1 << c.gameObject.layer) == 0) continue;
+				Vector3 centre = c.transform.position, half = c.transform.lossyScale * 0.5f;
+				float near = 0, far = best;
+				for (int i = 0; i < 3 && near <= far; i++)
+				{
+					float o = origin[i], d = direction[i], lo = centre[i] - Mathf.Abs(half[i]), hi = centre[i] + Mathf.Abs(half[i]);
+					if (d == 0) { if (o < lo || o > hi) near = far + 1; continue; }
+					float t1 = (lo - o) / d, t2 = (hi - o) / d;
+					near = Math.Max(near, Math.Min(t1, t2));
+					far = Math.Min(far, Math.Max(t1, t2));
+				}
+				if (near > far) continue;
+				best = near;
+				hitInfo = new RaycastHit { collider = c, point = origin + direction * near };
+			}
+			return hitInfo.collider != null;
+		}
 	}
 
 	// No device to vibrate.

@@ -15,6 +15,7 @@ namespace UnityEngine
 	public struct Vector3
 	{
 		public float x, y, z;
+		internal float this[int i] { get { return i == 0 ? x : i == 1 ? y : z; } }
 		public Vector3(float x, float y) { this.x = x; this.y = y; z = 0; }
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }

@@ -59,7 +59,7 @@ namespace UnityEngine
 
 		public Transform FindChild(string name) { return Find(name); }
 
-		Vector3 lossyScale { get { return mParent == null ? localScale : Vector3.Scale(mParent.lossyScale, localScale); } }
+		internal Vector3 lossyScale { get { return mParent == null ? localScale : Vector3.Scale(mParent.lossyScale, localScale); } }
 
 		public Vector3 position
 		{
