@@ -28,6 +28,8 @@ public static class Host
         Engine.Scenes["jalvoliaLogo"] = SceneLogo.Build;
         Engine.Scenes["loading"] = SceneLoading.Build;
         Engine.Scenes["Main"] = SceneMain.Build;
+        Engine.Scenes["LevelSelection"] = SceneLevelSelection.Build;
+        Engine.Scenes["map1-1"] = SceneBattle.Build;
         Safely(() => Application.LoadLevel("jalvoliaLogo"));
         Frames(0.1f);
     }
@@ -85,7 +87,7 @@ public static class Host
 
     static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
-    // The renderer's part: texts of labels and names of sprites on active, enabled widgets that are not scaled to nothing.
+    // The renderer's part: texts of labels and names of sprites on active, enabled widgets and sprite renderers that are not scaled to nothing.
     static void Show(Transform t)
     {
         if (!t.gameObject.activeSelf || t.localScale.x == 0 || t.localScale.y == 0) return;
@@ -94,6 +96,8 @@ public static class Host
             string s = w is UILabel ? ((UILabel)w).text : w is UISprite ? ((UISprite)w).spriteName : null;
             if (w.enabled && !string.IsNullOrEmpty(s)) Console.WriteLine(s);
         }
+        SpriteRenderer r = t.GetComponent<SpriteRenderer>();
+        if (r != null && r.enabled && r.sprite != null) Console.WriteLine(r.sprite.name);
         foreach (Transform child in t) Show(child);
     }
 }

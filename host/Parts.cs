@@ -13,6 +13,15 @@ public static class Parts
         return go;
     }
 
+    // A prefab registered at path, named as the path ends: never active in the scene, copied by Instantiate.
+    public static GameObject Prefab(string path)
+    {
+        GameObject go = Node(null, path.Substring(path.LastIndexOf('/') + 1), false);
+        Resources.Register(path, go);
+        go.SetActive(true);
+        return go;
+    }
+
     public static T Add<T>(Transform parent, string name) where T : Component
     {
         return Node(parent, name).AddComponent<T>();

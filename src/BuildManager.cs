@@ -24,6 +24,7 @@ public class BuildManager : MonoBehaviour {
 	// Main loads the map before it activates this manager, so the map's platforms and road grid are found here.
 	void Awake() {
 		buildManager = this;
+		towers = towers.FindAll(t => towerAvaiList.Exists(a => a.ID == t.prefabID && a.enabledInLvl));
 		buildInfo = null;
 		towerCount = 0;
 		dragTower = null;

@@ -44,7 +44,7 @@ public class MapCloud : MonoBehaviour
             // After a 1 s delay, each child moves to x = ±7 by the sign of its x, ignoring the
             // time scale.
             iTween.MoveTo(child.gameObject, iTween.Hash("islocal", true, "ignoretimescale",true,
-                                                        "x", child.localPosition.x > 0 ? -7f : 7f, "time", 6f, "easetype", "easeInCubic","delay",1f ));
+                                                        "x", child.localPosition.x > 0 ? 7f : -7f, "time", 6f, "easetype", "easeInCubic","delay",1f ));
         }
     }
 

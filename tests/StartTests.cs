@@ -112,8 +112,8 @@ public class StartTests
 
         string output = Run("click NGUI/MainPanel/StartButton");
 
-        InOrder(output, "scene: Main", "scene: loading", "cannot build scene " + scene);
-        Assert.Equal("loading", Application.loadedLevelName);
+        InOrder(output, "scene: Main", "scene: loading", "scene: " + scene);
+        Assert.Equal(scene, Application.loadedLevelName);
         if (lastLevel < 3) Assert.Equal(lastLevel, Global.CurrentLevelId);
     }
 

@@ -37,7 +37,8 @@ INSERT INTO LevelMonster VALUES
 (16, 5, 3, 4, 1, -1, 2, 2000, '', 1, 50, 0),
 (17, 16, 1, 1, 5, -1, -1, -1, '', 0, -1, 0),
 (18, 16, 2, 2, 5, -1, -1, -1, '', 0, -1, 0),
-(19, 16, 3, 3, 5, -1, -1, -1, '', 0, -1, 0);
+(19, 16, 3, 3, 5, -1, -1, -1, '', 0, -1, 0),
+(20, 3, 3, 4, 1, -1, -1, 300, '1.5', 1, 30, 0);
 
 -- TurretName is the tower prefab's unitName; TurretId is its ID/prefabID.
 CREATE TABLE TurretInfo (TurretId INTEGER PRIMARY KEY NOT NULL, TurretName TEXT, TurretNameCN TEXT, TurretDetailed TEXT, NeedGrowthValue INTEGER NOT NULL, TurretIconName TEXT, Damage REAL NOT NULL, Speed REAL NOT NULL, IsFoodStrengthen BOOLEAN NOT NULL, IsDiamondStrengthen BOOLEAN NOT NULL, StrengthenNeedDiamond INTEGER NOT NULL, StrengthenNeedStar INTEGER NOT NULL, StrengthenNeedEmpirical INTEGER NOT NULL, StrengthenEffectExplain TEXT, StrengthenDamage INTEGER NOT NULL, StrengthenSpeed INTEGER NOT NULL, IsGrowthValueUnLock BOOLEAN NOT NULL, UnLockNeedDiamond INTEGER NOT NULL);
@@ -46,7 +47,8 @@ INSERT INTO TurretInfo VALUES
 (2, 'Catapult', '投石车', '范围攻击', 20, 'Catapult', 0.6, 0.3, 1, 0, 0, 9, 200, '攻击力提升', 20, 0, 1, 0),
 (3, 'IceTower', '冰冻塔', '减慢敌人', 100, 'IceTower', 0.3, 0.6, 0, 1, 30, 0, 0, '攻速提升', 0, 10, 1, 0),
 (4, 'FireTower', '火焰塔', '持续伤害', 200, 'FireTower', 0.7, 0.7, 0, 1, 50, 0, 0, '攻击力提升', 20, 10, 1, 0),
-(5, 'GoldTower', '金币塔', '击杀获得更多能量', 0, 'GoldTower', 0.5, 0.5, 0, 1, 60, 0, 0, '攻速提升', 0, 20, 0, 50);
+(5, 'GoldTower', '金币塔', '击杀获得更多能量', 0, 'GoldTower', 0.5, 0.5, 0, 1, 60, 0, 0, '攻速提升', 0, 20, 0, 50),
+(6, 'SaltTower', '盐罐塔', '减速并削弱敌人', 300, 'SaltTower', 0.5, 0.6, 0, 1, 40, 0, 0, '攻速提升', 0, 10, 1, 0);
 
 CREATE TABLE LevelTurret (LevelId INTEGER NOT NULL, TurretId INTEGER NOT NULL, PRIMARY KEY (LevelId, TurretId));
 INSERT INTO LevelTurret VALUES
@@ -54,7 +56,7 @@ INSERT INTO LevelTurret VALUES
 (2, 1), (2, 2),
 (3, 1), (3, 2), (3, 3),
 (5, 1), (5, 2), (5, 3), (5, 4),
-(16, 1), (16, 2), (16, 3), (16, 4), (16, 5);
+(16, 1), (16, 2), (16, 3), (16, 4), (16, 5), (16, 6);
 
 CREATE TABLE LevelDefaultTurret (LevelDefaultTurretID INTEGER PRIMARY KEY NOT NULL, LevelId INTEGER NOT NULL, TurretId INTEGER NOT NULL, BuildPlatformId INTEGER NOT NULL, TurretLevel INTEGER NOT NULL);
 INSERT INTO LevelDefaultTurret VALUES
@@ -74,7 +76,8 @@ CREATE TABLE LevelTask (LevelTaskId INTEGER PRIMARY KEY NOT NULL, LevelId INTEGE
 INSERT INTO LevelTask VALUES
 (1, 3, 2, 1, 1, 2, '把1个大炮升到最高级'),
 (2, 3, 3, 2, 3, 1, '投石车不超过3个'),
-(3, 5, 1, 1, 2, 3, '收获2个蔬菜');
+(3, 5, 1, 1, 2, 3, '收获2个蔬菜'),
+(4, 16, 2, 1, 1, 2, '把1个大炮升到最高级');
 
 CREATE TABLE MaterialLevelInfo (MaterialLeveId INTEGER PRIMARY KEY NOT NULL, LevelName TEXT, MinDropProbability INTEGER NOT NULL, MaxDropProbability INTEGER NOT NULL);
 INSERT INTO MaterialLevelInfo VALUES
@@ -160,8 +163,8 @@ INSERT INTO AbilityInfo VALUES
 -- TutoriailType: Level (map), Scene (battle), Strengthen (LevelId 0). TagId names BuildPlatform<TagId>.
 CREATE TABLE TutorialInfo (TutorialId INTEGER PRIMARY KEY NOT NULL, LevelId INTEGER NOT NULL, Operation TEXT, TagId INTEGER NOT NULL, TutoriailType TEXT, TurretId INTEGER NOT NULL);
 INSERT INTO TutorialInfo VALUES
-(1, 1, 'CreateTower', 1, 'Scene', 1),
-(2, 1, 'UpgradeTower', 1, 'Scene', 1),
+(1, 2, 'CreateTower', 2, 'Scene', 1),
+(2, 2, 'UpgradeTower', 2, 'Scene', 1),
 (3, 3, 'ToLevel', 0, 'Level', 0),
 (4, 3, 'ExtraTask', 0, 'Level', 0),
 (5, 0, 'Strengthen', 0, 'Strengthen', 1);

@@ -47,6 +47,11 @@ namespace UnityEngine
 		// Forgets every object, asset, scene builder, coroutine, the time and the loaded scene (for tests).
 		public static void Reset()
 		{
+			// The scene's objects are destroyed as at a scene change (OnDisable, OnDestroy), so their scripts leave the game's static events.
+			foreach (GameObject go in GameObject.live.ToArray())
+			{
+				if (!go.destroyed && go.transform.parent == null) Object.DestroyImmediate(go);
+			}
 			foreach (GameObject go in GameObject.live)
 			{
 				go.destroyed = true;

@@ -1,0 +1,267 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The Battle start issue's jobs, played through the host in the "map1-1" scene.
+public class BattleTests
+{
+    const string Panel = "NGUI/Camera/Panel/";
+
+    // A new save and the program up to the main menu, then the battle scene for the level (as Start play opens it).
+    static string Battle(int level, bool demo = false)
+    {
+        Printed(() => { Engine.Scenes["none"] = () => { }; Application.LoadLevel("none"); });
+        Sandbox.NewPersistentFolder();
+        Engine.Reset();
+        Printed(() => Host.Run(new StringReader("")));
+        Global.CurrentLevelId = level;
+        Global.IsDemo = demo;
+        Global.loadLevelAudioClipName = "battle1";
+        return Printed(() => Application.LoadLevel("map1-1"));
+    }
+
+    // The level through its countdown and the 3 s before the first wave, up to its first creep.
+    static void Begin(int level)
+    {
+        Battle(level);
+        Type("wait 6");
+        Assert.Equal(1, SpawnManager.GetCurrentWaveID());
+    }
+
+    static string Type(params string[] commands)
+    {
+        return Printed(() => { foreach (string c in commands) Host.Command(c); });
+    }
+
+    static string Printed(Action action)
+    {
+        StringWriter output = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(output);
+        try { action(); }
+        finally { Console.SetOut(console); }
+        return output.ToString().Replace("\r", "");
+    }
+
+    static string Shown(string path) { return Type("show " + path); }
+    static int Life() { return GameControl.GetPlayerLife(); }
+    static int Energy() { return ResourceManager.GetResourceList()[0].value; }
+
+    // The ids of the towers the level offers.
+    static int[] Enabled()
+    {
+        int[] ids = BuildManager.buildManager.towerAvaiList.FindAll(t => t.enabledInLvl).ConvertAll(t => t.ID).ToArray();
+        Array.Sort(ids);
+        return ids;
+    }
+
+    static void KillAll()
+    {
+        foreach (UnitCreep creep in GameControl.GetAllCreep()) creep.ApplyDamage(10000);
+    }
+
+    [Fact]
+    public void ALevelStartsWithItsWavesTowersTasksAndEnergyFromTheDatabase()
+    {
+        Battle(5);
+
+        Wave[] waves = SpawnManager.GetAllWaves();
+        Assert.Equal(3, waves.Length);
+        SubWave fly = waves[1].subWaves[0], boss = waves[2].subWaves[1];
+        Assert.Equal("Fly", fly.unit.GetComponent<UnitCreep>().unitName);
+        Assert.Equal(8, fly.count);
+        Assert.Equal(1.5f, fly.overrideMoveSpd);
+        Assert.Equal(1.5f, fly.interval);
+        Assert.Same(SpawnManager.AllPath()[0], fly.path);
+        Assert.Equal("BigMouse", boss.unit.GetComponent<UnitCreep>().unitName);
+        Assert.True(boss.IsBossWave);
+        Assert.Equal(5, boss.overrideLifeCost);
+        Assert.Equal(2000f, boss.overrideHP);
+        Assert.Equal(50, boss.Energy);
+        Assert.Equal(12f, boss.delay);
+        Assert.Equal(2f, waves[2].subWaves[0].interval);
+        Assert.Equal(19f, waves[2].waveInterval);
+        Assert.Equal(new[] { 1, 2, 3, 4 }, Enabled());
+        Assert.Single(Main.Current.taskManager.GetComponent<TaskManager>().CurrentLevelTasks);
+        Assert.Equal(200, Energy());
+    }
+
+    [Fact]
+    public void TheDemoLevelHasThirtyWavesOfEveryCreepAndEveryTower()
+    {
+        Battle(16, demo: true);
+
+        Wave[] waves = SpawnManager.GetAllWaves();
+        Assert.Equal(30, waves.Length);
+        Assert.All(waves, w => Assert.Equal(new[] { "Mouse", "Cockroach", "Fly", "BigMouse" }, Array.ConvertAll(w.subWaves, s => s.unit.name)));
+        Assert.Equal(new[] { 0f, 1, 3, 5 }, Array.ConvertAll(waves[0].subWaves, s => s.delay));
+        Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, Enabled());
+        Assert.Equal(9999, Energy());
+    }
+
+    [Fact]
+    public void WithMoreThanFiveTowersFiveArePickedBeforeTheCountdown()
+    {
+        Battle(16);
+        string picker = Panel + "SelectTurret/";
+        string output = Type("wait 1", "show " + picker + "SelectTurret1");
+
+        Assert.Contains("Cannon", output);
+        Assert.False(GameObject.Find(picker + "StartButton").GetComponent<UIButton>().isEnabled);
+        Type("click " + picker + "TurretGrid/Tower1", "click " + picker + "TurretGrid/Tower6", "click " + picker + "TurretGrid/Tower3",
+            "click " + picker + "TurretGrid/Tower4", "click " + picker + "TurretGrid/Tower5", "wait 1", "click " + picker + "TurretGrid/Tower2");
+        Assert.True(GameObject.Find(picker + "StartButton").GetComponent<UIButton>().isEnabled);
+        Type("click " + picker + "StartButton", "wait 0.5");
+
+        Assert.Null(GameObject.Find(Panel + "SelectTurret"));
+        Assert.NotNull(GameObject.Find(Panel + "CountDownPanel"));
+        Assert.Equal(new[] { 1, 3, 4, 5, 6 }, Enabled());
+    }
+
+    [Fact]
+    public void TheCountdownEndsThePauseAndTheFirstWaveComesThreeSecondsLater()
+    {
+        Battle(3);
+        string output = Type("wait 1.9", "show " + Panel + "CountDownPanel");
+
+        Assert.Contains("go-03", output);
+        Assert.True(GameControl.IsPause());
+        Type("wait 0.8");
+        Assert.False(GameControl.IsPause());
+        Assert.Null(GameObject.Find(Panel + "CountDownPanel"));
+        Assert.Contains("0/3", Shown(Panel + "HUD"));
+        Type("wait 2.3");
+        Assert.Equal(0, SpawnManager.GetCurrentWaveID());
+        Type("wait 0.4");
+        Assert.Equal(1, SpawnManager.GetCurrentWaveID());
+        Assert.Contains("1/3", Shown(Panel + "HUD"));
+    }
+
+    [Fact]
+    public void CreepsComeAtTheirIntervalWalkThePathAndCostALifeAtItsEnd()
+    {
+        Begin(3);
+        string wave = Panel + "HUD/Center/AnchorTopUI/Wave";
+        Assert.Single(GameControl.GetAllCreep());
+        Assert.Contains("1/3", Shown(wave));
+        Assert.Equal(66, GameObject.Find(wave + "/CurrentWave").GetComponent<UISprite>().width);
+        Type("wait 1");
+        Assert.Equal(2, GameControl.GetAllCreep().Count);
+        UnitCreep first = GameControl.GetAllCreep()[0];
+        Vector3 start = first.transform.position;
+        Type("wait 2");
+        Assert.Equal(2.1f, Vector3.Distance(start, first.transform.position), 1);
+
+        Type("wait 12");
+        Assert.Equal(9, Life());
+        Assert.Equal("heart-09", GameObject.Find("Life").GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Contains("2/3", Shown(wave));
+        Assert.Equal(133, GameObject.Find(wave + "/CurrentWave").GetComponent<UISprite>().width);
+        Assert.Contains("150", Shown(Panel + "HUD/Center/Energy"));
+    }
+
+    [Fact]
+    public void AKilledCreepGivesItsEnergyWithAPopUpAndItsScore()
+    {
+        Begin(3);
+        GameControl.GetAllCreep()[0].ApplyDamage(4);
+        Assert.Equal(150, Energy());
+        GameControl.GetAllCreep()[0].ApplyDamage(6);
+        string output = Type("wait 0.2", "show " + Panel + "EnergyPanel", "show " + Panel + "HUD");
+
+        Assert.Equal(155, Energy());
+        Assert.Contains("+5\n", output);
+        Assert.Contains("155\n", output);
+        Assert.Contains("Score: 1\n", output);
+        Assert.Equal(1, ScoreManager.GetTotalCreepKill());
+    }
+
+    [Fact]
+    public void TheLastLifeLostEndsTheLevelInALoss()
+    {
+        Begin(3);
+        bool? outcome = null;
+        Action<bool> seen = won => outcome = won;
+        GameControl.onGameOverE += seen;
+        try
+        {
+            GameControl.gameControl.playerLife = 1;
+            Type("click " + Panel + "HUD/Center/AnchorTopUI/AnchorCenter/ButtonFF", "wait 8");
+            Assert.False(outcome);
+            Assert.Equal(_GameState.Ended, GameControl.gameState);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Equal(0, Life());
+            string output = Type("wait 0.6", "show GameOverEffect(Clone)", "wait 2.5", "show " + Panel + "GameOverMenu");
+            Assert.Contains("failure", output);
+            Assert.Contains("MenuButton", output);
+        }
+        finally { GameControl.onGameOverE -= seen; }
+    }
+
+    [Fact]
+    public void ClearingTheLastWaveWithLifeLeftWinsTheLevel()
+    {
+        Begin(3);
+        bool? outcome = null;
+        Action<bool> seen = won => outcome = won;
+        GameControl.onGameOverE += seen;
+        try
+        {
+            for (int i = 0; i < 70 && outcome == null; i++)
+            {
+                KillAll();
+                Type("wait 1");
+            }
+            Assert.True(outcome);
+            Assert.Equal(3, SpawnManager.GetCurrentWaveID());
+            Assert.Equal(10, Life());
+            Assert.Contains("success", Type("wait 1.5", "show GameOverEffect(Clone)"));
+        }
+        finally { GameControl.onGameOverE -= seen; }
+    }
+
+    [Fact]
+    public void PauseStopsTheBattleAndATapThenSaysSoAndFastForwardDoublesTheSpeed()
+    {
+        Begin(3);
+        string hud = Panel + "HUD/Center/AnchorTopUI/AnchorCenter";
+        Type("click " + hud + "/ButtonFF");
+        Assert.Equal(2f, Time.timeScale);
+        Assert.Contains("X1", Shown(hud));
+        Type("click " + hud + "/ButtonFF");
+        Assert.Equal(1f, Time.timeScale);
+
+        Type("click " + hud + "/PauseButton");
+        Assert.True(GameControl.IsPause());
+        Assert.Contains("button-05", Shown(hud));
+        Vector3 at = GameControl.GetAllCreep()[0].transform.position;
+        Type("click " + hud + "/ButtonFF", "wait 2", "tap Scene/SceneItems/Ground");
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(at, GameControl.GetAllCreep()[0].transform.position);
+        Assert.Single(GameControl.GetAllCreep());
+        Assert.Contains("暂停中...", Shown("NGUI/MessageTip"));
+
+        Type("click " + hud + "/PauseButton", "wait 1");
+        Assert.False(GameControl.IsPause());
+        Assert.Contains("button-01", Shown(hud));
+        Assert.NotEqual(at, GameControl.GetAllCreep()[0].transform.position);
+        Assert.True(GameControl.GetAllCreep().Count > 1);
+    }
+
+    [Fact]
+    public void ABossThatGetsThroughCostsFiveLives()
+    {
+        Begin(3);
+        Type("click " + Panel + "HUD/Center/AnchorTopUI/AnchorCenter/ButtonFF");
+        UnitCreep boss = null;
+        for (int i = 0; i < 45 && Life() == 10; i++)
+        {
+            foreach (UnitCreep creep in GameControl.GetAllCreep()) if (creep.isBoss) boss = creep; else creep.ApplyDamage(10000);
+            Type("wait 1");
+        }
+        Assert.Equal(5, Life());
+        Assert.Equal(300f, boss.HPAttribute.fullHP);
+        Assert.Equal(1.5f, boss.transform.localScale.x);
+    }
+}

@@ -1,0 +1,246 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The World map issue's jobs, played through the host: the player opens the map with Start on the main menu.
+public class WorldMapTests
+{
+    // A new save whose last level is lastLevel, with the map's globals as a fresh start leaves them.
+    static void NewPlayer(int lastLevel)
+    {
+        Sandbox.NewPersistentFolder();
+        Global.Player.SetPlayerLastLevel(lastLevel);
+        Global.BackMapFromTDsceneByWin = Global.IsNextButDown = Global.IsDemo = false;
+        Global.LastCameraPos = Vector3.zero;
+        Global.CurrentLevelId = 0;
+    }
+
+    // The program from a clean engine: Start on the main menu goes through "loading" to the map, then the commands.
+    static string Run(params string[] commands)
+    {
+        Engine.Reset();
+        string all = "click NGUI/MainPanel/StartButton\nwait 1\n" + string.Join("\n", commands);
+        return Printed(() => Host.Run(new StringReader(all)));
+    }
+
+    static string Type(params string[] commands)
+    {
+        return Printed(() => { foreach (string c in commands) Host.Command(c); });
+    }
+
+    static string Printed(Action action)
+    {
+        StringWriter output = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(output);
+        try { action(); }
+        finally { Console.SetOut(console); }
+        return output.ToString().Replace("\r", "");
+    }
+
+    static void InOrder(string output, params string[] lines)
+    {
+        int at = 0;
+        foreach (string line in lines)
+        {
+            at = ("\n" + output).IndexOf("\n" + line + "\n", at, StringComparison.Ordinal);
+            Assert.True(at >= 0, "missing in order: " + line + "\n" + output);
+            at += line.Length + 1;
+        }
+    }
+
+    static Transform Find(string path) { return GameObject.Find(path).transform; }
+
+    static void At(string path, float x, float y)
+    {
+        Vector3 p = Find(path).position;
+        Assert.True(Math.Abs(p.x - x) < 0.01f && Math.Abs(p.y - y) < 0.01f, path + " at " + p.x + ", " + p.y);
+    }
+
+    static void CloudsAt(int level, float left, float right)
+    {
+        Assert.Equal(left, Find("Clouds/Cloud" + level + "/Left").localPosition.x, 2);
+        Assert.Equal(right, Find("Clouds/Cloud" + level + "/Right").localPosition.x, 2);
+    }
+
+    // The battle scene opens through "loading" (built or not, by the Battle issue's progress).
+    static void BattleOpened(string output, int level)
+    {
+        int loading = output.IndexOf("scene: loading", StringComparison.Ordinal);
+        Assert.True(loading >= 0 && output.IndexOf("map1-1", loading, StringComparison.Ordinal) > 0, output);
+        Assert.Equal(level, Global.CurrentLevelId);
+        Assert.Equal("map1-1", Global.loadLevelName);
+    }
+
+    [Fact]
+    public void TheMapOpensWhereLeftWithPassedLevelsOpenAndAfterAWinTheCloudsPartAndTheHeadWalksOn()
+    {
+        NewPlayer(3);
+        Global.LastCameraPos = new Vector3(4, 0, -10);
+        Global.BackMapFromTDsceneByWin = true;
+        string output = Run("show LevelButtons/levelbtn_3", "show LevelButtons/levelbtn_4");
+
+        InOrder(output, "scene: loading", "scene: LevelSelection", "level", "3", "current", "level", "4", "lock");
+        Assert.Equal(new Vector3(4, 0, -10), Find("Main Camera").position);
+        Assert.Equal(new[] { true, true, true, false, false }, Array.ConvertAll(new[] { 1, 2, 3, 4, 5 },
+            i => Find("LevelButtons/levelbtn_" + i).GetComponent<LevelSelect>().IsUnLocked));
+        CloudsAt(2, -7, 7);
+        CloudsAt(4, -1, 1);
+
+        // The head walks from level 2 and waits at the roadblock for level 3's dish, until the cook panel lets it on.
+        Type("drag Main Camera -61 0", "wait 4");
+        Assert.Equal(5.13f, Find("Main Camera").position.x, 2);
+        At("LevelButtons/Head", Find("LevelButtons/levelbtn_2/Roadblock/HeadPos").position.x, Find("LevelButtons/levelbtn_2/Roadblock/HeadPos").position.y);
+        Assert.Equal("roadblock-yellow\n", Type("show LevelButtons/levelbtn_2/Roadblock/Arrived"));
+        LevelSelect.HeadObjGoOn();
+        Type("wait 4");
+        At("LevelButtons/Head", 6, -1);
+        CloudsAt(3, -7, 7);
+        CloudsAt(4, -1, 1);
+        Assert.False(Global.BackMapFromTDsceneByWin);
+    }
+
+    [Fact]
+    public void ALevelShowsItsTasksAndRewardsAndStartsItsBattleThroughLoading()
+    {
+        NewPlayer(3);
+        string output = Run("tap LevelButtons/levelbtn_3", "wait 1", "show NGUI/LevelInfoPanel", "click NGUI/LevelInfoPanel/StartButton");
+
+        InOrder(output, "3", "1-lv3-01", "×1", "namber-kuang", "把1个大炮升到最高级", "Catapult", "3", "namber-kuang-red", "投石车不超过3个",
+            "sc-11", "×2", "鸡肉", "sc-16", "×1", "辣椒", "StartButton");
+        BattleOpened(output, 3);
+        Assert.Equal(new Vector3(0, 0, -10), Global.LastCameraPos);
+        Assert.False(Global.PlayedOldLevel);
+    }
+
+    [Fact]
+    public void WithNoLifeLeftStartOpensTheLivesPopupInstead()
+    {
+        NewPlayer(3);
+        Global.Player.SetLifeInfo(new LifeSystemInfo { lifeCount = 0, refillStart = DateTime.Now.Ticks });
+        string output = Run("tap LevelButtons/levelbtn_2", "wait 1", "click NGUI/LevelInfoPanel/StartButton", "wait 1.5",
+            "show NGUI/LevelInfoPanel", "show NGUI/LifeSystemUI3");
+
+        InOrder(output, "no active object NGUI/LevelInfoPanel", "mask", "no-life");
+        Assert.Equal("LevelSelection", Application.loadedLevelName);
+    }
+
+    [Fact]
+    public void TheDemoButtonOpensLevel16InDemoMode()
+    {
+        NewPlayer(3);
+        string output = Run("click NGUI/ToolPanel/DemoButton", "wait 1", "show NGUI/LevelInfoPanel/LevelIndex", "click NGUI/LevelInfoPanel/StartButton");
+
+        InOrder(output, "16");
+        Assert.True(Global.IsDemo);
+        BattleOpened(output, 16);
+    }
+
+    [Theory]
+    [InlineData(0, "help-1", "cook-2", "cookbook-2", "backpack-2", "shop-2")]
+    [InlineData(1, "help-1", "cook-2", "cookbook-2", "backpack-2", "shop-2")]
+    [InlineData(2, "help-1", "cook-1", "cookbook-1", "backpack-2", "shop-1")]
+    [InlineData(3, "help-1", "cook-1", "cookbook-1", "backpack-1", "shop-1")]
+    [InlineData(4, "help-1", "cook-1", "cookbook-1", "backpack-1", "shop-1")]
+    public void ToolbarButtonsOpenWithTheMenuId(int menuId, params string[] sprites)
+    {
+        NewPlayer(3);
+        Global.Player.SetMenu(menuId);
+        string output = Run("show NGUI/ToolPanel/Panel");
+
+        InOrder(output, sprites);
+        Assert.Equal(Array.ConvertAll(sprites, s => s.EndsWith("1")), Array.ConvertAll(new[] { "Help", "CookFood", "Cookbook", "Backpack", "Shop" },
+            b => Find("NGUI/ToolPanel/Panel/" + b + "Button").GetComponent<UIButton>().enabled));
+    }
+
+    [Theory]
+    [InlineData(4, 1, 2, "cook-1")]
+    [InlineData(5, 2, 3, "backpack-1")]
+    [InlineData(6, 3, 4, "backpack-1")]
+    [InlineData(5, 1, 1, "cook-2")]
+    public void OpeningALevelRaisesTheMenuIdOnLastLevels4To6AndShowMenuOpensTheNewButtons(int lastLevel, int menuId, int raised, string sprite)
+    {
+        NewPlayer(lastLevel);
+        Global.Player.SetMenu(menuId);
+        Run("tap LevelButtons/levelbtn_1", "wait 1");
+        Assert.Equal(raised, Global.Player.GetMenuId());
+
+        ToolButtonPanel.instance.OnShowMenu();
+        Assert.Contains(sprite, Type("show NGUI/ToolPanel/Panel"));
+    }
+
+    [Fact]
+    public void ResetWipesTheSaveAndGivesANewPlayersResources()
+    {
+        NewPlayer(5);
+        Global.Player.SetPlayerGold(1000);
+        Global.Player.SetMenu(3);
+        Global.Player.SetDiamond(50);
+        Run("click NGUI/ToolPanel/ResetButton");
+
+        Assert.Equal(300, Global.Player.GetPlayerGold());
+        Assert.Equal(20, Global.Player.GetPlayerGrowthValue());
+        Assert.Equal(0, Global.Player.GetDiamond());
+        Assert.Equal(1, Global.Player.GetPlayerLastLevel());
+        Assert.Equal(0, Global.Player.GetMenuId());
+        Assert.Equal(2, Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Material, 1));
+        Assert.Equal(3, Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Material, 16));
+        Assert.Equal(1, Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.ChowHoundUnLock, 1));
+        Assert.Equal(Global.PlayerVersion, Global.Player.GetVersion());
+    }
+
+    [Fact]
+    public void HomeGoesBackToTheMainMenuThroughLoading()
+    {
+        NewPlayer(3);
+        string output = Run("click NGUI/ToolPanel/HomeButton", "wait 1", "show NGUI/MainPanel");
+
+        InOrder(output, "scene: LevelSelection", "scene: loading", "scene: Main", "StartButton");
+        Assert.Equal("Main", Application.loadedLevelName);
+    }
+
+    // Faults in the rules the map rests on.
+
+    [Fact]
+    public void AfterTheDemoALevelChosenOnTheMapIsNotPlayedInDemoMode()
+    {
+        NewPlayer(3);
+        string output = Run("click NGUI/ToolPanel/DemoButton", "wait 1", "click NGUI/LevelInfoPanel/CloseButton",
+            "tap LevelButtons/levelbtn_3", "wait 1", "click NGUI/LevelInfoPanel/StartButton");
+
+        Assert.False(Global.IsDemo);
+        BattleOpened(output, 3);
+    }
+
+    [Fact]
+    public void TheWalkAfterAWinHappensOnceAndPassesARoadblockWhoseDishIsAtHand()
+    {
+        NewPlayer(3);
+        Global.Player.SetPlayerData(PlayerDataType.Food, 1, 1);
+        Global.BackMapFromTDsceneByWin = true;
+        Run("wait 5");
+        At("LevelButtons/Head", 6, -1);
+        Assert.Equal("roadblock-done\n", Type("show LevelButtons/levelbtn_2/Roadblock/Done"));
+
+        Type("click NGUI/ToolPanel/HomeButton", "wait 1", "click NGUI/MainPanel/StartButton", "wait 1");
+        Assert.Equal("LevelSelection", Application.loadedLevelName);
+        At("LevelButtons/Head", 6, -1);
+        CloudsAt(3, -7, 7);
+    }
+
+    [Fact]
+    public void NextOnTheWinScreenOpensTheNextLevelAfterTheWalkOnlyOnce()
+    {
+        NewPlayer(3);
+        Global.Player.SetPlayerData(PlayerDataType.Food, 1, 1);
+        Global.BackMapFromTDsceneByWin = Global.IsNextButDown = true;
+        Global.CurrentLevelId = 3;
+        string output = Run("show NGUI/LevelInfoPanel", "wait 5", "show NGUI/LevelInfoPanel/LevelIndex");
+
+        InOrder(output, "no active object NGUI/LevelInfoPanel", "3");
+        Type("click NGUI/LevelInfoPanel/CloseButton", "click NGUI/ToolPanel/HomeButton", "wait 1", "click NGUI/MainPanel/StartButton", "wait 2");
+        Assert.Equal("LevelSelection", Application.loadedLevelName);
+        Assert.Null(GameObject.Find("NGUI/LevelInfoPanel"));
+    }
+}
