@@ -158,15 +158,4 @@ namespace UnityEngine
 	{
 		public static void Vibrate() { }
 	}
-
-	public class AndroidJavaObject
-	{
-		public FieldType GetStatic<FieldType>(string fieldName) { throw new NotImplementedException("Start"); }
-		public void CallStatic(string methodName, params object[] args) { throw new NotImplementedException("Start"); }
-	}
-
-	public class AndroidJavaClass : AndroidJavaObject
-	{
-		public AndroidJavaClass(string className) { throw new NotImplementedException("Start"); }
-	}
 }
