@@ -5,9 +5,7 @@ using UnityEngine;
 
 public static class SceneLevelSelection
 {
-    // The levels on the map (the demo, level 16, opens from the toolbar), 3 apart along x, up and down.
-    const int Levels = 5;
-
+    // The levels are 3 apart along x, up and down.
     static Vector3 At(int level) { return new Vector3((level - 1) * 3, level % 2 == 0 ? 1 : -1, 0); }
 
     public static void Build()
@@ -18,7 +16,6 @@ public static class SceneLevelSelection
         camera.orthographicSize = 5.65f;
         camera.transform.position = new Vector3(0, 0, -10);
         CameraHorizontalMove move = camera.gameObject.AddComponent<CameraHorizontalMove>();
-        move.maxX = At(Levels).x;
         Parts.Add<LifeSystem>(null, "LifeSystem");
 
         Transform ui = Parts.Node(null, "NGUI").transform;
@@ -33,10 +30,14 @@ public static class SceneLevelSelection
         Transform buttons = Parts.Node(null, "LevelButtons").transform;
         Transform head = Parts.Sprite(buttons, "Head", "head").transform;
         Transform clouds = Parts.Node(null, "Clouds").transform;
-        for (int level = 1; level <= Levels; level++)
+        // A button per level of td.db from 1 on (the demo, level 16, opens from the toolbar).
+        int levels = 0;
+        while (Global.DB.GetLevelInfoByID(levels + 1) != null) levels++;
+        move.maxX = At(levels).x;
+        for (int level = 1; level <= levels; level++)
         {
             LevelSelect button = Level(buttons, level, head, info);
-            if (level < Levels) Way(button.transform, level);
+            if (level < levels) Way(button.transform, level);
             if (level == 2) Roadblock(button.transform, level).lcp = panels.levelCook;
             if (level == 3) Roadblock(button.transform, level).rdw = panels.reward;
             if (level > 1) Cloud(clouds, level);

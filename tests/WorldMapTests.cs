@@ -91,7 +91,8 @@ public class WorldMapTests
         // The head walks from level 2 and waits at the roadblock for level 3's dish, until the cook panel lets it on.
         Type("drag Main Camera -61 0", "wait 4");
         Assert.Equal(5.13f, Find("Main Camera").position.x, 2);
-        At("LevelButtons/Head", Find("LevelButtons/levelbtn_2/Roadblock/HeadPos").position.x, Find("LevelButtons/levelbtn_2/Roadblock/HeadPos").position.y);
+        Vector3 stop = Find("LevelButtons/levelbtn_2/Roadblock/HeadPos").position;
+        At("LevelButtons/Head", stop.x, stop.y);
         Assert.Equal("roadblock-yellow\n", Type("show LevelButtons/levelbtn_2/Roadblock/Arrived"));
         LevelSelect.HeadObjGoOn();
         Type("wait 4");
@@ -99,6 +100,20 @@ public class WorldMapTests
         CloudsAt(3, -7, 7);
         CloudsAt(4, -1, 1);
         Assert.False(Global.BackMapFromTDsceneByWin);
+    }
+
+    [Fact]
+    public void AtARewardNodeTheHeadStopsForTheRewardWindowAndGoesOnAfterOK()
+    {
+        NewPlayer(4);
+        Global.BackMapFromTDsceneByWin = true;
+        Run("wait 4");
+        Assert.True(Find("NGUI/RewardWindow/Material").gameObject.activeSelf);
+        Assert.Equal(2, Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Material, 1));
+        Assert.NotNull(Global.Player.GetRoadblockRecord(3));
+
+        Type("click NGUI/RewardWindow/OKButton", "wait 2");
+        At("LevelButtons/Head", 9, 1);
     }
 
     [Fact]
