@@ -23,7 +23,6 @@ public static class BattlePrefabs
     // platforms beside it and the seed lands.
     static readonly Vector3[] Road = { V(-2, 5.5f), V(-2, 0), V(2, 0), V(2, -5.5f) };
     static readonly Vector3[] Spots = { V(-1, 1.5f), V(-1, 3.5f), V(1, 1.5f), V(1, -1.5f), V(1, -3.5f), V(-1, -1.5f) };
-    static readonly Vector3[] Lands = { V(-1, -3.5f), V(-2.5f, -2) };
 
     static Vector3 V(float x, float z) { return new Vector3(x, 0, z); }
 
@@ -31,21 +30,24 @@ public static class BattlePrefabs
     public static void Register()
     {
         if (Resources.Load("Prefabs/CreepListPrefab") != null) return;
+        BattleTowers.Register();
         CreepListPrefab creeps = Parts.Prefab("Prefabs/CreepListPrefab").AddComponent<CreepListPrefab>();
         MonsterInfo monster;
         for (int id = 1; (monster = Global.DB.GetMonsterInfoByMonsterId(id)) != null; id++) creeps.creepList.Add(Creep(monster));
         TowerListPrefab towers = Parts.Prefab("Prefabs/TowerListPrefab").AddComponent<TowerListPrefab>();
         foreach (TurretInfo turret in Global.DB.GetTurretInfoAll()) towers.towerList.Add(Tower(turret));
-        Parts.Prefab("Prefabs/AbilityListPrefab").AddComponent<AbilityListPrefab>().abilityList = new List<Ability>();
+        BattleAbilities.Register();
         for (int id = 1; id <= 50; id++) if (Global.DB.GetLevelInfoByID(id) != null) Map(id);
-        foreach (ChowHoundInfo chow in Global.DB.GetAllChowHoundInfo()) Parts.Prefab("Prefabs/ChowHound/ChowHound" + chow.ChowHoundInfoId).AddComponent<Animator>();
+        foreach (ChowHoundInfo chow in Global.DB.GetAllChowHoundInfo()) Parts.Sprite(Parts.Prefab("Prefabs/ChowHound/ChowHound" + chow.ChowHoundInfoId).AddComponent<Animator>().transform, "Body", chow.IconName);
         Parts.Prefab("Prefabs/Architecture/BridgeManager").AddComponent<BridgeManager>();
         GameOverEffcet effect = Parts.Prefab("Prefabs/Animator/GameOverEffect/GameOverEffect").AddComponent<GameOverEffcet>();
         effect.gameObject.AddComponent<Animator>();
         effect.FailureEffect = Parts.Sprite(effect.transform, "FailureEffect", "failure").gameObject;
         effect.SuccessEffect = Parts.Sprite(effect.transform, "SuccessEffect", "success").gameObject;
         for (int i = 0; i <= 10; i++) Resources.Register("Life/heart-" + i.ToString("00"), new Sprite { name = "heart-" + i.ToString("00") });
+        BattleSeeds.Register();
         UIItems();
+        BattleEnd.Register();
     }
 
     static UnitCreep Creep(MonsterInfo monster)
@@ -58,6 +60,7 @@ public static class BattlePrefabs
         creep.moveSpeed = v[0];
         creep.HPAttribute.HP = creep.HPAttribute.fullHP = v[1];
         creep.value = new[] { (int)v[2] };
+        BattleTowers.Creep(creep);
         return creep;
     }
 
@@ -73,6 +76,7 @@ public static class BattlePrefabs
         tower.iconName = turret.TurretIconName;
         tower.baseStat = Stat((int)v[0], v[1], v[2], v[3]);
         tower.upgradeStat = new[] { Stat((int)v[0], v[1] * 1.5f, v[2], v[3]), Stat((int)(v[0] * 1.5f), v[1] * 2, v[2], v[3] + 0.5f) };
+        BattleTowers.Tower(tower);
         return tower;
     }
 
@@ -94,8 +98,10 @@ public static class BattlePrefabs
         PathTD path = Parts.Add<PathTD>(map, "Path");
         path.waypoints = Array.ConvertAll(Road, p => At(Parts.Node(path.transform, "Waypoint").transform, p));
         Transform platforms = Parts.Node(map, "BuildPlatforms").transform;
-        for (int i = 0; i < Spots.Length; i++) Platform(platforms, "BuildPlatform" + (i + 1), Spots[i], 0);
-        for (int i = 0; i < Lands.Length; i++) Platform(platforms, "SeedLand" + (i + 1), Lands[i], i + 1);
+        for (int i = 0; i < Spots.Length; i++) Platform(platforms, "BuildPlatform" + (i + 1), Spots[i]);
+        BattleSeeds.Lands(platforms);
+        BattleTowers.Map(id, map);
+        Tutorials.Map(id, map);
     }
 
     static Transform At(Transform t, Vector3 pos)
@@ -104,16 +110,11 @@ public static class BattlePrefabs
         return t;
     }
 
-    static void Platform(Transform parent, string name, Vector3 pos, int landId)
+    static void Platform(Transform parent, string name, Vector3 pos)
     {
         PlatformTD platform = Parts.Add<PlatformTD>(parent, name);
         At(platform.transform, pos).gameObject.layer = LayerManager.LayerPlatform();
         platform.gameObject.AddComponent<BoxCollider>();
-        platform.Land = landId > 0;
-        platform.LandId = landId;
-        if (!platform.Land) return;
-        platform.SeedLand = Parts.Sprite(platform.transform, "Land", "land").gameObject;
-        platform.lockMark = Parts.Sprite(platform.transform, "Lock", "lock").gameObject;
     }
 
     // Items the panels copy: a turret of the picker, a seed button, a "+N" of energy and a task of the lose screen.
@@ -131,8 +132,8 @@ public static class BattlePrefabs
         seed.AddComponent<BoxCollider>();
         SeedTypeItem item = seed.AddComponent<SeedTypeItem>();
         item.SeedSprite = Parts.Sprite(seed.transform, "Seed", "");
-        item.SeedConsumeEnergy = Parts.Label(seed.transform, "Energy", "");
-        Parts.Node(seed.transform, "GreyIcon", false);
+        item.SeedConsumeEnergy = Parts.Label(seed.transform, "Label", "");
+        Parts.Node(seed.transform, "GreyIcon", false).AddComponent<UISprite>().spriteName = "grey";
 
         GameObject energy = Parts.Prefab("Prefabs/UI/Energy");
         energy.AddComponent<SelfDeactivator>();

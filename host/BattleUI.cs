@@ -23,27 +23,21 @@ public static class BattleUI
         main.selectTurretPanel = Picker(panel, countDown);
         ui.uiTowerButtons = TowerButtons(panel);
         ui.uiTowerInfo = TowerInfo(panel);
-        ui.uiSeedPanel = Parts.Add<UINGUISeedPanel>(panel, "SeedPanel");
-        ui.uiSeedPanel.UISeedListTable = Parts.Add<UITable>(ui.uiSeedPanel.transform, "Table");
-        ui.uiSeedPanel.UISeedButton = (GameObject)Resources.Load("Prefabs/UI/SeedButton");
-        ui.uiSeedPanel.SeedPrefabs = new GameObject[0];
-        ui.uiSeedInfo = Parts.Add<UINGUISeedInfo>(panel, "SeedInfo");
-        ui.uiSeedInfo.butNurse = Item(Parts.Button(ui.uiSeedInfo.transform, "NurseButton", new EventDelegate(ui.uiSeedInfo.OnNurseButton)));
-        ui.uiSeedInfo.nurseCostLabel = Parts.Label(Parts.Node(ui.uiSeedInfo.butNurse.rootObj.transform, "Cost").transform, "NurseCost", "");
-        ui.uiSeedLandBuyPanel = Off<SeedLandBuyPanel>(panel, "SeedLandBuyPanel");
+        BattleSeeds.Panels(ui, panel);
         ui.uiAbilityButtons = AbilityButtons(panel);
         ui.uiPauseMenu = PauseMenu(panel);
         ui.uiGameOverMenu = LoseScreen(panel, main.taskManager.GetComponent<TaskManager>());
         ui.uiGameOverWin = Off<UINGUIGameOverWin>(panel, "GameOverWin");
         ui.uiEnergyPanel = Parts.Add<UIEnergyPanel>(panel, "EnergyPanel");
         ui.uiEnergyPanel.uiEnergy = (GameObject)Resources.Load("Prefabs/UI/Energy");
-        ui.uiFoodBasket = Parts.Add<FoodBasket>(panel, "FoodBasket");
+        ui.uiFoodBasket = BattleSeeds.Basket(panel);
         Parts.Add<TaskTip>(panel, "TaskTip");
-        Parts.Add<TDDiamond>(panel, "TDDiamond");
+        BattleEnd.Build(panel, ui, main.taskManager.GetComponent<TaskManager>());
+        BattleAbilities.Diamond(panel);
 
         ui.selectCreepEffect = Parts.Node(root.transform, "SelectCreepEffect", false);
         ui.selectCreepEffect.AddComponent<UISprite>().spriteName = "select-creep";
-        ui.iTweenWaypoints = new[] { Off<iTweenPath>(root.transform, "FlyPath1"), Off<iTweenPath>(root.transform, "FlyPath2") };
+        ui.iTweenWaypoints = BattleSeeds.FlyPaths(root.transform, ui.uiHUD);
         Popups.Build(root.transform);
         Parts.Label(Parts.Add<MessagePanel>(root.transform, "MessagePanel").transform, "Text", "Press back again to quit");
         return root;
@@ -59,7 +53,7 @@ public static class BattleUI
     // Life, waves, score and the buttons come with the countdown's end (UINGUI.ShowScreenUI); the energy is always shown.
     static UINGUIHUD Hud(Transform panel, UINGUI ui)
     {
-        UINGUIHUD hud = Parts.Add<UINGUIHUD>(panel, "HUD");
+        UINGUIHUD hud = Parts.Add<UINGUIHUD>(panel, "ScHUD");
         Transform center = Parts.Node(hud.transform, "Center").transform;
         hud.TopUIAnchor = Parts.Node(center, "AnchorTopUI");
         Transform top = hud.TopUIAnchor.transform, buttons = Parts.Node(top, "AnchorCenter", false).transform;
@@ -130,10 +124,10 @@ public static class BattleUI
     static UINGUITowerInfo TowerInfo(Transform panel)
     {
         UINGUITowerInfo info = Parts.Add<UINGUITowerInfo>(panel, "TowerInfo");
-        info.butUpgrade = Item(Parts.Button(info.transform, "UpgradeButton", new EventDelegate(info.OnUpgradeButton)));
+        info.butUpgrade = Item(Parts.Button(info.transform, "ButtonUpgrade", new EventDelegate(info.OnUpgradeButton)));
         Parts.Node(info.butUpgrade.rootObj.transform, "UpgradeBackground");
         Parts.Label(info.butUpgrade.rootObj.transform, "UpgradeCost", "");
-        info.butSell = Item(Parts.Button(info.transform, "SellButton", new EventDelegate(info.OnSellButton)));
+        info.butSell = Item(Parts.Button(info.transform, "ButtonSell", new EventDelegate(info.OnSellButton)));
         Parts.Label(info.butSell.rootObj.transform, "SellCost", "");
         return info;
     }
@@ -141,11 +135,12 @@ public static class BattleUI
     // The first ability button (count or diamond price, cooldown mask), which the others copy.
     static UINGUIAbilityButtons AbilityButtons(Transform panel)
     {
-        UINGUIAbilityButtons abilities = Parts.Add<UINGUIAbilityButtons>(panel, "AbilityButtons");
+        UINGUIAbilityButtons abilities = Off<UINGUIAbilityButtons>(panel, "AbilityButtons");
         Transform button = Parts.Button(abilities.transform, "ButtonAbility1", null).transform;
         button.gameObject.AddComponent<ButtonAbilityItem>();
+        button.gameObject.AddComponent<TweenScale>().enabled = false;
         Parts.Sprite(button, "Icon", "");
-        Parts.Sprite(button, "Mask", "mask");
+        Parts.Sprite(button, "Mask", "mask").fillAmount = 0;
         Parts.Label(Parts.Node(button, "diamond").transform, "Count", "");
         Parts.Label(Parts.Node(button, "countBG").transform, "Count", "");
         abilities.abilityButtons.Add(Item(button.GetComponent<UIButton>()));

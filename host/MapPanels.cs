@@ -16,7 +16,7 @@ public class MapPanels
     public static MapPanels Build(Transform ui)
     {
         MapPanels p = new MapPanels();
-        LifeSystemUI1 lifeUI1 = Parts.Node(ui, "LifeSystemUI1", false).AddComponent<LifeSystemUI1>();
+        LifeSystemUI1 lifeUI1 = LifePanels.UI1(ui);
         LifeSystemUI4 bar = Parts.Add<LifeSystemUI4>(ui, "LifePanel");
         bar.lifeSystemUI1 = lifeUI1;
         bar.count = Parts.Label(bar.transform, "Count", "");
@@ -25,19 +25,12 @@ public class MapPanels
         Parts.Button(bar.transform, "AddButton", new EventDelegate(bar.OnAddBtnClick));
         Parts.Button(bar.transform, "DiamondButton", new EventDelegate(bar.OnDiamondBtnClick));
 
-        p.lifeUI3 = Parts.Node(ui, "LifeSystemUI3", false).AddComponent<LifeSystemUI3>();
-        p.lifeUI3.lifeSystemUI1 = lifeUI1;
-        p.lifeUI3.mask = Parts.Sprite(p.lifeUI3.transform, "Mask", "mask");
-        p.lifeUI3.content = Parts.Node(p.lifeUI3.transform, "Content");
-        Parts.Sprite(p.lifeUI3.content.transform, "Text", "no-life");
-        p.lifeUI3.timeLabel = Parts.Label(p.lifeUI3.content.transform, "Time", "");
-        Parts.Button(p.lifeUI3.content.transform, "AddButton", new EventDelegate(p.lifeUI3.OnAddBtnClick));
-        Parts.Button(p.lifeUI3.content.transform, "CloseButton", new EventDelegate(p.lifeUI3.OnCloseBtnClick));
+        p.lifeUI3 = LifePanels.UI3(ui, lifeUI1);
 
         p.foodSelect = Panel<FoodSelect>(ui, "FoodSelect");
         p.foodCook = Panel<FoodCookingPanel>(ui, "FoodCooking");
         p.backpack = Panel<BackpackPanel>(ui, "BackpackPanel");
-        p.shop = Panel<ShopWindow>(ui, "ShopWindow");
+        p.shop = MapShop.Build(ui);
         p.levelCook = Panel<LevelCookPanel>(ui, "LevelCookPanel");
         NewTurretTip tip = Panel<NewTurretTip>(ui, "NewTurretTip");
 
@@ -51,6 +44,7 @@ public class MapPanels
         p.reward.UIDiamondType = Parts.Node(p.reward.transform, "Diamond", false);
         p.reward.OKButton = Parts.Button(p.reward.transform, "OKButton", new EventDelegate(p.reward.OkButtonClick));
         p.reward.RewardItems = new[] { new RewardItem { LevelId = 4, RewardDatas = new[] { new PlayerPrefsDataValue { KeyId = 1, Quantity = 2 } } } };
+        MapCooking.Build(ui, p);
         return p;
     }
 

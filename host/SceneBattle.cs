@@ -35,47 +35,13 @@ public static class SceneBattle
         build.forbidPrompt.AddComponent<UISprite>().spriteName = "forbid";
 
         main.uiNGUI = BattleUI.Build(main);
-        Tutorial();
+        BattleTowers.Scene(main);
+        BattleAbilities.Scene(main);
+        Tutorials.Battle(main);
     }
 
     static T Manager<T>(Transform tdtk) where T : Component
     {
         return Parts.Node(tdtk, typeof(T).Name, false).AddComponent<T>();
-    }
-
-    // The tutorial's own UI: its camera with the skip button and the level 1 steps, and the mask with its hole.
-    static void Tutorial()
-    {
-        TutorialManage manage = Parts.Add<TutorialManage>(null, "TutorialManage");
-        Tutorial tutorial = Parts.Node(manage.transform, "Tutorial", false).AddComponent<Tutorial>();
-        manage.turorial = tutorial;
-        tutorial.gameObject.AddComponent<UIRoot>();
-        Transform camera = Parts.Add<UICamera>(tutorial.transform, "Camera").transform;
-        camera.gameObject.AddComponent<Camera>();
-        Transform mask = Parts.Node(tutorial.transform, "Mask").transform;
-        tutorial.maskCamera = Parts.Add<Camera>(mask, "MaskCamera");
-        tutorial.hollowed = Parts.Sprite(mask, "Hollowed", "hollowed").gameObject;
-        tutorial.completeWait = Parts.Node(camera, "CompleteWait", false);
-        tutorial.skipPanel = Parts.Button(camera, "SkipButton", new EventDelegate(tutorial.OnSkip)).gameObject;
-
-        TutorialCreateTower create = Parts.Node(camera, "CreateTower", false).AddComponent<TutorialCreateTower>();
-        create.towerEnerg = 50;
-        create.Guide0 = Guide(create.transform, 0, "建造炮塔消灭老鼠");
-        create.Guide1 = Guide(create.transform, 1, "点击这里");
-        create.Guide2 = Guide(create.transform, 2, "选择大炮");
-        create.Guide3 = Guide(create.transform, 3, "建造完成");
-        tutorial.CreateTower = create;
-        TutorialUpgradeTower upgrade = Parts.Node(camera, "UpgradeTower", false).AddComponent<TutorialUpgradeTower>();
-        upgrade.Guide1 = Guide(upgrade.transform, 1, "点击炮塔");
-        upgrade.Guide2 = Guide(upgrade.transform, 2, "升级炮塔");
-        upgrade.Guide3 = Guide(upgrade.transform, 3, "升级完成");
-        tutorial.UpgradeTower = upgrade;
-    }
-
-    static GameObject Guide(Transform step, int i, string text)
-    {
-        GameObject guide = Parts.Node(step, "Guide" + i, false);
-        Parts.Label(guide.transform, "Text", text);
-        return guide;
     }
 }

@@ -42,6 +42,7 @@ public static class SceneLevelSelection
             if (level == 3) Roadblock(button.transform, level).rdw = panels.reward;
             if (level > 1) Cloud(clouds, level);
         }
+        Tutorials.Map(ui);
     }
 
     // The music manager with its clips (a copy, which brings the menu music back), and the map's UI sounds.
@@ -52,7 +53,7 @@ public static class SceneLevelSelection
         Parts.Add<BackgroundAudio>(null, "BackgroundAudio").gameObject.AddComponent<AudioSource>().clip = manager.tdSceneAudioClips[0];
         SoundList sounds = Parts.Add<SoundList>(null, "SoundList");
         sounds.gameObject.AddComponent<AudioSource>();
-        sounds.AudioClips = Parts.Clips("执行操作", "关闭返回", "界面弹出");
+        sounds.AudioClips = Parts.Clips("执行操作", "关闭返回", "界面弹出", "抽奖转盘旋转声", "获得奖励");
     }
 
     // levelbtn_N: tapped through its collider; its lock and "current" marks.
@@ -136,7 +137,7 @@ public static class SceneLevelSelection
         Transform t = info.transform;
         info.LifeUI3 = lifeUI3;
         info.LevelIndexLabel = Parts.Label(t, "LevelIndex", "");
-        info.LevelTaskGrid = Parts.Node(t, "TaskGrid");
+        info.LevelTaskGrid = Parts.Node(t, "TaskPanel");
         info.TaskPanelItem = TaskItem();
         info.UIRewardPanel = Parts.Node(t, "RewardPanel");
         UIAtlas atlas = Atlas(t);

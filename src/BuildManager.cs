@@ -130,6 +130,7 @@ public class BuildManager : MonoBehaviour {
 		SetTowerCount();
 		built.InitTower(GetTowerCount());
 		buildInfo.platform.Build(buildInfo.position, built);
+		built.ShowRange();
 		ClearBuildPoint();
 
 		// A lost battle costs a life only once the player has built a tower in it.

@@ -5,6 +5,7 @@ public class ShootObject : MonoBehaviour {
 
 	public float speed = 10;
 	public float explodeRange;
+	public GameObject hitEffect;		// shown where it hits
 
 	private UnitTower srcTower;
 	private Unit target;
@@ -28,6 +29,7 @@ public class ShootObject : MonoBehaviour {
 			return;
 		}
 		transform.position = pos;
+		if (hitEffect != null) Instantiate(hitEffect, pos, Quaternion.identity);
 		if (explodeRange > 0) {
 			Explosion explosion = new GameObject("Explosion").AddComponent<Explosion>();
 			explosion.transform.position = pos;

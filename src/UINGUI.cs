@@ -64,6 +64,7 @@ public class UINGUI : MonoBehaviour
         // The static DisplayMessage and GetBuildMode go through this instance, so neither works
         // before Awake has run.
         instance = this;
+        isShowTowerButton = false;
         
         uiCam = gameObject.GetComponentInChildren<Camera>();
 		

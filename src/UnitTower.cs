@@ -72,9 +72,18 @@ public class UnitTower : Unit {
 		if (IsLevelCapped()) return "Top level";
 		if (!Pay(GetCost())) return "Insufficient Resource";
 		level += 1;
+		ShowRange();
 		GameControl.OnTowerUpgrade();
 		TaskManager.Current.AddTask(this);
 		return "";
+	}
+
+	// HitRange marks the tower's range for two seconds.
+	public void ShowRange() {
+		GameObject mark = new GameObject("HitRange");
+		mark.transform.position = thisT.position;
+		mark.transform.parent = thisT;
+		mark.AddComponent<HitRange>().ShotHitRange(GetRange(), 2);
 	}
 
 	// A default tower goes up a level for nothing.
@@ -183,8 +192,10 @@ public class UnitTower : Unit {
 			creep.ApplyStun(stun.duration);
 			creep.ApplyBuff(Stat().buff.effect);
 		}
-		if (slow.duration > 0 && slow.slowFactor > 0 && slow.slowFactor < 1 && Chance(slow.probability))
-			creep.StartCoroutine(SlowRoutine(creep, slow.duration, 1 - slow.slowFactor));
+		if (slow.duration > 0 && slow.slowFactor > 0 && slow.slowFactor < 1 && Chance(slow.probability)) {
+			Slowed slowed = creep.GetComponent<Slowed>() ?? creep.gameObject.AddComponent<Slowed>();
+			slowed.Add(creep, 1 - slow.slowFactor, slow.duration);
+		}
 		if (dot.duration > 0 && dot.damage > 0) creep.StartCoroutine(DotRoutine(creep, dot));
 		if (weak.duration > 0 && Chance(weak.probability)) {
 			SoyBottleEffect effect = new GameObject("WeakEffect").AddComponent<SoyBottleEffect>();
@@ -195,14 +206,26 @@ public class UnitTower : Unit {
 		}
 	}
 
-	// slowFactor is the share of speed taken for the duration (battle time).
-	static IEnumerator SlowRoutine(UnitCreep creep, float duration, float speedFactor) {
-		creep.moveSpeed *= speedFactor;
-		for (float left = duration; left > 0; ) {
-			yield return null;
-			if (!GameControl.IsPause()) left -= Time.deltaTime;
+	// slowFactor is the share of speed taken. Slows do not add up: the strongest holds until the last ends (battle time).
+	class Slowed : MonoBehaviour {
+		UnitCreep creep;
+		float speed, factor = 1, left;
+
+		public void Add(UnitCreep creep, float speedFactor, float duration) {
+			if (left <= 0) {
+				this.creep = creep;
+				speed = creep.moveSpeed;
+				factor = 1;
+			}
+			factor = Math.Min(factor, speedFactor);
+			creep.moveSpeed = speed * factor;
+			left = Math.Max(left, duration);
 		}
-		creep.moveSpeed /= speedFactor;
+
+		void Update() {
+			if (left <= 0 || GameControl.IsPause() || (left -= Time.deltaTime) > 0) return;
+			creep.moveSpeed = speed;
+		}
 	}
 
 	static IEnumerator DotRoutine(UnitCreep creep, Dot dot) {

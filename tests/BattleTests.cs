@@ -130,19 +130,19 @@ public class BattleTests
         Type("wait 0.8");
         Assert.False(GameControl.IsPause());
         Assert.Null(GameObject.Find(Panel + "CountDownPanel"));
-        Assert.Contains("0/3", Shown(Panel + "HUD"));
+        Assert.Contains("0/3", Shown(Panel + "ScHUD"));
         Type("wait 2.3");
         Assert.Equal(0, SpawnManager.GetCurrentWaveID());
         Type("wait 0.4");
         Assert.Equal(1, SpawnManager.GetCurrentWaveID());
-        Assert.Contains("1/3", Shown(Panel + "HUD"));
+        Assert.Contains("1/3", Shown(Panel + "ScHUD"));
     }
 
     [Fact]
     public void CreepsComeAtTheirIntervalWalkThePathAndCostALifeAtItsEnd()
     {
         Begin(3);
-        string wave = Panel + "HUD/Center/AnchorTopUI/Wave";
+        string wave = Panel + "ScHUD/Center/AnchorTopUI/Wave";
         Assert.Single(GameControl.GetAllCreep());
         Assert.Contains("1/3", Shown(wave));
         Assert.Equal(66, GameObject.Find(wave + "/CurrentWave").GetComponent<UISprite>().width);
@@ -158,7 +158,7 @@ public class BattleTests
         Assert.Equal("heart-09", GameObject.Find("Life").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Contains("2/3", Shown(wave));
         Assert.Equal(133, GameObject.Find(wave + "/CurrentWave").GetComponent<UISprite>().width);
-        Assert.Contains("150", Shown(Panel + "HUD/Center/Energy"));
+        Assert.Contains("150", Shown(Panel + "ScHUD/Center/Energy"));
     }
 
     [Fact]
@@ -168,7 +168,7 @@ public class BattleTests
         GameControl.GetAllCreep()[0].ApplyDamage(4);
         Assert.Equal(150, Energy());
         GameControl.GetAllCreep()[0].ApplyDamage(6);
-        string output = Type("wait 0.2", "show " + Panel + "EnergyPanel", "show " + Panel + "HUD");
+        string output = Type("wait 0.2", "show " + Panel + "EnergyPanel", "show " + Panel + "ScHUD");
 
         Assert.Equal(155, Energy());
         Assert.Contains("+5\n", output);
@@ -187,7 +187,7 @@ public class BattleTests
         try
         {
             GameControl.gameControl.playerLife = 1;
-            Type("click " + Panel + "HUD/Center/AnchorTopUI/AnchorCenter/ButtonFF", "wait 8");
+            Type("click " + Panel + "ScHUD/Center/AnchorTopUI/AnchorCenter/ButtonFF", "wait 8");
             Assert.False(outcome);
             Assert.Equal(_GameState.Ended, GameControl.gameState);
             Assert.Equal(1f, Time.timeScale);
@@ -225,7 +225,7 @@ public class BattleTests
     public void PauseStopsTheBattleAndATapThenSaysSoAndFastForwardDoublesTheSpeed()
     {
         Begin(3);
-        string hud = Panel + "HUD/Center/AnchorTopUI/AnchorCenter";
+        string hud = Panel + "ScHUD/Center/AnchorTopUI/AnchorCenter";
         Type("click " + hud + "/ButtonFF");
         Assert.Equal(2f, Time.timeScale);
         Assert.Contains("X1", Shown(hud));
@@ -253,7 +253,7 @@ public class BattleTests
     public void ABossThatGetsThroughCostsFiveLives()
     {
         Begin(3);
-        Type("click " + Panel + "HUD/Center/AnchorTopUI/AnchorCenter/ButtonFF");
+        Type("click " + Panel + "ScHUD/Center/AnchorTopUI/AnchorCenter/ButtonFF");
         UnitCreep boss = null;
         for (int i = 0; i < 45 && Life() == 10; i++)
         {

@@ -145,6 +145,7 @@ public class WorldMapTests
     public void TheDemoButtonOpensLevel16InDemoMode()
     {
         NewPlayer(3);
+        Global.Player.SetPlayerData(PlayerDataType.Tutorial, (int)TutorialType.Level, 2); // level 3's map tutorial done
         string output = Run("click NGUI/ToolPanel/DemoButton", "wait 1", "show NGUI/LevelInfoPanel/LevelIndex", "click NGUI/LevelInfoPanel/StartButton");
 
         InOrder(output, "16");
@@ -221,6 +222,7 @@ public class WorldMapTests
     public void AfterTheDemoALevelChosenOnTheMapIsNotPlayedInDemoMode()
     {
         NewPlayer(3);
+        Global.Player.SetPlayerData(PlayerDataType.Tutorial, (int)TutorialType.Level, 2); // level 3's map tutorial done
         string output = Run("click NGUI/ToolPanel/DemoButton", "wait 1", "click NGUI/LevelInfoPanel/CloseButton",
             "tap LevelButtons/levelbtn_3", "wait 1", "click NGUI/LevelInfoPanel/StartButton");
 

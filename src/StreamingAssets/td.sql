@@ -9,6 +9,10 @@ INSERT INTO LevelInfo VALUES
 (3, '第3关', 3, 1, 150, 1, 0, 'battle2'),
 (4, '第4关', 3, 1, 180, 1, 0, 'battle2'),
 (5, '第5关', 3, 2, 200, 2, 0, 'battle2'),
+(6, '第6关', 4, 1, 200, 1, 0, 'battle2'),
+(7, '第7关', 4, 1, 150, 1, 0, 'battle2'),
+(8, '第8关', 3, 1, 150, 1, 0, 'battle2'),
+(9, '第9关', 4, 1, 150, 1, 0, 'battle2'),
 (16, '演示关', 3, 2, 300, 1, 0, 'battle1');
 
 CREATE TABLE MonsterInfo (MonsterId INTEGER PRIMARY KEY NOT NULL, MonsterName TEXT, MonsterDetailed TEXT, SpawnWeight INTEGER NOT NULL);
@@ -39,7 +43,25 @@ INSERT INTO LevelMonster VALUES
 (17, 16, 1, 1, 5, -1, -1, -1, '', 0, -1, 0),
 (18, 16, 2, 2, 5, -1, -1, -1, '', 0, -1, 0),
 (19, 16, 3, 3, 5, -1, -1, -1, '', 0, -1, 0),
-(20, 3, 3, 4, 1, -1, -1, 300, '1.5', 1, 30, 0);
+(20, 3, 3, 4, 1, -1, -1, 300, '1.5', 1, 30, 0),
+(21, 4, 1, 2, 8, -1, -1, -1, '', 0, -1, 0),
+(22, 4, 2, 3, 8, -1, -1, -1, '', 0, -1, 0),
+(23, 4, 3, 1, 10, -1, -1, -1, '', 0, -1, 0),
+(24, 6, 1, 1, 6, -1, -1, -1, '', 0, -1, 0),
+(25, 6, 2, 1, 6, -1, -1, -1, '', 0, -1, 0),
+(26, 6, 3, 2, 8, -1, 1, 60, '', 0, -1, 0),
+(27, 6, 4, 2, 8, -1, 1, 60, '', 0, -1, 0),
+(28, 7, 1, 1, 4, -1, -1, -1, '', 0, -1, 0),
+(29, 7, 2, 1, 4, -1, -1, -1, '', 0, -1, 0),
+(30, 7, 3, 1, 4, -1, -1, -1, '', 0, -1, 0),
+(31, 7, 4, 1, 4, -1, -1, -1, '', 0, -1, 0),
+(32, 8, 1, 1, 4, -1, -1, -1, '', 0, -1, 0),
+(33, 8, 2, 1, 4, -1, -1, -1, '', 0, -1, 0),
+(34, 8, 3, 1, 4, -1, -1, -1, '', 0, -1, 0),
+(35, 9, 1, 1, 4, -1, -1, -1, '', 0, -1, 0),
+(36, 9, 2, 1, 4, -1, -1, -1, '', 0, -1, 0),
+(37, 9, 3, 1, 4, -1, -1, -1, '', 0, -1, 0),
+(38, 9, 4, 1, 4, -1, -1, -1, '', 0, -1, 0);
 
 -- TurretName is the tower prefab's unitName; TurretId is its ID/prefabID.
 CREATE TABLE TurretInfo (TurretId INTEGER PRIMARY KEY NOT NULL, TurretName TEXT, TurretNameCN TEXT, TurretDetailed TEXT, NeedGrowthValue INTEGER NOT NULL, TurretIconName TEXT, Damage REAL NOT NULL, Speed REAL NOT NULL, IsFoodStrengthen BOOLEAN NOT NULL, IsDiamondStrengthen BOOLEAN NOT NULL, StrengthenNeedDiamond INTEGER NOT NULL, StrengthenNeedStar INTEGER NOT NULL, StrengthenNeedEmpirical INTEGER NOT NULL, StrengthenEffectExplain TEXT, StrengthenDamage INTEGER NOT NULL, StrengthenSpeed INTEGER NOT NULL, IsGrowthValueUnLock BOOLEAN NOT NULL, UnLockNeedDiamond INTEGER NOT NULL);
@@ -57,11 +79,13 @@ INSERT INTO LevelTurret VALUES
 (2, 1), (2, 2),
 (3, 1), (3, 2), (3, 3),
 (5, 1), (5, 2), (5, 3), (5, 4),
+(6, 1), (6, 2), (7, 1), (7, 2), (8, 1), (8, 2), (9, 1), (9, 2),
 (16, 1), (16, 2), (16, 3), (16, 4), (16, 5), (16, 6);
 
 CREATE TABLE LevelDefaultTurret (LevelDefaultTurretID INTEGER PRIMARY KEY NOT NULL, LevelId INTEGER NOT NULL, TurretId INTEGER NOT NULL, BuildPlatformId INTEGER NOT NULL, TurretLevel INTEGER NOT NULL);
 INSERT INTO LevelDefaultTurret VALUES
-(1, 2, 1, 1, 2);
+(1, 2, 1, 1, 2),
+(2, 6, 1, 1, 3);
 
 CREATE TABLE LevelTeleporter (LevelTeleporterID INTEGER PRIMARY KEY NOT NULL, LevelId INTEGER NOT NULL, TeleporterHP INTEGER NOT NULL);
 INSERT INTO LevelTeleporter VALUES
@@ -78,7 +102,8 @@ INSERT INTO LevelTask VALUES
 (1, 3, 2, 1, 1, 2, '把1个大炮升到最高级'),
 (2, 3, 3, 2, 3, 1, '投石车不超过3个'),
 (3, 5, 1, 1, 2, 3, '收获2个蔬菜'),
-(4, 16, 2, 1, 1, 2, '把1个大炮升到最高级');
+(4, 16, 2, 1, 1, 2, '把1个大炮升到最高级'),
+(5, 8, 2, 1, 1, 2, '把1个大炮升到最高级');
 
 CREATE TABLE MaterialLevelInfo (MaterialLeveId INTEGER PRIMARY KEY NOT NULL, LevelName TEXT, MinDropProbability INTEGER NOT NULL, MaxDropProbability INTEGER NOT NULL);
 INSERT INTO MaterialLevelInfo VALUES
@@ -159,16 +184,34 @@ INSERT INTO AbilityInfo VALUES
 (2, 'RollingPin', '擀面杖', '沿路碾压所有敌人', 0, 'RollingPin', 10),
 (3, 'PotCover', '锅盖', '重创正在攻击的敌人', 0, 'PotCover', 15),
 (4, 'Freezing', '全体冰冻', '冻住所有敌人', 0, 'Freezing', 20),
-(5, 'RipeningAgent', '催熟剂', '让所有食材立即成熟', 0, 'RipeningAgent', 5);
+(5, 'RipeningAgent', '催熟剂', '让所有食材立即成熟', 0, 'RipeningAgent', 5),
+(6, 'Lid', '锅盖护盾', '保护炮塔不被辣椒封锁', 0, 'Lid', 10),
+(7, 'Rag', '抹布', '保护炮塔不被麻辣封锁', 0, 'Rag', 10),
+(8, 'Temptation', '诱饵', '把路上的敌人引回去', 0, 'Temptation', 10),
+(9, 'Shield', '护盾', '挡住敌人吃掉的生命', 0, 'Shield', 15);
 
--- TutoriailType: Level (map), Scene (battle), Strengthen (LevelId 0). TagId names BuildPlatform<TagId>.
+-- TutoriailType: Level (map, by the last level), Scene (battle), Strengthen (LevelId 0). TagId names BuildPlatform<TagId>.
+-- At most one step of a list uses the CompleteWait clock (it runs once a list). Main.LevelTutorials: 6 Pingdiguo, 7 MaterialCultivate, 9 RipeningAgent.
 CREATE TABLE TutorialInfo (TutorialId INTEGER PRIMARY KEY NOT NULL, LevelId INTEGER NOT NULL, Operation TEXT, TagId INTEGER NOT NULL, TutoriailType TEXT, TurretId INTEGER NOT NULL);
 INSERT INTO TutorialInfo VALUES
 (1, 2, 'CreateTower', 2, 'Scene', 1),
 (2, 2, 'UpgradeTower', 2, 'Scene', 1),
 (3, 3, 'ToLevel', 0, 'Level', 0),
 (4, 3, 'ExtraTask', 0, 'Level', 0),
-(5, 0, 'Strengthen', 0, 'Strengthen', 1);
+(5, 0, 'Strengthen', 0, 'Strengthen', 1),
+(6, 2, 'RescindTower', 2, 'Scene', 1),
+(7, 4, 'Cook', 0, 'Level', 0),
+(8, 4, 'Cooking', 0, 'Level', 0),
+(9, 5, 'Backpack', 0, 'Level', 0),
+(10, 6, 'FoodBrowsing', 0, 'Level', 0),
+(11, 6, 'SeedRevelation', 1, 'Scene', 1),
+(12, 6, 'TowerSeniorSkill', 1, 'Scene', 1),
+(13, 6, 'TutorialPan', 1, 'Scene', 1),
+(14, 7, 'CreateSeed', 7, 'Scene', 0),
+(15, 7, 'SeedMaintain', 7, 'Scene', 0),
+(16, 8, 'ExtraTaskSchedule', 1, 'Scene', 0),
+(17, 9, 'CreateSeed', 7, 'Scene', 0),
+(18, 9, 'Fertilizer', 7, 'Scene', 0);
 
 -- ShopItemName is a PlayerPrefs key; for props it is the AbilityInfoId.
 CREATE TABLE ShopItem (ShopItemId INTEGER PRIMARY KEY NOT NULL, ShopItemName TEXT);
@@ -176,6 +219,7 @@ INSERT INTO ShopItem VALUES
 (1, 'RMB'), (2, 'Diamond'), (3, 'Gold'), (4, 'Life'),
 (11, '1'), (12, '2'), (13, '3'), (14, '4'), (15, '5');
 
+-- 6, 13 and 14: the first-recharge offers of 3, 4 and 5 (paid with their codes).
 CREATE TABLE ShopItemExchange (ShopItemExchangeId INTEGER PRIMARY KEY NOT NULL, FromShopItemId INTEGER NOT NULL, ToShopItemId INTEGER NOT NULL, FromNum INTEGER NOT NULL, IOSFromNum INTEGER NOT NULL, ToNum INTEGER NOT NULL, IAPname TEXT, AndroidNumber TEXT, PayCode TEXT, CDMAIAP TEXT);
 INSERT INTO ShopItemExchange VALUES
 (1, 2, 3, 10, 10, 500, '', '', '', ''),
@@ -189,7 +233,9 @@ INSERT INTO ShopItemExchange VALUES
 (9, 2, 12, 10, 10, 1, '', '', '', ''),
 (10, 2, 13, 15, 15, 1, '', '', '', ''),
 (11, 2, 14, 20, 20, 1, '', '', '', ''),
-(12, 2, 15, 5, 5, 1, '', '', '', '');
+(12, 2, 15, 5, 5, 1, '', '', '', ''),
+(13, 1, 2, 10, 12, 240, 'diamond120first', '', '', ''),
+(14, 1, 2, 20, 25, 600, 'diamond300first', '', '', '');
 
 -- LotteryInterfaceType: 2 Gameing (ids 1-8), 1 WorldMap (ids 9-16); probabilities add up to 100 per wheel.
 CREATE TABLE LotteryInfo (LotteryInfoID INTEGER PRIMARY KEY NOT NULL, LotteryType TEXT, TargerId INTEGER NOT NULL, Quantity INTEGER NOT NULL, LotteryProbability INTEGER NOT NULL, LotteryDescription TEXT, LotteryInterfaceType INTEGER NOT NULL);

@@ -204,10 +204,12 @@ public class UICamera : MonoBehaviour
 		Send(go, "OnPress", false);
 	}
 
-	// A hidden object cannot be touched.
+	// A hidden object, or one whose collider is off, cannot be touched.
 	static bool Touch(GameObject go)
 	{
 		if (!go.activeInHierarchy) { Debug.LogError("UICamera: " + go.name + " is not active"); return false; }
+		Collider collider = go.GetComponent<Collider>();
+		if (collider != null && !collider.enabled) return false;
 		hoveredObject = go;
 		return true;
 	}

@@ -15,7 +15,7 @@ namespace UnityEngine
 		// Pay(callback object, callback method, ...): the answer goes back as UnitySendMessage does.
 		public void CallStatic(string methodName, params object[] args)
 		{
-			string[] pay = (string[])args[0];
+			string[] pay = (string[])args;
 			GameObject.Find(pay[0]).SendMessage(pay[1], Billing.answer);
 		}
 	}

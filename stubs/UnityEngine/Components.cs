@@ -63,7 +63,19 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled { get; set; } = true;
-		public Material material { get; set; }
+		// As in Unity, reading material gives this renderer its own copy of a shared one (Instantiate shares it).
+		Material mMaterial;
+		[System.NonSerialized] bool mOwnMaterial;
+		public Material material
+		{
+			get
+			{
+				if (!mOwnMaterial && mMaterial != null) mMaterial = new Material { mainTexture = mMaterial.mainTexture };
+				mOwnMaterial = true;
+				return mMaterial;
+			}
+			set { mMaterial = value; mOwnMaterial = false; }
+		}
 		public int sortingOrder { get; set; }
 	}
 

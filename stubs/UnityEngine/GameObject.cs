@@ -51,6 +51,8 @@ namespace UnityEngine
 				if (m == null) continue;
 				if (!m.awoken) { if (on) m.Wake(); }
 				else if (m.enabled && !onlyNew) Call(m, on ? "OnEnable" : "OnDisable");
+				// Deactivating an object stops its coroutines at once, as in Unity.
+				if (!on) foreach (Coroutine co in Engine.routines) if (co.owner == m) co.done = true;
 			}
 			foreach (Transform child in mTransform.children.ToArray()) if (child.gameObject.mActive) child.gameObject.Activate(on, onlyNew);
 		}

@@ -60,16 +60,36 @@ namespace UnityEngine
 			upFrame = downFrame + 1;
 		}
 
-		// The pressed object's enabled collider, until the release frame is over, if its layer is in the mask.
+		// The pressed object's enabled collider, until the release frame is over, if its layer is in the mask; else, as the
+		// ray through the touch goes on, the nearest enabled collider in the mask whose box lies under the touch.
 		internal static bool Hit(int layerMask, out RaycastHit hit)
 		{
 			hit = new RaycastHit();
 			Sync();
-			if (pressed == null || Time.frameCount > upFrame || !pressed.activeInHierarchy || (layerMask & 1 << pressed.layer) == 0) return false;
+			if (pressed == null || Time.frameCount > upFrame || !pressed.activeInHierarchy) return false;
+			if ((layerMask & 1 << pressed.layer) == 0) return Under(layerMask, out hit);
 			Collider c = pressed.GetComponent<Collider>();
 			if (c == null || !c.enabled) return false;
 			hit = new RaycastHit { collider = c, point = pressed.transform.position };
 			return true;
+		}
+
+		static bool Under(int layerMask, out RaycastHit hit)
+		{
+			hit = new RaycastHit();
+			Transform cam = Camera.main.transform;
+			Quaternion back = Quaternion.Inverse(cam.rotation);
+			Vector3 touch = back * (pressed.transform.position - cam.position);
+			float depth = float.PositiveInfinity;
+			foreach (Collider c in Object.FindObjectsOfType<Collider>())
+			{
+				if (!c.enabled || (layerMask & 1 << c.gameObject.layer) == 0) continue;
+				Vector3 at = back * (c.transform.position - cam.position), half = back * (c.transform.lossyScale * 0.5f);
+				if (Math.Abs(touch.x - at.x) > Math.Abs(half.x) || Math.Abs(touch.y - at.y) > Math.Abs(half.y) || at.z >= depth) continue;
+				depth = at.z;
+				hit = new RaycastHit { collider = c, point = cam.position + cam.rotation * new Vector3(touch.x, touch.y, at.z) };
+			}
+			return hit.collider != null;
 		}
 
 		sealed class TapRelease : MonoBehaviour
