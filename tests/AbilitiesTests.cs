@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // The Abilities issue's jobs, played through the host in the battle scene "map1-1".
 public class AbilitiesTests
@@ -17,17 +17,12 @@ public class AbilitiesTests
     // its countdown (the bar shows from the second level on).
     static void Battle(int level, int diamonds = 0, int lastLevel = 3, params int[] skills)
     {
-        Printed(() => { Engine.Scenes["none"] = () => { }; Application.LoadLevel("none"); });
-        Sandbox.NewPersistentFolder();
-        Engine.Reset();
-        Printed(() => Host.Run(new StringReader("")));
-        Global.Player.SetPlayerLastLevel(lastLevel);
-        Global.Player.SetDiamond(diamonds);
-        foreach (int id in skills) Global.Player.SetPlayerData(PlayerDataType.Skill, id, 2);
-        Global.CurrentLevelId = level;
-        Global.IsDemo = false;
-        Global.loadLevelAudioClipName = "battle1";
-        Printed(() => Application.LoadLevel("map1-1"));
+        Play.Battle(level, () =>
+        {
+            Global.Player.SetPlayerLastLevel(lastLevel);
+            Global.Player.SetDiamond(diamonds);
+            foreach (int id in skills) Global.Player.SetPlayerData(PlayerDataType.Skill, id, 2);
+        });
         Type("wait 3");
     }
 
@@ -38,22 +33,6 @@ public class AbilitiesTests
         Type("wait 6");
     }
 
-    static string Type(params string[] commands)
-    {
-        return Printed(() => { foreach (string c in commands) Host.Command(c); });
-    }
-
-    static string Printed(Action action)
-    {
-        StringWriter output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        try { action(); }
-        finally { Console.SetOut(console); }
-        return output.ToString().Replace("\r", "");
-    }
-
-    static string Shown(string path) { return Type("show " + path); }
     static string Button(int id) { return Panel + "AbilityButtons/ButtonAbility" + id; }
     static string Use(int id) { return Type("click " + Button(id)); }
     static int Count(int id) { return Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Skill, id); }

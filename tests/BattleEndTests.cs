@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // The Battle end issue's jobs, played through the host: the pause menu and the lives, the level tasks, the lose and
 // win screens, the free lottery and the gift pack.
@@ -16,47 +17,15 @@ public class BattleEndTests
     // battle up to its first creep.
     static void Begin(int level, Action save = null)
     {
-        Printed(() => { Engine.Scenes["none"] = () => { }; Application.LoadLevel("none"); });
-        Sandbox.NewPersistentFolder();
-        Engine.Reset();
-        Printed(() => Host.Run(new StringReader("")));
-        Global.Player.SetPlayerLastLevel(Math.Min(level, 3));
-        Global.ContinuousFailedNumber = 0;
-        if (save != null) save();
-        Global.CurrentLevelId = level;
-        Global.IsDemo = false;
-        Global.loadLevelAudioClipName = "battle1";
-        Printed(() => Application.LoadLevel("map1-1"));
+        Battle(level, () =>
+        {
+            Global.Player.SetPlayerLastLevel(Math.Min(level, 3));
+            Global.ContinuousFailedNumber = 0;
+            if (save != null) save();
+        });
         Type("wait 6");
     }
 
-    static string Type(params string[] commands)
-    {
-        return Printed(() => { foreach (string c in commands) Host.Command(c); });
-    }
-
-    static string Printed(Action action)
-    {
-        StringWriter output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        try { action(); }
-        finally { Console.SetOut(console); }
-        return output.ToString().Replace("\r", "");
-    }
-
-    static string Shown(string path) { return Type("show " + path); }
-
-    static void InOrder(string output, params string[] lines)
-    {
-        int at = 0;
-        foreach (string line in lines)
-        {
-            at = ("\n" + output).IndexOf("\n" + line + "\n", at, StringComparison.Ordinal);
-            Assert.True(at >= 0, "missing in order: " + line + "\n" + output);
-            at += line.Length + 1;
-        }
-    }
 
     static int Lives() { return Global.Player.GetLifeInfo().lifeCount; }
     static int Material(int id) { return Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Material, id); }
@@ -82,7 +51,7 @@ public class BattleEndTests
         {
             for (int i = 0; i < seconds && outcome == null; i++)
             {
-                foreach (UnitCreep creep in GameControl.GetAllCreep()) creep.ApplyDamage(10000);
+                KillAll();
                 Type("wait 1");
             }
         }

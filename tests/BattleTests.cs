@@ -1,25 +1,12 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // The Battle start issue's jobs, played through the host in the "map1-1" scene.
 public class BattleTests
 {
     const string Panel = "NGUI/Camera/Panel/";
-
-    // A new save and the program up to the main menu, then the battle scene for the level (as Start play opens it).
-    static string Battle(int level, bool demo = false)
-    {
-        Printed(() => { Engine.Scenes["none"] = () => { }; Application.LoadLevel("none"); });
-        Sandbox.NewPersistentFolder();
-        Engine.Reset();
-        Printed(() => Host.Run(new StringReader("")));
-        Global.CurrentLevelId = level;
-        Global.IsDemo = demo;
-        Global.loadLevelAudioClipName = "battle1";
-        return Printed(() => Application.LoadLevel("map1-1"));
-    }
 
     // The level through its countdown and the 3 s before the first wave, up to its first creep.
     static void Begin(int level)
@@ -29,24 +16,7 @@ public class BattleTests
         Assert.Equal(1, SpawnManager.GetCurrentWaveID());
     }
 
-    static string Type(params string[] commands)
-    {
-        return Printed(() => { foreach (string c in commands) Host.Command(c); });
-    }
-
-    static string Printed(Action action)
-    {
-        StringWriter output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        try { action(); }
-        finally { Console.SetOut(console); }
-        return output.ToString().Replace("\r", "");
-    }
-
-    static string Shown(string path) { return Type("show " + path); }
     static int Life() { return GameControl.GetPlayerLife(); }
-    static int Energy() { return ResourceManager.GetResourceList()[0].value; }
 
     // The ids of the towers the level offers.
     static int[] Enabled()
@@ -54,11 +24,6 @@ public class BattleTests
         int[] ids = BuildManager.buildManager.towerAvaiList.FindAll(t => t.enabledInLvl).ConvertAll(t => t.ID).ToArray();
         Array.Sort(ids);
         return ids;
-    }
-
-    static void KillAll()
-    {
-        foreach (UnitCreep creep in GameControl.GetAllCreep()) creep.ApplyDamage(10000);
     }
 
     [Fact]

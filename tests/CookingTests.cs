@@ -1,7 +1,7 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // The Cooking issue's jobs, played through the host on the world map (Start on the main menu opens it).
 public class CookingTests
@@ -30,39 +30,6 @@ public class CookingTests
     static int Has(PlayerDataType type, int key) { return Global.Player.GetPlayerDataQuantityByKey(type, key); }
     static void Gold(int n) { Global.Player.SetPlayerGold(n - Global.Player.GetPlayerGold()); }
     static void Growth(int n) { Global.Player.SetPlayerGrowthValue(n - Global.Player.GetPlayerGrowthValue()); }
-
-    static string Run(params string[] commands)
-    {
-        Engine.Reset();
-        string all = "click NGUI/MainPanel/StartButton\nwait 1\n" + string.Join("\n", commands);
-        return Printed(() => Host.Run(new StringReader(all)));
-    }
-
-    static string Type(params string[] commands)
-    {
-        return Printed(() => { foreach (string c in commands) Host.Command(c); });
-    }
-
-    static string Printed(Action action)
-    {
-        StringWriter output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        try { action(); }
-        finally { Console.SetOut(console); }
-        return output.ToString().Replace("\r", "");
-    }
-
-    static void InOrder(string output, params string[] lines)
-    {
-        int at = 0;
-        foreach (string line in lines)
-        {
-            at = ("\n" + output).IndexOf("\n" + line + "\n", at, StringComparison.Ordinal);
-            Assert.True(at >= 0, "missing in order: " + line + "\n" + output);
-            at += line.Length + 1;
-        }
-    }
 
     static GameObject Find(string path) { return GameObject.Find(path); }
 

@@ -1,7 +1,6 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // The Seeds issue's jobs, played through the host in the battle scene.
 public class SeedsTests
@@ -16,35 +15,11 @@ public class SeedsTests
     // through cost no more than the many lives given, so that the level lasts.
     static void Battle(int level)
     {
-        Printed(() => { Engine.Scenes["none"] = () => { }; Application.LoadLevel("none"); });
-        Sandbox.NewPersistentFolder();
-        Engine.Reset();
-        Printed(() => Host.Run(new StringReader("")));
-        Global.CurrentLevelId = level;
-        Global.IsDemo = false;
-        Global.loadLevelAudioClipName = "battle1";
-        Printed(() => Application.LoadLevel("map1-1"));
+        Play.Battle(level);
         GameControl.gameControl.playerLife = 1000;
         Type("wait 3");
     }
 
-    static string Type(params string[] commands)
-    {
-        return Printed(() => { foreach (string c in commands) Host.Command(c); });
-    }
-
-    static string Printed(Action action)
-    {
-        StringWriter output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        try { action(); }
-        finally { Console.SetOut(console); }
-        return output.ToString().Replace("\r", "");
-    }
-
-    static string Shown(string path) { return Type("show " + path); }
-    static int Energy() { return ResourceManager.GetResourceList()[0].value; }
     static UnitSeed Seed(string name) { return GameObject.Find(name).GetComponent<UnitSeed>(); }
     static string Stage(UnitSeed seed) { return seed.SeedSprite.renderer.material.mainTexture == null ? "" : seed.SeedSprite.renderer.material.mainTexture.name; }
 

@@ -2,11 +2,12 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // The Start issue's jobs, played through the host as a player types them.
 public class StartTests
 {
-    // The program from a clean engine (in the current save folder) over the commands; returns what it printed.
+    // The program from a clean engine (in the current save folder) over the commands, without the Start click of Play.Run; returns what it printed.
     static string Run(params string[] commands)
     {
         Engine.Reset();
@@ -19,34 +20,6 @@ public class StartTests
         Environment.SetEnvironmentVariable("UNITY_PLATFORM", "Android");
         try { return Run(commands); }
         finally { Environment.SetEnvironmentVariable("UNITY_PLATFORM", null); }
-    }
-
-    // More commands in the running program.
-    static string Type(params string[] commands)
-    {
-        return Printed(() => { foreach (string c in commands) Host.Command(c); });
-    }
-
-    static string Printed(Action action)
-    {
-        StringWriter output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        try { action(); }
-        finally { Console.SetOut(console); }
-        return output.ToString().Replace("\r", "");
-    }
-
-    // The lines are among the printed lines, in this order.
-    static void InOrder(string output, params string[] lines)
-    {
-        int at = 0;
-        foreach (string line in lines)
-        {
-            at = ("\n" + output).IndexOf("\n" + line + "\n", at, StringComparison.Ordinal);
-            Assert.True(at >= 0, "missing in order: " + line + "\n" + output);
-            at += line.Length + 1;
-        }
     }
 
     [Fact]

@@ -1,26 +1,12 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // The Towers issue's jobs, played through the host in the "map1-1" scene.
 public class TowersTests
 {
     const string Panel = "NGUI/Camera/Panel/", Platforms = "Scene/SceneItems/BuildPlatforms/";
-
-    // A new save (changed by save), the program up to the main menu, then the battle scene for the level.
-    static void Battle(int level, Action save = null)
-    {
-        Printed(() => { Engine.Scenes["none"] = () => { }; Application.LoadLevel("none"); });
-        Sandbox.NewPersistentFolder();
-        Engine.Reset();
-        Printed(() => Host.Run(new StringReader("")));
-        if (save != null) save();
-        Global.CurrentLevelId = level;
-        Global.IsDemo = false;
-        Global.loadLevelAudioClipName = "battle1";
-        Printed(() => Application.LoadLevel("map1-1"));
-    }
 
     // Through the countdown up to the first creep.
     static void Begin(int level, Action save = null)
@@ -29,23 +15,6 @@ public class TowersTests
         Type("wait 6");
     }
 
-    static string Type(params string[] commands)
-    {
-        return Printed(() => { foreach (string c in commands) Host.Command(c); });
-    }
-
-    static string Printed(Action action)
-    {
-        StringWriter output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        try { action(); }
-        finally { Console.SetOut(console); }
-        return output.ToString().Replace("\r", "");
-    }
-
-    static string Shown(string path) { return Type("show " + path); }
-    static int Energy() { return ResourceManager.GetResourceList()[0].value; }
     static UINGUI UI() { return UINGUI.instance; }
     static Transform Platform(int id) { return GameObject.Find(Platforms + "BuildPlatform" + id).transform; }
 

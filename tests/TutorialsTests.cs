@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // The Tutorials issue's jobs, played through the host: the battle steps in "map1-1", the map steps on "LevelSelection".
 public class TutorialsTests
@@ -11,35 +12,10 @@ public class TutorialsTests
     // A new save past lastLevel (changed by save), the program up to the main menu, then the level's battle with many lives.
     static void Battle(int level, int lastLevel = 1, Action save = null)
     {
-        Printed(() => { Engine.Scenes["none"] = () => { }; Application.LoadLevel("none"); });
-        Sandbox.NewPersistentFolder();
-        Engine.Reset();
-        Printed(() => Host.Run(new StringReader("")));
-        Global.Player.SetPlayerLastLevel(lastLevel);
-        if (save != null) save();
-        Global.CurrentLevelId = level;
-        Global.IsDemo = false;
-        Global.loadLevelAudioClipName = "battle1";
-        Printed(() => Application.LoadLevel("map1-1"));
+        Play.Battle(level, () => { Global.Player.SetPlayerLastLevel(lastLevel); if (save != null) save(); });
         GameControl.gameControl.playerLife = 1000;
     }
 
-    static string Type(params string[] commands)
-    {
-        return Printed(() => { foreach (string c in commands) Host.Command(c); });
-    }
-
-    static string Printed(Action action)
-    {
-        StringWriter output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        try { action(); }
-        finally { Console.SetOut(console); }
-        return output.ToString().Replace("\r", "");
-    }
-
-    static string Shown(string path) { return Type("show " + path); }
     static int Progress(TutorialType type) { return Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Tutorial, (int)type); }
 
     static string Hints() { return Shown(Steps + "Camera"); }
@@ -158,8 +134,7 @@ public class TutorialsTests
         if (save != null) save();
         Global.BackMapFromTDsceneByWin = Global.IsNextButDown = Global.IsDemo = false;
         Global.LastCameraPos = Vector3.zero;
-        Engine.Reset();
-        return Printed(() => Host.Run(new StringReader("click NGUI/MainPanel/StartButton\nwait 1\n" + string.Join("\n", commands))));
+        return Run(commands);
     }
 
     [Fact]

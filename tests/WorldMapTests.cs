@@ -1,7 +1,7 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 // The World map issue's jobs, played through the host: the player opens the map with Start on the main menu.
 public class WorldMapTests
@@ -14,40 +14,6 @@ public class WorldMapTests
         Global.BackMapFromTDsceneByWin = Global.IsNextButDown = Global.IsDemo = false;
         Global.LastCameraPos = Vector3.zero;
         Global.CurrentLevelId = 0;
-    }
-
-    // The program from a clean engine: Start on the main menu goes through "loading" to the map, then the commands.
-    static string Run(params string[] commands)
-    {
-        Engine.Reset();
-        string all = "click NGUI/MainPanel/StartButton\nwait 1\n" + string.Join("\n", commands);
-        return Printed(() => Host.Run(new StringReader(all)));
-    }
-
-    static string Type(params string[] commands)
-    {
-        return Printed(() => { foreach (string c in commands) Host.Command(c); });
-    }
-
-    static string Printed(Action action)
-    {
-        StringWriter output = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(output);
-        try { action(); }
-        finally { Console.SetOut(console); }
-        return output.ToString().Replace("\r", "");
-    }
-
-    static void InOrder(string output, params string[] lines)
-    {
-        int at = 0;
-        foreach (string line in lines)
-        {
-            at = ("\n" + output).IndexOf("\n" + line + "\n", at, StringComparison.Ordinal);
-            Assert.True(at >= 0, "missing in order: " + line + "\n" + output);
-            at += line.Length + 1;
-        }
     }
 
     static Transform Find(string path) { return GameObject.Find(path).transform; }
