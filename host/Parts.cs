@@ -55,4 +55,15 @@ public static class Parts
     {
         return new List<string>(names).ConvertAll(n => new AudioClip { name = n });
     }
+
+    // The music manager and its clips, the background music source, and the scene's UI sounds.
+    public static void Audio(params string[] sounds)
+    {
+        CAudioManager manager = Add<CAudioManager>(null, "CAudioManager");
+        manager.tdSceneAudioClips = Clips("主背景WS", "battle1", "battle2");
+        Add<BackgroundAudio>(null, "BackgroundAudio").gameObject.AddComponent<AudioSource>().clip = manager.tdSceneAudioClips[0];
+        SoundList list = Add<SoundList>(null, "SoundList");
+        list.gameObject.AddComponent<AudioSource>();
+        list.AudioClips = Clips(sounds);
+    }
 }

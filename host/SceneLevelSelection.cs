@@ -10,7 +10,7 @@ public static class SceneLevelSelection
 
     public static void Build()
     {
-        Audio();
+        Parts.Audio("执行操作", "关闭返回", "界面弹出", "抽奖转盘旋转声", "获得奖励"); // a copy of the music manager brings the menu music back
         Camera camera = Parts.Add<Camera>(null, "Main Camera");
         camera.gameObject.tag = "MainCamera";
         camera.orthographicSize = 5.65f;
@@ -43,17 +43,6 @@ public static class SceneLevelSelection
             if (level > 1) Cloud(clouds, level);
         }
         Tutorials.Map(ui);
-    }
-
-    // The music manager with its clips (a copy, which brings the menu music back), and the map's UI sounds.
-    static void Audio()
-    {
-        CAudioManager manager = Parts.Add<CAudioManager>(null, "CAudioManager");
-        manager.tdSceneAudioClips = Parts.Clips("主背景WS", "battle1", "battle2");
-        Parts.Add<BackgroundAudio>(null, "BackgroundAudio").gameObject.AddComponent<AudioSource>().clip = manager.tdSceneAudioClips[0];
-        SoundList sounds = Parts.Add<SoundList>(null, "SoundList");
-        sounds.gameObject.AddComponent<AudioSource>();
-        sounds.AudioClips = Parts.Clips("执行操作", "关闭返回", "界面弹出", "抽奖转盘旋转声", "获得奖励");
     }
 
     // levelbtn_N: tapped through its collider; its lock and "current" marks.

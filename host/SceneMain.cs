@@ -5,7 +5,7 @@ public static class SceneMain
 {
     public static void Build()
     {
-        Audio();
+        Parts.Audio("执行操作", "关闭返回", "界面弹出");
         Transform ui = Parts.Node(null, "NGUI").transform;
         ui.gameObject.AddComponent<UIRoot>();
         ui.gameObject.AddComponent<UIRootExtend>();
@@ -23,17 +23,6 @@ public static class SceneMain
         Parts.Button(main.About.transform, "CloseButton", new EventDelegate(main.HideAbout));
 
         Parts.Label(Parts.Add<MessagePanel>(ui, "MessagePanel").transform, "Text", "Press back again to quit");
-    }
-
-    // The music manager and its clips, the background music source and the scene's UI sounds.
-    static void Audio()
-    {
-        CAudioManager manager = Parts.Add<CAudioManager>(null, "CAudioManager");
-        manager.tdSceneAudioClips = Parts.Clips("主背景WS", "battle1", "battle2");
-        Parts.Add<BackgroundAudio>(null, "BackgroundAudio").gameObject.AddComponent<AudioSource>().clip = manager.tdSceneAudioClips[0];
-        SoundList sounds = Parts.Add<SoundList>(null, "SoundList");
-        sounds.gameObject.AddComponent<AudioSource>();
-        sounds.AudioClips = Parts.Clips("执行操作", "关闭返回", "界面弹出");
     }
 
     static SettingPanel Setting(Transform ui)
