@@ -14,6 +14,8 @@ public static class BattleEnd
         foreach (MaterialInfo m in Global.DB.GetMaterialInfoAll()) atlas.spriteList.Add(new UISpriteData { name = m.ImgName });
         Transform seed = Parts.Prefab("Prefabs/UI/SeedItem").transform;
         seed.gameObject.AddComponent<UIDragScrollView>();
+        seed.gameObject.AddComponent<BoxCollider>();
+        seed.gameObject.AddComponent<ItemClickTip>();
         Icon(seed, "RewardIco");
         Parts.Label(seed, "Count", "");
         Parts.Label(seed, "Name", "");
@@ -56,7 +58,7 @@ public static class BattleEnd
         return icon;
     }
 
-    // Hidden slots for a level's rewards: icon, name and count.
+    // Hidden slots for a level's rewards: icon, name and count; held, each shows its name.
     static GameObject Rewards(Transform parent, string count)
     {
         GameObject rewards = Parts.Node(parent, "RewardPanel");
@@ -64,6 +66,7 @@ public static class BattleEnd
         {
             Transform slot = Parts.Button(rewards.transform, "Reward" + i, null).transform;
             slot.gameObject.SetActive(false);
+            slot.gameObject.AddComponent<ItemClickTip>();
             Icon(slot, "RewardIco");
             Parts.Label(slot, "Name", "");
             Parts.Label(slot, count, "");

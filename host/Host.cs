@@ -60,15 +60,32 @@ public static class Host
         string word = space < 0 ? line : line.Substring(0, space), rest = space < 0 ? "" : line.Substring(space + 1).Trim();
         if (word == "wait") { Frames(Number(rest)); return; }
         if (word == "key" && rest == "escape") { Input.PressKey(KeyCode.Escape); return; }
+        if (word == "shake") { Shake(); return; }
+        if (word == "background") { Engine.Pause(true); Engine.Pause(false); return; }
+        if (word == "release") { GameObject up = held; held = null; if (up != null) InFrame(() => UICamera.Release(up)); return; }
         string[] drag = rest.Split(' ');
         if (word == "drag" && drag.Length >= 3) rest = string.Join(" ", drag, 0, drag.Length - 2);
-        else if (word != "click" && word != "tap" && word != "show") { Console.WriteLine("unknown command: " + line); return; }
+        else if (word != "click" && word != "tap" && word != "show" && word != "press" && word != "hear") { Console.WriteLine("unknown command: " + line); return; }
         GameObject go = GameObject.Find(rest);
         if (go == null) Console.WriteLine("no active object " + rest);
         else if (word == "show") Show(go.transform);
+        else if (word == "hear") Hear(go.transform);
         else if (word == "click") InFrame(() => UICamera.Click(go));
+        else if (word == "press") InFrame(() => { if (UICamera.Press(go)) held = go; });
         else if (word == "tap") InFrame(() => Input.Tap(go));
         else InFrame(() => UICamera.Drag(go, new Vector2(Number(drag[drag.Length - 2]), Number(drag[drag.Length - 1]))));
+    }
+
+    // The UI object a finger holds down, until release.
+    static GameObject held;
+
+    // A jolt of the phone: the accelerometer reads 2 g more along y for one frame.
+    static void Shake()
+    {
+        Vector3 rest = Input.acceleration;
+        Input.SetAcceleration(rest + new Vector3(0, 2, 0));
+        Safely(() => Engine.Step(Frame));
+        Input.SetAcceleration(rest);
     }
 
     // Unity handles touches inside a frame, so what they start (a scene load, a Destroy) waits for its end.
@@ -99,5 +116,14 @@ public static class Host
         SpriteRenderer r = t.GetComponent<SpriteRenderer>();
         if (r != null && r.enabled && r.sprite != null) Console.WriteLine(r.sprite.name);
         foreach (Transform child in t) Show(child);
+    }
+
+    // The sound device's part: the clip and volume of each enabled, playing audio source on active objects.
+    static void Hear(Transform t)
+    {
+        if (!t.gameObject.activeSelf) return;
+        foreach (AudioSource a in t.gameObject.GetComponents<AudioSource>())
+            if (a.enabled && a.isPlaying && a.clip != null) Console.WriteLine(a.clip.name + " " + a.volume.ToString("0.00", CultureInfo.InvariantCulture));
+        foreach (Transform child in t) Hear(child);
     }
 }

@@ -133,6 +133,8 @@ public static class SceneLevelSelection
         for (int i = 0; i < 3; i++)
         {
             Transform slot = Parts.Node(info.UIRewardPanel.transform, "Reward" + i, false).transform;
+            slot.gameObject.AddComponent<BoxCollider>();
+            slot.gameObject.AddComponent<ItemClickTip>();
             Parts.Sprite(slot, "RewardIco", "").atlas = atlas;
             Parts.Label(slot, "RewardCount", "");
             Parts.Label(slot, "Name", "");

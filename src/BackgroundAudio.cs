@@ -17,7 +17,8 @@ public class BackgroundAudio : MonoBehaviour {
 
 			if (CAudioManager.instance.isBgVolumeMute == false)
 			{
-				// Fades up from 0 over 3 s; onstart begins playback.
+				// Fades up from 0 to the saved volume over 3 s; onstart begins playback.
+				audio.volume = CAudioManager.instance.GetCurrentBgVolume();
 				iTween.AudioFrom(this.gameObject, iTween.Hash("audiosource", this.gameObject.audio, 				
 					"volume", 0f, 
 					"time", 3f,

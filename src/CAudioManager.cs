@@ -100,8 +100,9 @@ public class CAudioManager : MonoBehaviour {
 		}
 		else
 		{
-			// Runs on this duplicate before it is destroyed, using its own clip list and volume
-			// field.
+			// Runs on this duplicate before it is destroyed, using its own clip list and the
+			// instance's volume.
+			currentBgVolume = instance.currentBgVolume;
 			BgAudioToVolume("主背景WS");         
 			Destroy (gameObject);         
 		}

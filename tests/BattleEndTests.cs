@@ -157,6 +157,7 @@ public class BattleEndTests
         Assert.True(GameControl.IsPause());
         InOrder(Shown(Panel + "TaskTip"), "3", "1-lv3-01", "0/1", "no", "把1个大炮升到最高级", "Catapult", "0 <= 3", "yes", "投石车不超过3个",
             "sc-11", "鸡肉", "×2", "sc-16", "辣椒", "×1");
+        Assert.Equal("辣椒\nsc-16\n", Type("press " + Panel + "TaskTip/RewardPanel/Reward2", "show NGUI/TipPanel", "release", "show NGUI/TipPanel"));
         Type("click " + Panel + "TaskTip/CloseButton", "wait 0.5");
         Assert.False(GameControl.IsPause());
 
@@ -288,6 +289,7 @@ public class BattleEndTests
 
         Type("wait 3.5");
         InOrder(Shown(Win), "0/1", "no", "×0", "×0", harvest.ImgName, "×1", harvest.MaterialName);
+        Assert.Equal(harvest.MaterialName + "\n" + harvest.ImgName + "\n", Type("press " + Win + "/WindowTop/Seeds/SeedGrid/SeedItem(Clone)", "show NGUI/TipPanel", "release"));
         Assert.Equal(chicken, Material(11));
         Assert.Equal(harvested + 1, Material(harvest.MaterialId));
         Type("wait 1.5");

@@ -215,6 +215,16 @@ public class BattleTests
     }
 
     [Fact]
+    public void GoingToTheBackgroundAndBackOpensThePauseMenu()
+    {
+        Begin(1);
+        Type("background", "wait 0.5");
+        Assert.True(GameControl.IsPause());
+        Assert.Equal(Vector3.zero, GameObject.Find(Panel + "PauseMenu").transform.localPosition);
+        Assert.Equal("no active object " + Panel + "ScHUD/Center\n", Shown(Panel + "ScHUD/Center"));
+    }
+
+    [Fact]
     public void ABossThatGetsThroughCostsFiveLives()
     {
         Begin(3);

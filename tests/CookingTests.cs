@@ -79,12 +79,7 @@ public class CookingTests
         NewPlayer(3);
         Give(PlayerDataType.Material, 2, 1);
         Run(CookFromCookbook(3));
-        try
-        {
-            Input.SetAcceleration(new Vector3(0, 2, 0));
-            Type("wait 0.2");
-        }
-        finally { Input.SetAcceleration(Vector3.zero); }
+        Type("shake", "wait 0.2");
         Assert.Equal(1, Has(PlayerDataType.Food, 5));
         Assert.Equal(270, Global.Player.GetPlayerGold());
     }

@@ -46,13 +46,12 @@ public class StartTests
     }
 
     [Fact]
-    public void TheMenuMusicPlaysAndSavedMutesAreKept()
+    public void TheMenuMusicFadesUpToTheSavedVolumeAndSavedMutesAreKept()
     {
         Sandbox.NewPersistentFolder();
+        Global.Player.SetVolumeMusic(0.5f);
         Run("wait 3.5");
-        Assert.True(BackgroundAudio.instance.audio.isPlaying);
-        Assert.Equal("主背景WS", BackgroundAudio.instance.audio.clip.name);
-        Assert.Equal(1f, BackgroundAudio.instance.audio.volume, 2);
+        Assert.Equal("主背景WS 0.50\n", Type("hear BackgroundAudio"));
 
         Global.Player.SetVolumeMusicMute(true);
         Global.Player.SetVolumeEffectsMute(true);
@@ -145,7 +144,7 @@ public class StartTests
     }
 
     [Fact]
-    public void MessageBoxesAnswerWithTheButtonPressedAndTipsShowWhileAnItemIsHeld()
+    public void MessageBoxesAnswerWithTheButtonPressed()
     {
         Sandbox.NewPersistentFolder();
         Run();
@@ -154,9 +153,6 @@ public class StartTests
             SceneMain.Build();
             Transform ui = GameObject.Find("NGUI").transform;
             Popups.Build(ui);
-            GameObject item = Parts.Add<ItemClickTip>(ui, "Reward").gameObject;
-            Parts.Label(item.transform, "Name", "番茄");
-            Parts.Sprite(item.transform, "RewardIco", "tomato");
         };
         Printed(() => Application.LoadLevel("popups"));
         int answer = -1;
@@ -175,12 +171,6 @@ public class StartTests
 
         MessageTip.Tip.Show("Hello", MessageTip.Tip.DefaultTextColor, MessageTip.Tip.DefaultBgColor);
         InOrder(Type("wait 0.5", "show NGUI/MessageTip", "wait 3", "show NGUI/MessageTip"), "Hello", "no active object NGUI/MessageTip");
-
-        GameObject reward = GameObject.Find("NGUI/Reward");
-        reward.SendMessage("OnPress", true);
-        Assert.Equal("番茄\ntomato\n", Type("show NGUI/TipPanel"));
-        reward.SendMessage("OnPress", false);
-        Assert.Equal("", Type("show NGUI/TipPanel"));
     }
 
     [Fact]
@@ -197,10 +187,12 @@ public class StartTests
     public void SettingsStillWorkAfterComingBackToTheMainMenu()
     {
         Sandbox.NewPersistentFolder();
+        Global.Player.SetVolumeMusic(0.4f);
         Run();
         Global.loadLevelName = "Main";
         Application.LoadLevel("loading");
-        Type("wait 2.5", "click NGUI/MainPanel/SettingButton");
+        Type("wait 2.5");
+        Assert.Equal("主背景WS 0.40\n", Type("hear BackgroundAudio", "click NGUI/MainPanel/SettingButton"));
 
         GameObject.Find("NGUI/SettingPanel").GetComponent<SettingPanel>().sliderVolumeMusic.value = 0.25f;
 

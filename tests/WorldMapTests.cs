@@ -86,10 +86,12 @@ public class WorldMapTests
     public void ALevelShowsItsTasksAndRewardsAndStartsItsBattleThroughLoading()
     {
         NewPlayer(3);
-        string output = Run("tap LevelButtons/levelbtn_3", "wait 1", "show NGUI/LevelInfoPanel", "click NGUI/LevelInfoPanel/StartButton");
+        string output = Run("tap LevelButtons/levelbtn_3", "wait 1", "show NGUI/LevelInfoPanel");
 
         InOrder(output, "3", "1-lv3-01", "×1", "namber-kuang", "把1个大炮升到最高级", "Catapult", "3", "namber-kuang-red", "投石车不超过3个",
             "sc-11", "×2", "鸡肉", "sc-16", "×1", "辣椒", "StartButton");
+        Assert.Equal("鸡肉\nsc-11\n", Type("press NGUI/LevelInfoPanel/RewardPanel/Reward0", "show NGUI/TipPanel", "release", "show NGUI/TipPanel"));
+        output = Type("click NGUI/LevelInfoPanel/StartButton");
         BattleOpened(output, 3);
         Assert.Equal(new Vector3(0, 0, -10), Global.LastCameraPos);
         Assert.False(Global.PlayedOldLevel);

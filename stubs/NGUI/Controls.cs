@@ -185,8 +185,21 @@ public class UICamera : MonoBehaviour
 	// OnPress(true), OnPress(false), OnClick to every component of an active object (UIButton, UIToggle, UIEventListener, scripts).
 	public static void Click(GameObject go)
 	{
-		if (!Touch(go)) return;
+		if (Press(go)) Release(go);
+	}
+
+	// A finger down and held on an object: OnPress(true); false if it cannot be touched.
+	public static bool Press(GameObject go)
+	{
+		if (!Touch(go)) return false;
 		Send(go, "OnPress", true);
+		return true;
+	}
+
+	// The finger up: OnPress(false), OnClick, unless the object is gone meanwhile.
+	public static void Release(GameObject go)
+	{
+		if (go == null) return;
 		Send(go, "OnPress", false);
 		Send(go, "OnClick");
 	}

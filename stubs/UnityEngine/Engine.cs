@@ -38,6 +38,12 @@ namespace UnityEngine
 			if (nextScene != null) Load();
 		}
 
+		// The app going to the background (true) or coming back (false): OnApplicationPause to the running scripts.
+		public static void Pause(bool paused)
+		{
+			foreach (MonoBehaviour m in Running()) GameObject.Call(m, "OnApplicationPause", paused);
+		}
+
 		// Frames of frameTime until seconds have passed (unscaled) or quit was asked.
 		public static void RunFrames(float seconds, float frameTime = 1f / 30)
 		{
