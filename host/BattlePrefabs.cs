@@ -9,7 +9,14 @@ public static class BattlePrefabs
     // What the designer sets on a creep: move speed, HP and the energy it gives when killed.
     static readonly Dictionary<string, float[]> Creeps = new Dictionary<string, float[]>
     {
-        { "Mouse", new[] { 1f, 10, 5 } }, { "Cockroach", new[] { 1.5f, 15, 6 } }, { "Fly", new[] { 2f, 8, 6 } }, { "BigMouse", new[] { 0.8f, 100, 20 } }
+        { "Mouse", new[] { 1f, 10, 5 } }, { "Cockroach", new[] { 1.5f, 15, 6 } }, { "Fly", new[] { 2f, 8, 6 } }, { "BigMouse", new[] { 0.8f, 100, 20 } },
+        { "PepperMouse", new[] { 1f, 30, 10 } }, { "SpicyMouse", new[] { 1f, 30, 10 } }
+    };
+
+    // And on an attacking creep (UnitCreepAttack): the lock it throws, its range and how often.
+    static readonly Dictionary<string, float[]> Attackers = new Dictionary<string, float[]>
+    {
+        { "PepperMouse", new[] { (float)LockType.Pepper, 1.75f, 3 } }, { "SpicyMouse", new[] { (float)LockType.Spicy, 1.75f, 3 } }
     };
 
     // What the designer sets on a tower's first level: price in energy, damage, cooldown and range; two upgrades follow.
@@ -53,7 +60,7 @@ public static class BattlePrefabs
     static UnitCreep Creep(MonsterInfo monster)
     {
         float[] v = Creeps[monster.MonsterName];
-        UnitCreep creep = Parts.Prefab("Prefabs/Creep/" + monster.MonsterName).AddComponent<UnitCreep>();
+        UnitCreep creep = (UnitCreep)Parts.Prefab("Prefabs/Creep/" + monster.MonsterName).AddComponent(Attackers.ContainsKey(monster.MonsterName) ? typeof(UnitCreepAttack) : typeof(UnitCreep));
         creep.gameObject.AddComponent<BoxCollider>();
         creep.ID = monster.MonsterId;
         creep.unitName = creep.iconName = monster.MonsterName;
@@ -61,7 +68,22 @@ public static class BattlePrefabs
         creep.HPAttribute.HP = creep.HPAttribute.fullHP = v[1];
         creep.value = new[] { (int)v[2] };
         BattleTowers.Creep(creep);
+        if (creep is UnitCreepAttack) Attacker((UnitCreepAttack)creep, Attackers[monster.MonsterName]);
         return creep;
+    }
+
+    // A pepper is a PepperSkill on the tower, burning two seconds; a spicy lock holds the tower's fire three.
+    static void Attacker(UnitCreepAttack creep, float[] v)
+    {
+        creep.lockType = (LockType)v[0];
+        creep.attackRange = v[1];
+        creep.attackInterval = v[2];
+        creep.spicyDuration = 3;
+        creep.pepper = (GameObject)Resources.Load("Prefabs/Creep/Pepper");
+        if (creep.pepper != null) return;
+        creep.pepper = Parts.Prefab("Prefabs/Creep/Pepper");
+        creep.pepper.AddComponent<PepperSkill>().duration = 2;
+        creep.pepper.AddComponent<SpriteRenderer>().sprite = new Sprite { name = "pepper" };
     }
 
     // Main copies a default tower from the prefab's thisObj, so the prefab has it set.

@@ -115,6 +115,8 @@ public class UnitTower : Unit {
 		if (duration > armor[(int)type]) armor[(int)type] = duration;
 	}
 
+	public bool IsArmored(LockType type) { return armor[(int)type] > 0; }
+
 	public void LockReady(LockType type, float duration) {
 		if (armor[(int)type] <= 0 && duration > readyLock) readyLock = duration;
 	}

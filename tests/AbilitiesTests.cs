@@ -41,11 +41,17 @@ public class AbilitiesTests
     static List<UnitCreep> Creeps() { return GameControl.GetAllCreep(); }
     static List<Vector3> Places(List<UnitCreep> creeps) { return creeps.ConvertAll(c => c.transform.position); }
 
-    // A cannon built on the first platform through the tower menu.
-    static UnitTower Build()
+    // A cannon built on the platform through the tower menu.
+    static UnitTower Build(int platform)
     {
-        Type("tap Scene/SceneItems/BuildPlatforms/BuildPlatform1", "click " + Panel + "TowerButtons/Menu/ButtonTower1", "wait 0.5");
-        return GameControl.GetAllTower()[0];
+        Type("tap Scene/SceneItems/BuildPlatforms/BuildPlatform" + platform, "click " + Panel + "TowerButtons/Menu/ButtonTower1", "wait 0.5");
+        return GameControl.GetAllTower().Find(t => t.transform.position == GameObject.Find("Scene/SceneItems/BuildPlatforms/BuildPlatform" + platform).transform.position);
+    }
+
+    // Up to the creep's spawn (level 4's first wave ends with a pepper and a spicy mouse).
+    static void WaitFor(string creep)
+    {
+        for (int i = 0; i < 300 && GameObject.Find(creep) == null; i++) Type("wait 0.1");
     }
 
     // Whether the tower hits the creeps near it within a second (they are given HP enough to last).
@@ -152,13 +158,16 @@ public class AbilitiesTests
     [Fact]
     public void ThePotCoverCrushesTheAttackingCreepsOnly()
     {
-        Begin(0, PotCover);
-        UnitCreepAttack attacker = new GameObject("Attacker").AddComponent<UnitCreepAttack>();
-        attacker.HPAttribute.HP = attacker.HPAttribute.fullHP = 5000;
+        Battle(4, 0, 4, PotCover);
+        WaitFor("SpicyMouse(Clone)");
+        List<UnitCreep> others = Creeps().FindAll(c => !(c is UnitCreepAttack));
+        List<Vector3> at = Places(others);
+        Assert.Equal(others.Count + 2, Creeps().Count);
         Use(PotCover);
         Type("wait 0.6");
-        Assert.Equal(2000, attacker.GetCurrentHP());
-        Assert.All(Creeps().FindAll(c => c != attacker), c => Assert.Equal(10, c.GetCurrentHP()));
+        Assert.Equal(others, Creeps());
+        Assert.All(others, c => Assert.Equal(15, c.GetCurrentHP()));
+        Assert.NotEqual(at, Places(others));
         Assert.Null(GameObject.Find("PotCover(Clone)"));
     }
 
@@ -192,24 +201,30 @@ public class AbilitiesTests
         Assert.NotEqual(at, Places(creeps));
     }
 
+    // The pepper and the spicy mouse throw at the cannon they pass first, then at the one under the lid and the rag.
     [Fact]
-    public void LidAndRagKeepPepperAndSpicyLocksOffTheTowersAround()
+    public void AttackingCreepsLockAndDemoteATowerButNeitherLockComesThroughTheLidAndTheRag()
     {
-        Begin(0, Lid, Rag);
-        UnitTower tower = Build();
-        Type("wait 1");
+        Battle(4, 0, 4, Lid, Rag);
+        GameControl.GainResource(100);
+        UnitTower bare = Build(2), covered = Build(3);
+        bare.Upgrade();
+        covered.Upgrade();
+        covered.name = "Covered";
+        WaitFor("PepperMouse(Clone)");
         Use(Lid);
-        Type("tap " + PathOf(tower.transform), "wait 0.3");
-        tower.LockReady(LockType.Pepper, 2);
-        Assert.True(Shoots(tower));
-        tower.LockReady(LockType.Spicy, 2);
-        Assert.False(Shoots(tower));
-
-        Type("wait 1");
+        Type("tap Covered");
         Use(Rag);
-        Type("tap " + PathOf(tower.transform), "wait 0.3");
-        tower.LockReady(LockType.Spicy, 2);
-        Assert.True(Shoots(tower));
+        Type("tap Covered", "wait 1");
+        Assert.Contains("pepper", Shown("Cannon(Clone)"));
+        Type("wait 0.6");
+        Assert.False(Shoots(bare));
+        Assert.Contains("50\nButtonSell\n25\n", Type("tap Cannon(Clone)", "show " + Panel + "TowerInfo", "tap Cannon(Clone)"));
+
+        Type("wait 6.5");
+        Assert.True(Shoots(covered));
+        Assert.Equal(2, covered.GetLevel());
+        Assert.DoesNotContain("pepper", Shown("Covered"));
     }
 
     [Fact]

@@ -59,8 +59,8 @@ public class BattleTests
 
         Wave[] waves = SpawnManager.GetAllWaves();
         Assert.Equal(30, waves.Length);
-        Assert.All(waves, w => Assert.Equal(new[] { "Mouse", "Cockroach", "Fly", "BigMouse" }, Array.ConvertAll(w.subWaves, s => s.unit.name)));
-        Assert.Equal(new[] { 0f, 1, 3, 5 }, Array.ConvertAll(waves[0].subWaves, s => s.delay));
+        Assert.All(waves, w => Assert.Equal(new[] { "Mouse", "Cockroach", "Fly", "BigMouse", "PepperMouse", "SpicyMouse" }, Array.ConvertAll(w.subWaves, s => s.unit.name)));
+        Assert.Equal(new[] { 0f, 1, 3, 5, 7, 8 }, Array.ConvertAll(waves[0].subWaves, s => s.delay));
         Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, Enabled());
         Assert.Equal(9999, Energy());
     }

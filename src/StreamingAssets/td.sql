@@ -20,7 +20,9 @@ INSERT INTO MonsterInfo VALUES
 (1, 'Mouse', '老鼠', 1),
 (2, 'Cockroach', '蟑螂', 2),
 (3, 'Fly', '苍蝇', 2),
-(4, 'BigMouse', '大老鼠', 5);
+(4, 'BigMouse', '大老鼠', 5),
+(5, 'PepperMouse', '辣椒鼠', 2),
+(6, 'SpicyMouse', '麻辣鼠', 2);
 
 CREATE TABLE LevelMonster (LevelMonsterId INTEGER PRIMARY KEY NOT NULL, LevelId INTEGER NOT NULL, WaveNum INTEGER NOT NULL, MonsterId INTEGER NOT NULL, Quantity INTEGER NOT NULL, MonsterSpeed REAL NOT NULL, Interval REAL NOT NULL, MonsterHP REAL NOT NULL, overrideScale TEXT, IsBossWave INTEGER NOT NULL, Energy INTEGER NOT NULL, PathNum INTEGER NOT NULL);
 INSERT INTO LevelMonster VALUES
@@ -61,7 +63,9 @@ INSERT INTO LevelMonster VALUES
 (35, 9, 1, 1, 4, -1, -1, -1, '', 0, -1, 0),
 (36, 9, 2, 1, 4, -1, -1, -1, '', 0, -1, 0),
 (37, 9, 3, 1, 4, -1, -1, -1, '', 0, -1, 0),
-(38, 9, 4, 1, 4, -1, -1, -1, '', 0, -1, 0);
+(38, 9, 4, 1, 4, -1, -1, -1, '', 0, -1, 0),
+(39, 4, 1, 5, 1, -1, -1, -1, '', 0, -1, 0),
+(40, 4, 1, 6, 1, -1, -1, -1, '', 0, -1, 0);
 
 -- TurretName is the tower prefab's unitName; TurretId is its ID/prefabID.
 CREATE TABLE TurretInfo (TurretId INTEGER PRIMARY KEY NOT NULL, TurretName TEXT, TurretNameCN TEXT, TurretDetailed TEXT, NeedGrowthValue INTEGER NOT NULL, TurretIconName TEXT, Damage REAL NOT NULL, Speed REAL NOT NULL, IsFoodStrengthen BOOLEAN NOT NULL, IsDiamondStrengthen BOOLEAN NOT NULL, StrengthenNeedDiamond INTEGER NOT NULL, StrengthenNeedStar INTEGER NOT NULL, StrengthenNeedEmpirical INTEGER NOT NULL, StrengthenEffectExplain TEXT, StrengthenDamage INTEGER NOT NULL, StrengthenSpeed INTEGER NOT NULL, IsGrowthValueUnLock BOOLEAN NOT NULL, UnLockNeedDiamond INTEGER NOT NULL);
