@@ -1,6 +1,6 @@
 // The map's panels under NGUI: the lives bar and the "no lives" popup, and the panels of the Cooking and Shop issues
 // (cook, cookbook, backpack, shop, new turret tip, dish request) as far as the toolbar and the roadblocks hold them,
-// with the reward window of the reward node on the way to level 4.
+// with the reward window of the reward nodes.
 using UnityEngine;
 
 public class MapPanels
@@ -41,11 +41,21 @@ public class MapPanels
         p.reward.UIMaterialType = Parts.Node(p.reward.transform, "Material", false);
         p.reward.UIFoodType = Parts.Node(p.reward.transform, "Food", false);
         p.reward.UIAbilityType = Parts.Node(p.reward.transform, "Ability", false);
+        Parts.Sprite(p.reward.UIAbilityType.transform, "MaterialIco", "");
+        Parts.Label(p.reward.UIAbilityType.transform, "RewardCount", "");
+        Parts.Label(p.reward.UIAbilityType.transform, "MaterialDetailed", "");
         p.reward.UIDiamondType = Parts.Node(p.reward.transform, "Diamond", false);
+        Parts.Label(p.reward.UIDiamondType.transform, "RewardCount", "");
         p.reward.OKButton = Parts.Button(p.reward.transform, "OKButton", new EventDelegate(p.reward.OkButtonClick));
-        p.reward.RewardItems = new[] { new RewardItem { LevelId = 4, RewardDatas = new[] { new PlayerPrefsDataValue { KeyId = 1, Quantity = 2 } } } };
+        // By the last level, on the reward nodes' ways (SceneLevelSelection): 7 materials, 8 food, 9 skills, 5 diamonds.
+        p.reward.RewardItems = new[] { Reward(7, 1, 2), Reward(8, 2, 1), Reward(9, 4, 1), Reward(5, 0, 10) };
         MapCooking.Build(ui, p);
         return p;
+    }
+
+    static RewardItem Reward(int level, int key, int quantity)
+    {
+        return new RewardItem { LevelId = level, RewardDatas = new[] { new PlayerPrefsDataValue { KeyId = key, Quantity = quantity } } };
     }
 
     static T Panel<T>(Transform ui, string name) where T : Component

@@ -8,6 +8,10 @@ public static class SceneLevelSelection
     // The levels are 3 apart along x, up and down.
     static Vector3 At(int level) { return new Vector3((level - 1) * 3, level % 2 == 0 ? 1 : -1, 0); }
 
+    // The levels whose way holds a reward node, by RewardWindow's type: materials, food, skills, diamonds (levels 2 and 3
+    // ask for dishes; the head walks from level 2 on).
+    static readonly int[] RewardLevels = { 6, 7, 8, 4 };
+
     public static void Build()
     {
         Parts.Audio("执行操作", "关闭返回", "界面弹出", "抽奖转盘旋转声", "获得奖励"); // a copy of the music manager brings the menu music back
@@ -38,8 +42,15 @@ public static class SceneLevelSelection
         {
             LevelSelect button = Level(buttons, level, head, info);
             if (level < levels) Way(button.transform, level);
-            if (level == 2) Roadblock(button.transform, level).lcp = panels.levelCook;
-            if (level == 3) Roadblock(button.transform, level).rdw = panels.reward;
+            // The dishes asked before levels 3 and 4 (the cook tutorial's), and the reward nodes.
+            if (level == 2 || level == 3) Roadblock(button.transform, level).lcp = panels.levelCook;
+            int type = System.Array.IndexOf(RewardLevels, level);
+            if (type >= 0)
+            {
+                Roadblock reward = Roadblock(button.transform, level);
+                reward.rdw = panels.reward;
+                reward.foodtype = type;
+            }
             if (level > 1) Cloud(clouds, level);
         }
         Tutorials.Map(ui);
@@ -104,7 +115,7 @@ public static class SceneLevelSelection
         tools.backpack = panels.backpack;
         tools.shop = panels.shop;
         Transform panel = Parts.Node(tools.transform, "Panel").transform;
-        MenuButton(panel, "HelpButton", "help-1", null);
+        MenuButton(panel, "HelpButton", "help-1", SceneMain.Help(ui).Init);
         MenuButton(panel, "CookFoodButton", "cook-1", tools.CookFoodButtonClick);
         MenuButton(panel, "CookbookButton", "cookbook-1", tools.FoodSelectButtonClick);
         MenuButton(panel, "BackpackButton", "backpack-1", tools.BackpackButtonClick);

@@ -44,7 +44,7 @@ public static class SceneMain
     }
 
     // Four tabs; each page has a strip of sub-pages 350 apart ("Top") and a counter with arrows ("Bottom").
-    static HelpPanel Help(Transform ui)
+    public static HelpPanel Help(Transform ui)
     {
         HelpPanel help = Parts.Add<HelpPanel>(ui, "HelpPanel");
         help.Buttons = Parts.Node(help.transform, "Buttons");

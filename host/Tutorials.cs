@@ -1,7 +1,7 @@
 // The tutorials' own UI, in the battle (the "Scene" steps) and on the map (the "Level" steps): TutorialManage over the
 // Tutorial with its UI camera (each step's hints, the clock between steps and Skip) and the mask camera looking down on
 // the hole; the battle levels' LevelTutorials (what Main.Tutorial_ShowUI reveals), the seed levels' lands, and on the
-// map the lives panel's help button and the dish asked on the way to level 4, where the cook steps run.
+// map the lives panel's help button.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -85,7 +85,6 @@ public static class Tutorials
         Parts.Button(lives, "HelpButton", new EventDelegate(detail.Init));
         // The gold counter of the cook panel takes taps (the cooking step turns them off).
         ui.Find("FoodCooking/Gold").gameObject.AddComponent<BoxCollider>();
-        DishBlock(ui);
 
         Transform camera;
         Tutorial tutorial = Root(out camera);
@@ -116,21 +115,6 @@ public static class Tutorials
         strengthen.guide2 = Guide(strengthen, 2, "炮塔的星级");
         strengthen.guide3 = Guide(strengthen, 3, "用食物强化");
         strengthen.guide4 = Guide(strengthen, 4, "点击强化");
-    }
-
-    // Level 4's dish (LevelSelectFood 4), asked on level 3's way beside its reward node; it shares that node's record.
-    static void DishBlock(Transform ui)
-    {
-        Transform level3 = GameObject.Find("LevelButtons/levelbtn_3").transform;
-        Roadblock block = Parts.Sprite(level3, "DishRoadblock", "roadblock").gameObject.AddComponent<Roadblock>();
-        block.gameObject.AddComponent<BoxCollider>();
-        block.transform.position = level3.Find("Roadblock").position + new Vector3(0, 1, 0);
-        block.lcp = ui.Find("LevelCookPanel").GetComponent<LevelCookPanel>();
-        block.headPos = block.transform;
-        block.grayIcon = Parts.Sprite(block.transform, "Gray", "roadblock-gray").gameObject;
-        block.rdIcon = Parts.Node(block.transform, "Arrived", false);
-        block.colorFullIcon = Parts.Node(block.transform, "Done", false);
-        block.colorFullIcon.AddComponent<UISprite>().spriteName = "roadblock-done";
     }
 
     // TutorialManage, the Tutorial (inactive until a tutorial shows) with its UI camera, the clock, Skip and the mask.

@@ -553,6 +553,11 @@ public class FoodCookingPanel : MonoBehaviour {
 			yield return new WaitForSeconds(3.3f);
 		}
 		Hide ();
+		// The requested dish's roadblock completes here too; the head walks on when the tips close.
+		if (Roadblock.madan != null && Roadblock.madan.IsCookFood ()) {
+			Roadblock.madan.SetLevelRoadblockComplete();
+			Roadblock.madan=null;
+		}
 		NewTurretPanel.Init(newturrets,chowHoundInfo,this.gameObject);
 		yield return null;
 		

@@ -3,8 +3,8 @@ using System;
 
 /// <summary>
 /// Level button on the world map. A tap on an open level shows its LevelInfoPanel. The button of
-/// the newest level places the player's head; after a win the head walks there from the level
-/// before, along that level's MapToNext, and waits at a roadblock not yet done.
+/// the newest level places the player's head and starts the map's tutorial; after a win the head
+/// walks there from the level before, along that level's MapToNext, and waits at a roadblock not yet done.
 /// </summary>
 public class LevelSelect : MonoBehaviour
 {
@@ -49,6 +49,7 @@ public class LevelSelect : MonoBehaviour
         currentLevelSelect = this;
         walkTo = null;
         waitingAt = null;
+        TutorialManage.instance.OnShowTutorial("all");
         LevelSelect from = Find(levelID - 1);
         if (Global.BackMapFromTDsceneByWin && from != null)
         {

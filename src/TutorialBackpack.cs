@@ -134,7 +134,7 @@ public class TutorialBackpack : LevelBase
 			
 				// Progress is saved as tutorialTag before the wait, so a later Show fails the
 				// tutorialQuantity < tutorialTag check and skips this tutorial.
-				Global.Player.SetPlayerData (PlayerDataType.Tutorial, (int)tutorialType, tutorialTag);
+				Global.Player.SetPlayerData (PlayerDataType.Tutorial, (int)tutorialType, tutorialTag, false);
 				yield return new WaitForSeconds (2f);
 				Transform tfClose = sellPanel.Find ("CloseButton");
 				tfClose.GetComponent<BoxCollider> ().enabled = true;

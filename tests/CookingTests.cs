@@ -8,7 +8,7 @@ public class CookingTests
 {
     const string Cook = "NGUI/FoodCooking/", Slots = Cook + "Cooking/FoodMaterialContent/", Gallery = "NGUI/TurretDetailPanel/";
 
-    // A new player's save (300 gold, growth 20, materials 1×2, 16×3, 25×1) at lastLevel with the menu id.
+    // A new player's save (300 gold, growth 20, materials 1×2, 16×3, 25×1) at lastLevel with the menu id, past the map's tutorials.
     static void NewPlayer(int lastLevel, int menu = 3)
     {
         Sandbox.NewPersistentFolder();
@@ -19,6 +19,7 @@ public class CookingTests
         }
         Global.Player.SetPlayerLastLevel(lastLevel);
         Global.Player.SetMenu(menu);
+        Global.Player.SetPlayerData(PlayerDataType.Tutorial, (int)TutorialType.Level, 5, false); // the map's tutorials seen
         Global.BackMapFromTDsceneByWin = Global.IsNextButDown = Global.IsDemo = false;
         Global.LastCameraPos = Vector3.zero;
         Global.NewFoodKeysList.Clear();
@@ -105,7 +106,7 @@ public class CookingTests
     }
 
     [Fact]
-    public void CookingTheRequestedDishPastAThresholdUnlocksTheTurretAndPetAndTheHeadWalksOnAfterTheTips()
+    public void CookingTheRequestedDishPastAThresholdUnlocksTheTurretAndPetCompletesTheRoadblockAndTheHeadWalksOnAfterTheTips()
     {
         NewPlayer(3);
         Growth(95);
@@ -122,6 +123,8 @@ public class CookingTests
         Assert.Equal(1, Has(PlayerDataType.ChowHoundUnLock, 2));
         Assert.Equal(2, Global.Player.GetSelectChowHoundId());
         Assert.Equal(new Vector3(6, -1, 0), Find("LevelButtons/Head").transform.position);
+        Assert.Equal("roadblock-done\n", Shown("LevelButtons/levelbtn_2/Roadblock/Done"));
+        Assert.NotNull(Global.Player.GetRoadblockRecord(2));
     }
 
     [Fact]
@@ -299,7 +302,6 @@ public class CookingTests
     public void APetIsUnlockedWithDiamondsChosenAndGoesIntoBattle()
     {
         NewPlayer(3);
-        Global.Player.SetPlayerData(PlayerDataType.Tutorial, (int)TutorialType.Level, 2); // level 3's map tutorial done
         Global.Player.SetDiamond(40);
         string pets = Gallery + "ChowHoundTab/Grid/";
         string output = Run("click NGUI/TurretDetailButton", "wait 1", "click " + Gallery + "ChowHoundButton", "wait 0.5", "show " + pets + "ChowHound1",

@@ -14,6 +14,7 @@ public class ShopTests
         Sandbox.NewPersistentFolder();
         Global.Player.SetPlayerLastLevel(3);
         Global.Player.SetMenu(2);
+        Global.Player.SetPlayerData(PlayerDataType.Tutorial, (int)TutorialType.Level, 2, false); // level 3's map tutorial done
         Global.Player.SetDiamond(diamonds);
         Global.BackMapFromTDsceneByWin = Global.IsNextButDown = Global.IsDemo = false;
         Global.LastCameraPos = Vector3.zero;

@@ -127,24 +127,27 @@ public class TutorialsTests
     static string Map(int lastLevel, int menu, Action save, params string[] commands)
     {
         Sandbox.NewPersistentFolder();
-        Global.Player.InitPlayerResource();
-        Global.Player.SetVersion(Global.PlayerVersion);
+        if (Global.Player.GetVersion() != Global.PlayerVersion)
+        {
+            Global.Player.InitPlayerResource();
+            Global.Player.SetVersion(Global.PlayerVersion);
+        }
         Global.Player.SetPlayerLastLevel(lastLevel);
         Global.Player.SetMenu(menu);
-        if (save != null) save();
         Global.BackMapFromTDsceneByWin = Global.IsNextButDown = Global.IsDemo = false;
         Global.LastCameraPos = Vector3.zero;
+        if (save != null) save();
         return Run(commands);
     }
 
     [Fact]
-    public void OnLevelThreeTheTutorialPointsAtTheLevelThenItsTasksAndStartIsHeldTillThenAndItDoesNotComeBack()
+    public void OnLevelThreeTheMapOpensOnTheTutorialPointingAtTheLevelThenItsTasksAndStartIsHeldTillThenAndItDoesNotComeBack()
     {
-        Map(3, 0, null, "tap LevelButtons/levelbtn_3", "wait 1");
+        Map(3, 0, null, "wait 1");
         Assert.Contains("点击第3关", Hints());
         Assert.False(GameObject.Find("NGUI/LifeSystem/Anchor/Panel/HelpButton").GetComponent<Collider>().enabled);
 
-        Type("click NGUI/LevelInfoPanel/CloseButton", "tap LevelButtons/levelbtn_3", "wait 1", "click NGUI/LevelInfoPanel/StartButton");
+        Type("tap LevelButtons/levelbtn_3", "wait 1", "click NGUI/LevelInfoPanel/StartButton");
         Assert.Equal(1, Global.Player.GetMenuId());
         Assert.Contains("完成任务多拿奖励", Hints());
         Assert.Equal("LevelSelection", Application.loadedLevelName);
@@ -158,9 +161,10 @@ public class TutorialsTests
     }
 
     [Fact]
-    public void OnTheWayToLevelFourTheDishIsCookedAsPointedAtAndTheMenuOpens()
+    public void OnTheWayToLevelFourTheDishIsCookedAsPointedAtAndTheMenuOpensAndTheHeadWalksOn()
     {
-        Map(4, 1, null, "tap LevelButtons/levelbtn_3/DishRoadblock", "wait 4");
+        // After level 3's win the head waits at the dish request on level 3's way.
+        Map(4, 1, () => Global.BackMapFromTDsceneByWin = true, "wait 5", "tap LevelButtons/levelbtn_3/Roadblock", "wait 4");
         Assert.Contains("点击去做", Hints());
         Type("click NGUI/LevelCookPanel/CookButton", "wait 1");
         Assert.Contains("食材不够, 点击购买", Hints());
@@ -173,12 +177,14 @@ public class TutorialsTests
         Assert.Equal(3, Progress(TutorialType.Level));
         Assert.Equal(2, Global.Player.GetMenuId());
         Assert.Contains("cook-1", Shown("NGUI/ToolPanel/Panel"));
+        Assert.Contains("roadblock-done", Shown("LevelButtons/levelbtn_3/Roadblock"));
+        Assert.Equal(new Vector3(9, 1, 0), GameObject.Find("LevelButtons/Head").transform.position);
     }
 
     [Fact]
-    public void OnLevelFiveOnlyTheFirstMaterialCanBeSoldTillTheBackpackIsShown()
+    public void OnLevelFiveTheMapOpensTheBackpackWhereOnlyTheFirstMaterialCanBeSoldTillItIsShown()
     {
-        Map(5, 3, null, "click NGUI/ToolPanel/Panel/BackpackButton", "wait 5");
+        Map(5, 3, () => Global.Player.SetPlayerData(PlayerDataType.Tutorial, (int)TutorialType.Level, 3, false), "wait 5");
         Assert.Contains("点击出售", Hints());
         string table = "NGUI/Backpack/MaterialPanel/Table/";
         Type("click " + table + "Material1/SellButton");
@@ -207,6 +213,7 @@ public class TutorialsTests
         Global.Player.SetPlayerData(PlayerDataType.LevelStars, 1, 3);
         Global.Player.SetPlayerData(PlayerDataType.LevelStars, 2, stars - 3);
         Global.Player.SetPlayerData(PlayerDataType.Food, 1, 2);
+        Global.Player.SetPlayerData(PlayerDataType.Tutorial, (int)TutorialType.Level, 2); // level 3's map tutorial done
     }
 
     [Fact]

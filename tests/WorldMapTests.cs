@@ -6,11 +6,12 @@ using static Play;
 // The World map issue's jobs, played through the host: the player opens the map with Start on the main menu.
 public class WorldMapTests
 {
-    // A new save whose last level is lastLevel, with the map's globals as a fresh start leaves them.
+    // A new save whose last level is lastLevel, past the map's tutorials, with the map's globals as a fresh start leaves them.
     static void NewPlayer(int lastLevel)
     {
         Sandbox.NewPersistentFolder();
         Global.Player.SetPlayerLastLevel(lastLevel);
+        Global.Player.SetPlayerData(PlayerDataType.Tutorial, (int)TutorialType.Level, 5, false); // the map's tutorials seen
         Global.BackMapFromTDsceneByWin = Global.IsNextButDown = Global.IsDemo = false;
         Global.LastCameraPos = Vector3.zero;
         Global.CurrentLevelId = 0;
@@ -68,18 +69,25 @@ public class WorldMapTests
         Assert.False(Global.BackMapFromTDsceneByWin);
     }
 
-    [Fact]
-    public void AtARewardNodeTheHeadStopsForTheRewardWindowAndGoesOnAfterOK()
+    // A reward node of each type on the way to the last level: the window shows it, gives it and is saved; OK lets the head on.
+    [Theory]
+    [InlineData(7, 0, "Material", "", 2)]
+    [InlineData(8, 1, "Food", "", 1)]
+    [InlineData(9, 2, "Ability", "Freezing\n×1\n获得了全体冰冻\n", 1)]
+    [InlineData(5, 3, "Diamond", "×10\n", 10)]
+    public void AtARewardNodeTheHeadStopsForTheRewardWindowAndGoesOnAfterOK(int lastLevel, int type, string node, string shown, int count)
     {
-        NewPlayer(4);
+        NewPlayer(lastLevel);
         Global.BackMapFromTDsceneByWin = true;
         Run("wait 4");
-        Assert.True(Find("NGUI/RewardWindow/Material").gameObject.activeSelf);
-        Assert.Equal(2, Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Material, 1));
-        Assert.NotNull(Global.Player.GetRoadblockRecord(3));
+        Assert.Equal(shown, Shown("NGUI/RewardWindow/" + node));
+        int[] given = { Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Material, 1), Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Food, 2),
+            Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Skill, 4), Global.Player.GetDiamond() };
+        Assert.Equal(count, given[type]);
+        Assert.NotNull(Global.Player.GetRoadblockRecord(lastLevel - 1));
 
-        Type("click NGUI/RewardWindow/OKButton", "wait 2");
-        At("LevelButtons/Head", 9, 1);
+        Type("wait 2", "click NGUI/RewardWindow/OKButton", "wait 2");
+        At("LevelButtons/Head", (lastLevel - 1) * 3, lastLevel % 2 == 0 ? 1 : -1);
     }
 
     [Fact]
@@ -111,7 +119,6 @@ public class WorldMapTests
     public void TheDemoButtonOpensLevel16InDemoMode()
     {
         NewPlayer(3);
-        Global.Player.SetPlayerData(PlayerDataType.Tutorial, (int)TutorialType.Level, 2); // level 3's map tutorial done
         string output = Run("click NGUI/ToolPanel/DemoButton", "wait 1", "show NGUI/LevelInfoPanel/LevelIndex", "click NGUI/LevelInfoPanel/StartButton");
 
         InOrder(output, "16");
@@ -153,6 +160,16 @@ public class WorldMapTests
     }
 
     [Fact]
+    public void TheToolbarsHelpOpensTheHelpPanel()
+    {
+        NewPlayer(3);
+        Global.Player.SetMenu(1);
+        string output = Run("click NGUI/ToolPanel/Panel/HelpButton", "wait 0.5", "show NGUI/HelpPanel/Pages/GamePage");
+
+        InOrder(output, "GamePage1", "1", "/3");
+    }
+
+    [Fact]
     public void ResetWipesTheSaveAndGivesANewPlayersResources()
     {
         NewPlayer(5);
@@ -188,7 +205,6 @@ public class WorldMapTests
     public void AfterTheDemoALevelChosenOnTheMapIsNotPlayedInDemoMode()
     {
         NewPlayer(3);
-        Global.Player.SetPlayerData(PlayerDataType.Tutorial, (int)TutorialType.Level, 2); // level 3's map tutorial done
         string output = Run("click NGUI/ToolPanel/DemoButton", "wait 1", "click NGUI/LevelInfoPanel/CloseButton",
             "tap LevelButtons/levelbtn_3", "wait 1", "click NGUI/LevelInfoPanel/StartButton");
 
