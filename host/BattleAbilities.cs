@@ -39,6 +39,7 @@ public static class BattleAbilities
             case "Freezing":
                 Freezing freezing = effect.AddComponent<Freezing>();
                 freezing.duration = 3;
+                freezing.effect = (GameObject)Resources.Load("Prefabs/Effect/Frozen");
                 freezing.srPetal = Renderers(effect.transform, "Petal", 3);
                 freezing.Snow = Renderers(effect.transform, "Snow", 3);
                 freezing.fog = Renderers(effect.transform, "Fog", 0);

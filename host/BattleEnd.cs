@@ -7,7 +7,7 @@ public static class BattleEnd
     const string Atlas = "Atlases/Game";
 
     // Once per engine run: an atlas with the materials' icons, a seed of the win screen, a task of the task tip and
-    // the stars' effects.
+    // the stars' and the growth value's effects.
     public static void Register()
     {
         UIAtlas atlas = Parts.Prefab(Atlas).AddComponent<UIAtlas>();
@@ -23,7 +23,7 @@ public static class BattleEnd
         Parts.Sprite(task, "Sprite", "");
         Parts.Label(task, "TaskExplanation", "");
         Parts.Sprite(Parts.Prefab("Prefabs/Animator/GameOverWin/effects").transform, "Stars", "win-effects");
-        if (Resources.Load("Prefabs/Animator/FoodCooking/GrowthValueEffect") == null) Parts.Prefab("Prefabs/Animator/FoodCooking/GrowthValueEffect");
+        Parts.Prefab("Prefabs/Animator/FoodCooking/GrowthValueEffect").AddComponent<UISprite>().spriteName = "growth-effect";
     }
 
     public static void Build(Transform panel, UINGUI ui, TaskManager tasks)

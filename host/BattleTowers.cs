@@ -104,9 +104,10 @@ public static class BattleTowers
         top.strengthen.Cooldown = top.cooldown / 4;
     }
 
-    // A body the bridges draw above or below.
+    // A body the bridges draw above or below; it comes in invincible, up to the map's zone.
     public static void Creep(UnitCreep creep)
     {
+        creep.invincible = true;
         Parts.Node(creep.transform, "BodyBase").AddComponent<SpriteRenderer>().sprite = new Sprite { name = creep.unitName };
     }
 

@@ -73,12 +73,13 @@ public static class BattleUI
 
         hud.BottomLeftUI = Parts.Node(center, "AnchorBottomLeft", false);
         hud.buttonTask = Item(Parts.Button(hud.BottomLeftUI.transform, "TaskButton", null));
-        for (int i = 1; i <= 2; i++) Parts.Sprite(Parts.Node(hud.buttonTask.rootObj.transform, "Task" + i).transform, "Sprite", "yes");
+        hud.buttonTask.rootObj.GetComponent<UISprite>().spriteName = "rw-16";
+        for (int i = 1; i <= 2; i++) Parts.Sprite(Parts.Node(hud.buttonTask.rootObj.transform, "Task" + i).transform, "Sprite", "yes").gameObject.SetActive(false);
         hud.buttonSeedList = Item(Parts.Button(hud.BottomLeftUI.transform, "SeedListButton", new EventDelegate(ui.OnFoodBasket)));
         hud.TopRightUI = Parts.Node(center, "AnchorTop", false);
         Parts.Button(hud.TopRightUI.transform, "ButtonBuyDim", new EventDelegate(hud.OnBuyDimButtonClick));
 
-        UISprite energy = Parts.Sprite(center, "Energy", "energy");
+        UISprite energy = Parts.Sprite(center, "Cash", "energy");
         Parts.Label(energy.transform, "Label", "");
         hud.energyItem = new NGUIRscItem { rootObj = energy.gameObject };
         hud.rscItems.Add(new NGUIRscItem { rootObj = energy.gameObject });
@@ -115,7 +116,7 @@ public static class BattleUI
         UINGUITowerButtons buttons = Parts.Add<UINGUITowerButtons>(panel, "TowerButtons");
         Transform button = Parts.Button(Parts.Add<UITable>(buttons.transform, "Menu").transform, "ButtonTower1", null).transform;
         Parts.Sprite(button, "Icon", "");
-        Parts.Label(button, "Label", "");
+        Parts.Label(button, "CostVal", "");
         Off<UISprite>(button, "GreyIcon").spriteName = "grey";
         buttons.towerButtons.Add(Item(button.GetComponent<UIButton>()));
         return buttons;

@@ -11,7 +11,6 @@ public static class MapCooking
         BattlePrefabs.Register();
         GameObject.Find("SoundList").GetComponent<SoundList>().AudioClips.AddRange(Parts.Clips("炒菜声音", "经验增长的声音", "获得奖励", "金币减少"));
         Prefab("Prefabs/Animator/FoodCooking/Gril", t => t.gameObject.AddComponent<UISprite>().spriteName = "gril");
-        Prefab("Prefabs/Animator/FoodCooking/GrowthValueEffect", t => t.gameObject.AddComponent<UISprite>().spriteName = "growth-effect");
         UIAtlas atlas = Parts.Add<UIAtlas>(ui, "FoodAtlas");
         foreach (string n in new[] { "sc-15", "food_002" }) atlas.spriteList.Add(new UISpriteData { name = n });
         foreach (MaterialInfo m in Global.GetMaterialInfoAll()) atlas.spriteList.Add(new UISpriteData { name = m.ImgName });

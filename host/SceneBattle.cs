@@ -22,7 +22,7 @@ public static class SceneBattle
         main.WaveInterval = 5;
         Transform tdtk = Parts.Node(main.transform, "TDTK").transform;
         main.gameControl = Manager<GameControl>(tdtk).gameObject;
-        main.gameControl.AddComponent<ResourceManager>().resources[0].name = "Energy";
+        main.gameControl.AddComponent<ResourceManager>().resources[0].name = "Cash";
         main.gameControl.AddComponent<ScoreManager>();
         main.spawnManager = Manager<SpawnManager>(tdtk).gameObject;
         main.abilityManager = Manager<AbilityManager>(tdtk).gameObject;

@@ -12,7 +12,7 @@ public class NGUIButton {
 
 	/// <summary>
 	/// The background is the root's sprite or a child sprite named "Background"; the icon is the
-	/// child sprite named "Icon" and the label the child label named "Label".
+	/// child sprite named "Icon" and the label the child label named "CostVal".
 	/// </summary>
 	public void Init() {
 		rootT = rootObj.transform;
@@ -23,7 +23,7 @@ public class NGUIButton {
 			else if (s.gameObject.name == "Background") spriteBG = s;
 		}
 		foreach (UILabel l in rootObj.GetComponentsInChildren<UILabel>(true)) {
-			if (l.gameObject.name == "Label") label = l;
+			if (l.gameObject.name == "CostVal") label = l;
 		}
 	}
 

@@ -46,6 +46,7 @@ public class SoyBottleEffect : MonoBehaviour {
         this.time+=Time.fixedDeltaTime;
         if (this.time >= weakEffect.duration)
         {
+            enabled = false;
             RestoreHP();
         }
 	}

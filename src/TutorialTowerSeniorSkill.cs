@@ -3,7 +3,7 @@ using System.Collections;
 
 /// <summary>
 /// Tutorial step for a tower's senior skill: the top-level tower on the step's platform is tapped, then its
-/// upgrade button, which at the top level boosts the tower with one food.
+/// upgrade button, which at the top level boosts the tower with one food. Done once (saved as levelId); skipped with no food.
 /// </summary>
 public class TutorialTowerSeniorSkill : SceneBase
 {
@@ -12,6 +12,17 @@ public class TutorialTowerSeniorSkill : SceneBase
 	public GameObject Guide3;
 	private int food;
 	private bool isComplete;
+	private int levelId = 1;
+
+	public override void Show ()
+	{
+		int current = Global.Player.GetPlayerDataQuantityByKey (PlayerDataType.Tutorial, (int)tutorialType);
+		if (current < levelId && TowerVegetable.instance.IsHaveFood ()) {
+			base.Show ();
+		} else {
+			Tutorial.instance.NextTutorial ();
+		}
+	}
 
 	protected override void SceneInit ()
 	{
@@ -75,6 +86,7 @@ public class TutorialTowerSeniorSkill : SceneBase
 	IEnumerator CompletePrompt ()
 	{
 		isComplete = true;
+		Global.Player.SetPlayerData (PlayerDataType.Tutorial, (int)tutorialType, levelId, false);
 		Guide1.SetActive (false);
 		Guide2.SetActive (false);
 		Tutorial.instance.hollowed.SetActive (false);

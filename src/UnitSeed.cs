@@ -51,11 +51,16 @@ public class UnitSeed : Unit
 	{
 		// Starting true lets the first stage grow without a payment.
 		isNextStatus = true;
-		seedGrowEffect=transform.FindChild("SeedGrowEffect").gameObject;
 		RectMaskEffect a=seedGrowEffect.transform.FindChild("Mask").GetComponent<RectMaskEffect>();
         a.StartEffect(seed.MaterialType.SeedNursingTime);
         StartCoroutine(Grow());
+	}
 
+	// Set up as the seed is made: a tutorial may ripen it in the frame it is sown, before Start.
+	public override void Awake ()
+	{
+		base.Awake ();
+		seedGrowEffect=transform.FindChild("SeedGrowEffect").gameObject;
 		upgradeEffect=(GameObject)Instantiate(UpgradeEffect,Vector3.zero,Quaternion.identity);
 		
         upgradeEffect.SetActive(false);

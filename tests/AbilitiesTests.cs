@@ -175,6 +175,7 @@ public class AbilitiesTests
         Assert.Equal(at, Places(creeps));
         Type("wait 2.5");
         Assert.Equal(at, Places(creeps));
+        Assert.All(creeps, c => Assert.NotNull(c.transform.Find("Frozen(Clone)")));
         Type("wait 1");
         Assert.NotEqual(at, Places(creeps));
     }
@@ -286,7 +287,7 @@ public class AbilitiesTests
         GameControl.GainResource(100);
         Assert.True(PerkManager.Unlock(1));
         int energy = ResourceManager.GetResourceList()[0].value;
-        Assert.Contains("Generated 2 Energy!", Type("wait 1") + Shown(Messages));
+        Assert.Contains("Generated 2 Cash!", Type("wait 1") + Shown(Messages));
         Assert.True(ResourceManager.GetResourceList()[0].value >= energy + 2);
     }
 

@@ -170,6 +170,13 @@ public class BattleEndTests
     }
 
     [Fact]
+    public void WithoutATowerCountTaskTheTaskButtonStartsWithNoTaskDone()
+    {
+        Begin(5);
+        Assert.Equal("rw-16\n", Shown(Panel + "ScHUD/Center/AnchorBottomLeft/TaskButton"));
+    }
+
+    [Fact]
     public void MoreTowersThanATowerCountTaskAllowsUndoItsCompletion()
     {
         Begin(3);

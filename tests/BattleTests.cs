@@ -123,13 +123,14 @@ public class BattleTests
         Assert.Equal("heart-09", GameObject.Find("Life").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Contains("2/3", Shown(wave));
         Assert.Equal(133, GameObject.Find(wave + "/CurrentWave").GetComponent<UISprite>().width);
-        Assert.Contains("150", Shown(Panel + "ScHUD/Center/Energy"));
+        Assert.Contains("150", Shown(Panel + "ScHUD/Center/Cash"));
     }
 
     [Fact]
     public void AKilledCreepGivesItsEnergyWithAPopUpAndItsScore()
     {
         Begin(3);
+        Type("wait 2.5");
         GameControl.GetAllCreep()[0].ApplyDamage(4);
         Assert.Equal(150, Energy());
         GameControl.GetAllCreep()[0].ApplyDamage(6);

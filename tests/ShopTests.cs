@@ -140,9 +140,9 @@ public class ShopTests
         for (int i = 0; i < 40 && !lottery.StartButton.isEnabled; i++) Type("wait 0.5");
         string output = Type("wait 0.5", "show NGUI/LotteryPanel/Winning");
 
-        int id = int.Parse(output.Substring(output.IndexOf("prize") + 5).Trim());
+        int id = int.Parse(output.Split('\n')[1].Substring(5));
         LotteryInfo prize = Global.DB.GetLotteryInfoByType((int)LotteryType.WorldMap).Find(l => l.LotteryInfoID == id);
-        Assert.Equal("X" + prize.Quantity + "\nprize" + id + "\n", output);
+        Assert.Equal("X" + prize.Quantity + "\nprize" + id + "\ngrowth-effect\n", output);
         Assert.Equal(prize.LotteryType == "Diamond" ? prize.Quantity : 0, Global.Player.GetDiamond());
         Assert.Equal(gold + (prize.LotteryType == "Gold" ? prize.Quantity : 0), Global.Player.GetPlayerGold());
         for (int skill = 1; skill <= 5; skill++)

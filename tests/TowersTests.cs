@@ -120,6 +120,7 @@ public class TowersTests
     {
         Begin(3);
         creep = GameControl.GetAllCreep()[0];
+        Type("wait 2.5");
         return Build(5, 3);
     }
 
@@ -304,7 +305,6 @@ public class TowersTests
     {
         Begin(3);
         UnitCreep creep = GameControl.GetAllCreep()[0];
-        creep.invincible = true;
         creep.ApplyDamage(4);
         Assert.Equal(10f, creep.GetCurrentHP());
         Type("wait 2.5");

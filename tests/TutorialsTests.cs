@@ -34,7 +34,9 @@ public class TutorialsTests
     {
         Battle(2);
         Assert.Contains("点击这里", Type("wait 12", "show " + Steps + "Camera"));
-        Type("tap " + Platforms + "BuildPlatform2", "click " + Panel + "TowerButtons/Menu/ButtonTower1", "wait 3");
+        Type("tap " + Platforms + "BuildPlatform2", "wait 0.5");
+        Assert.Contains("选择大炮", Hints());
+        Type("click " + Panel + "TowerButtons/Menu/ButtonTower1", "wait 3");
         Assert.Contains("点击炮塔", Hints());
 
         // While the upgrade is pointed at, selling is off.
@@ -67,6 +69,7 @@ public class TutorialsTests
         Type("tap " + Platforms + "BuildPlatform1", "click " + Panel + "TowerInfo/ButtonUpgrade", "wait 2.5");
         Assert.True(tower.GetDamage() > damage);
         Assert.Equal(1, Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Food, 1));
+        Assert.Equal(1, Progress(TutorialType.Scene));
         Assert.Null(GameObject.Find(Panel + "AbilityButtons"));
 
         Until("点击平底锅");
@@ -77,11 +80,24 @@ public class TutorialsTests
     }
 
     [Fact]
+    public void OnLevelSixWithNoDishTheBoostIsSkippedAndTheWavesGoOn()
+    {
+        Battle(6, 6);
+        Type("wait 9.5", "click " + Steps + "Camera/SkipButton", "click " + Steps + "Camera/SkipButton", "wait 0.2");
+        Assert.DoesNotContain("点击顶级炮塔", Hints());
+        Type("wait 10");
+        Assert.True(SpawnManager.GetCurrentWaveID() >= 2);
+    }
+
+    [Fact]
     public void OnLevelSevenTheLandsShowAtTheFourthWaveAndASeedIsSownNursedAndHarvestedIntoTheBasket()
     {
         Battle(7, 7);
         Assert.Null(GameObject.Find(Platforms + "BuildPlatform7/Land"));
+        Type("wait 10");
+        GameControl.GainResource(60 - Energy());
         Until("点击菜地");
+        Assert.Equal(120, Energy());
         Assert.NotNull(GameObject.Find(Platforms + "BuildPlatform7/Land"));
 
         Type("tap " + Platforms + "BuildPlatform7", "click " + Panel + "SeedPanel/Table/SeedTypeButton0", "wait 1");
@@ -106,6 +122,17 @@ public class TutorialsTests
         Type("click " + Panel + "AbilityButtons/ButtonAbility5", "wait 2.5");
         Assert.True(GameControl.GetAllSeed()[0].IsMature);
         Assert.Equal(5, Progress(TutorialType.Scene));
+        Assert.False(Paused());
+    }
+
+    [Fact]
+    public void OnLevelNineAfterTheRipeningStepASownSeedRipensAtOnce()
+    {
+        Battle(9, 9, () => Global.Player.SetPlayerData(PlayerDataType.Tutorial, (int)TutorialType.Scene, 5, false));
+        Until("点击菜地");
+        Type("tap " + Platforms + "BuildPlatform7", "click " + Panel + "SeedPanel/Table/SeedTypeButton0", "wait 0.5");
+        Assert.True(GameControl.GetAllSeed()[0].IsMature);
+        Assert.Null(GameObject.Find(Steps + "Camera"));
         Assert.False(Paused());
     }
 
