@@ -160,14 +160,18 @@ public class AbilitiesTests
     {
         Battle(4, 0, 4, PotCover);
         WaitFor("SpicyMouse(Clone)");
+        Type("wait 2.5");
         List<UnitCreep> others = Creeps().FindAll(c => !(c is UnitCreepAttack));
-        List<Vector3> at = Places(others);
+        Dictionary<UnitCreep, Vector3> at = new Dictionary<UnitCreep, Vector3>();
+        others.ForEach(c => at[c] = c.transform.position);
         Assert.Equal(others.Count + 2, Creeps().Count);
         Use(PotCover);
         Type("wait 0.6");
+        // The attackers are past the invincible zone; the first cockroach may reach the chowhound meanwhile.
+        others.RemoveAll(c => c == null);
+        Assert.NotEmpty(others);
         Assert.Equal(others, Creeps());
-        Assert.All(others, c => Assert.Equal(15, c.GetCurrentHP()));
-        Assert.NotEqual(at, Places(others));
+        Assert.All(others, c => { Assert.Equal(15, c.GetCurrentHP()); Assert.NotEqual(at[c], c.transform.position); });
         Assert.Null(GameObject.Find("PotCover(Clone)"));
     }
 
