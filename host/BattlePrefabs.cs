@@ -72,13 +72,12 @@ public static class BattlePrefabs
         return creep;
     }
 
-    // A pepper is a PepperSkill on the tower, burning two seconds; a spicy lock holds the tower's fire three.
+    // A pepper is a PepperSkill on the tower, burning two seconds; a spicy lock holds the tower's fire for the class's three.
     static void Attacker(UnitCreepAttack creep, float[] v)
     {
         creep.lockType = (LockType)v[0];
         creep.attackRange = v[1];
         creep.attackInterval = v[2];
-        creep.spicyDuration = 3;
         creep.pepper = (GameObject)Resources.Load("Prefabs/Creep/Pepper");
         if (creep.pepper != null) return;
         creep.pepper = Parts.Prefab("Prefabs/Creep/Pepper");

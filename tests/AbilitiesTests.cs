@@ -44,8 +44,9 @@ public class AbilitiesTests
     // A cannon built on the platform through the tower menu.
     static UnitTower Build(int platform)
     {
-        Type("tap Scene/SceneItems/BuildPlatforms/BuildPlatform" + platform, "click " + Panel + "TowerButtons/Menu/ButtonTower1", "wait 0.5");
-        return GameControl.GetAllTower().Find(t => t.transform.position == GameObject.Find("Scene/SceneItems/BuildPlatforms/BuildPlatform" + platform).transform.position);
+        string at = "Scene/SceneItems/BuildPlatforms/BuildPlatform" + platform;
+        Type("tap " + at, "click " + Panel + "TowerButtons/Menu/ButtonTower1", "wait 0.5");
+        return GameControl.GetAllTower().Find(t => t.transform.position == GameObject.Find(at).transform.position);
     }
 
     // Up to the creep's spawn (level 4's first wave ends with a pepper and a spicy mouse).
