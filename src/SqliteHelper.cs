@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.Common;
+using System.Globalization;
 using System.Text;
 using Mono.Data.Sqlite;
 using UnityEngine;
@@ -31,16 +32,17 @@ public class SqliteHelper
                 result = cmd.ExecuteNonQuery();
                 trans.Commit();
             }
-            catch (Exception)
+            catch (Exception e)
             {
                 trans.Rollback();
+                throw e;
             }
         }
         return result;
     }
     /// <summary>
     /// Runs a statement with no parameters in its own transaction; errors are rolled back and
-    /// swallowed, giving 0.
+    /// rethrown.
     /// </summary>
     public static int ExecuteNonQuery(string connectionString, string commandText, CommandType commandType)
     {
@@ -59,15 +61,16 @@ public class SqliteHelper
                 result = cmd.ExecuteNonQuery();
                 trans.Commit();
             }
-            catch (Exception)
+            catch (Exception e)
             {
                 trans.Rollback();
+                throw e;
             }
         }
         return result;
     }
     /// <summary>
-    /// Unlike the overloads above, this one rethrows after rolling back, so failures reach the
+    /// Like the overloads above, this one rethrows after rolling back, so failures reach the
     /// caller.
     /// </summary>
     public static int ExecuteNonQuery(string connectionString, string commandText, CommandType commandType, params SqliteParameter[] cmdParms)
@@ -211,6 +214,7 @@ public class SqliteHelper
         }
         catch (Exception e)
         {
+            conn.Close();
             throw e;
         }
         return result;
@@ -235,6 +239,7 @@ public class SqliteHelper
         }
         catch (Exception e)
         {
+            conn.Close();
             throw e;
         }
         return result;
@@ -267,6 +272,7 @@ public class SqliteHelper
         }
         catch (Exception e)
         {
+            conn.Close();
             throw e;
         }
         return result;
@@ -429,9 +435,8 @@ public class SqliteHelper
     public static DataTable SelectPaging(string connString, string tableName, string strColumns, string strWhere, string strOrder, int pageSize, int currentIndex, out int recordOut)
     {
         DataTable dt = new DataTable();
-        // recordOut counts every row in the table and ignores strWhere, so it can exceed the
-        // number of matching rows.
-        recordOut = Convert.ToInt32(SqliteHelper.ExecuteScalar(connString, "select count(*) from " + tableName, CommandType.Text));
+        // recordOut counts the rows that match strWhere.
+        recordOut = Convert.ToInt32(SqliteHelper.ExecuteScalar(connString, "select count(*) from " + tableName + " where " + strWhere, CommandType.Text));
 
         // strWhere and strOrder are inserted unchecked, so both must be non-empty or the
         // "where"/"order by" clause is invalid.
@@ -497,7 +502,7 @@ public class SqliteHelper
     }
     /// <summary>
     /// Builds a JSON array by hand, e.g. [{"id":1,"ok":true,"name":"a"}]. String values are written
-    /// without escaping, so quotes or backslashes inside them yield invalid JSON.
+    /// escaped by LitJson.
     /// </summary>
     public static string DataTableToJson(DataTable dt)
     {
@@ -511,14 +516,19 @@ public class SqliteHelper
                  
                 JsonString.Append("\"");
                 JsonString.Append(dt.Columns[j].ColumnName);
-                string str = dt.Rows[i][j].ToString();
+                string str = Convert.ToString(dt.Rows[i][j], CultureInfo.InvariantCulture);
+                // A database null is null, but "" in a string column.
+                if (dt.Rows[i][j] is DBNull && dt.Columns[j].DataType != typeof(string))
+                    str = "null";
                 // Strings are quoted, bools are lowercased ("True" becomes true), and every other
-                // type is written bare as its ToString form.
+                // type is written bare in its invariant form (a decimal point).
                 if (dt.Columns[j].DataType == typeof(string))
                 {
-                    JsonString.Append("\":\"");
-                    JsonString.Append(str);
-                    JsonString.Append("\",");
+                    // LitJson writes the string quoted and escaped, inside an array's brackets.
+                    string quoted = JsonMapper.ToJson(new string[] { str });
+                    JsonString.Append("\":");
+                    JsonString.Append(quoted, 1, quoted.Length - 2);
+                    JsonString.Append(",");
                 }
                 else if (dt.Columns[j].DataType == typeof(bool))
                 {

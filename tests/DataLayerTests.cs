@@ -1,4 +1,10 @@
+using System;
+using System.Data;
+using System.Globalization;
 using System.IO;
+using System.Threading;
+using LitJson;
+using Mono.Data.Sqlite;
 using Xunit;
 
 public class DataLayerTests
@@ -20,6 +26,40 @@ public class DataLayerTests
         Assert.NotEmpty(db.GetExchangeList());
         Assert.Null(db.GetLevelInfoByID(999));
         Assert.Null(db.GetLevelTutorial(999, "Scene"));
+    }
+
+    [Fact]
+    public void AFailedStatementReachesItsCallerAndPagingCountsTheMatchingRows()
+    {
+        string conn = "URI=file:" + Path.Combine(Sandbox.NewPersistentFolder(), "td.db");
+        new DBaccess();
+        string insert = "insert into LevelInfo (LevelId, TotalWave, MaterialLevelId, DefaultEnergy, LevelMapType, LevelType) values (1, 2, 1, 100, 1, 0)";
+
+        Assert.Throws<SqliteException>(() => SqliteHelper.ExecuteNonQuery(conn, new SqliteCommand(insert)));
+        Assert.Throws<SqliteException>(() => SqliteHelper.ExecuteNonQuery(conn, insert, CommandType.Text));
+
+        int total;
+        DataTable page = SqliteHelper.SelectPaging(conn, "LevelInfo", "LevelId", "LevelId<=3", "LevelId", 2, 2, out total);
+        Assert.Equal(3, total);
+        Assert.Equal(3L, page.Rows[0][0]);
+    }
+
+    [Fact]
+    public void TablesTurnIntoJsonThatReadsBackWithQuotesNullsAndDecimalCommas()
+    {
+        DataTable dt = new DataTable();
+        dt.Columns.Add("Name", typeof(string));
+        dt.Columns.Add("Quantity", typeof(int));
+        dt.Rows.Add("the \"big\" mouse\\\nnext", DBNull.Value);
+        JsonData row = JsonMapper.ToObject(SqliteHelper.DataTableToJson(dt))[0];
+        Assert.Equal("the \"big\" mouse\\\nnext", (string)row["Name"]);
+        Assert.Null(row["Quantity"]);
+
+        Sandbox.NewPersistentFolder();
+        CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+        try { Assert.Equal(0.4, new DBaccess().GetTurretInfoByTurretId(1).Damage); }
+        finally { Thread.CurrentThread.CurrentCulture = culture; }
     }
 
     [Fact]
