@@ -174,6 +174,32 @@ public class StartTests
     }
 
     [Fact]
+    public void APanelPopsInOnShowAndFadesAwayOnTheNextShow()
+    {
+        Sandbox.NewPersistentFolder();
+        Run();
+        GameObject go = new GameObject("Panel");
+        UIPanel panel = go.AddComponent<UIPanel>();
+        TestScript script = go.AddComponent<TestScript>();
+
+        script.Show();
+        Type("wait 0.2");
+        Assert.InRange(go.transform.localScale.x, 0.1f, 0.9f);
+        Type("wait 1");
+        script.Show();
+        Type("wait 0.1");
+        Assert.InRange(panel.alpha, 0.1f, 0.9f);
+        Type("wait 1");
+        Assert.Equal(new Vector3(0, 1400, 0), go.transform.localPosition);
+
+        script.Show();
+        Type("wait 1");
+        Assert.Equal(Vector3.zero, go.transform.localPosition);
+        Assert.Equal(Vector3.one, go.transform.localScale);
+        Assert.Equal(1f, panel.alpha);
+    }
+
+    [Fact]
     public void TheThirdBackPressAfterTwoSecondsDoesNotQuit()
     {
         Sandbox.NewPersistentFolder();
