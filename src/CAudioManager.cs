@@ -222,9 +222,9 @@ public class CAudioManager : MonoBehaviour {
 		isEffectVolumeMute = !isEffectVolumeMute;
 		 
 
-		// Each source flips its own state, independent of isEffectVolumeMute.
+		// Each source follows isEffectVolumeMute: off while muted, on otherwise.
 		foreach (AudioSource a in allEffectSounds) {
-			if (a.enabled)
+			if (isEffectVolumeMute)
 			{
 				a.enabled = false;
 			}
