@@ -12,8 +12,8 @@ public class Utility : MonoBehaviour {
         if (obj.activeInHierarchy) return true; return false ;
     }
     public static void SetActive(GameObject obj,bool flag) {
-        // When a parent is inactive, passing false leaves the object's own active flag untouched.
-        if (IsActive(obj) != flag) obj.SetActive(flag);
+        // The object's own flag, so that false also holds under an inactive parent.
+        if (obj.activeSelf != flag) obj.SetActive(flag);
     }
     /// <summary>
     /// Only descendants get the layer; root keeps its own.
