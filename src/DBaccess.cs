@@ -75,11 +75,11 @@ public class DBaccess  {
 	private void CreateDB(string filepath, string p)
 	{
 		string targetPath = "jar:file://" + Application.dataPath + "!/assets/" + p;
-		// In both editors and on the Windows player, the database is read from the plain
-		// StreamingAssets folder on disk.
-		if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsPlayer)
+		// In both editors and on the Windows, Mac and Linux players, the database is read from the
+		// plain StreamingAssets folder on disk.
+		if (Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.LinuxPlayer)
 		{
-			targetPath = "file://" + Application.dataPath +"/StreamingAssets/"+p;		
+			targetPath = "file://" + Application.streamingAssetsPath +"/"+p;		
 		}
 		WWW _temp = new WWW(targetPath);
 		// This spins until the download finishes, blocking the calling thread. The copy must exist

@@ -5,7 +5,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor, WindowsPlayer, WindowsEditor, IPhonePlayer, Android }
+	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
 
 	public static class Application
 	{
@@ -28,6 +28,9 @@ namespace UnityEngine
 				return string.IsNullOrEmpty(p) ? AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\') : p;
 			}
 		}
+
+		// dataPath/StreamingAssets, as on the Windows player.
+		public static string streamingAssetsPath { get { return dataPath + "/StreamingAssets"; } }
 
 		// UNITY_PERSISTENT_DATA_PATH, else dataPath/persistent; made if missing.
 		public static string persistentDataPath
