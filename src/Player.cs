@@ -571,12 +571,15 @@ public class Player
             byte[] rgbKey = Encoding.UTF8.GetBytes(keyss.Substring(0, 8));
             byte[] rgbIV = Keys;
             byte[] inputByteArray = Encoding.UTF8.GetBytes(encryptString);
-            DESCryptoServiceProvider dcsp = new DESCryptoServiceProvider();
-            MemoryStream mStream = new MemoryStream();
-            CryptoStream cStream = new CryptoStream(mStream, dcsp.CreateEncryptor(rgbKey, rgbIV), CryptoStreamMode.Write);
-            cStream.Write(inputByteArray, 0, inputByteArray.Length);
-            cStream.FlushFinalBlock();
-            return Convert.ToBase64String(mStream.ToArray());
+            using (DESCryptoServiceProvider dcsp = new DESCryptoServiceProvider())
+            using (ICryptoTransform encryptor = dcsp.CreateEncryptor(rgbKey, rgbIV))
+            using (MemoryStream mStream = new MemoryStream())
+            using (CryptoStream cStream = new CryptoStream(mStream, encryptor, CryptoStreamMode.Write))
+            {
+                cStream.Write(inputByteArray, 0, inputByteArray.Length);
+                cStream.FlushFinalBlock();
+                return Convert.ToBase64String(mStream.ToArray());
+            }
         }
         catch
         {
@@ -596,12 +599,15 @@ public class Player
             byte[] rgbKey = Encoding.UTF8.GetBytes(keyss);
             byte[] rgbIV = Keys;
             byte[] inputByteArray = Convert.FromBase64String(decryptString);
-            DESCryptoServiceProvider DCSP = new DESCryptoServiceProvider();
-            MemoryStream mStream = new MemoryStream();
-            CryptoStream cStream = new CryptoStream(mStream, DCSP.CreateDecryptor(rgbKey, rgbIV), CryptoStreamMode.Write);
-            cStream.Write(inputByteArray, 0, inputByteArray.Length);
-            cStream.FlushFinalBlock();
-            return Encoding.UTF8.GetString(mStream.ToArray());
+            using (DESCryptoServiceProvider DCSP = new DESCryptoServiceProvider())
+            using (ICryptoTransform decryptor = DCSP.CreateDecryptor(rgbKey, rgbIV))
+            using (MemoryStream mStream = new MemoryStream())
+            using (CryptoStream cStream = new CryptoStream(mStream, decryptor, CryptoStreamMode.Write))
+            {
+                cStream.Write(inputByteArray, 0, inputByteArray.Length);
+                cStream.FlushFinalBlock();
+                return Encoding.UTF8.GetString(mStream.ToArray());
+            }
         }
         catch
         {
