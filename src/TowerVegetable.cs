@@ -69,9 +69,11 @@ public class TowerVegetable : MonoBehaviour
     public  void ConsumeVegetable()
     {
         // Nothing stops the count going below zero; callers should check IsHaveFood first. The
-        // deduction always comes from the first food entry, so an empty list throws.
+        // deduction comes from the first food entry with some left, so a list with none throws.
         currentVegetable--;
         labelCount.text = currentVegetable.ToString();
-        Global.Player.SetPlayerData(PlayerDataType.Food, foodData[0].KeyId, -1, true);
+        PlayerPrefsDataValue food = foodData.Find(f => f.Quantity > 0);
+        food.Quantity--;
+        Global.Player.SetPlayerData(PlayerDataType.Food, food.KeyId, -1, true);
     }
 }

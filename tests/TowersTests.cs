@@ -213,6 +213,22 @@ public class TowersTests
     }
 
     [Fact]
+    public void BoostsTakeTheFirstFoodUntilItIsGoneThenTheNext()
+    {
+        Begin(3, () => { Global.Player.SetPlayerLastLevel(5); Global.Player.SetPlayerData(PlayerDataType.Food, 2, 2, false); Global.Player.SetPlayerData(PlayerDataType.Food, 1, 1, false); });
+        try
+        {
+            ResourceManager.GetResourceList()[0].value = 500;
+            UnitTower tower = Build(3, 1);
+            for (int i = 0; i < 4; i++) Type("tap " + tower.name, "click " + Panel + "TowerInfo/ButtonUpgrade");
+            Assert.Equal(0, Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Food, 1));
+            Assert.Equal(1, Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Food, 2));
+            Assert.Equal("1\n", Shown(Panel + "ScHUD/Center/TowerVegetable"));
+        }
+        finally { TowerVegetable.currentVegetable = 0; }
+    }
+
+    [Fact]
     public void TheLevelsDefaultTowerStandsOnItsPlatformAtItsLevel()
     {
         Battle(2);
