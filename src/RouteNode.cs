@@ -14,7 +14,8 @@ public class RouteNode : MonoBehaviour
     private List<PathTD> allWave;
 	void Awake()
 	{
-		instance = this;
+		// The grid helper made by Init is a RouteNode too; it leaves the scene's instance in place.
+		if (instance == null) instance = this;
 	}
 	void Start () 
 	{

@@ -127,6 +127,16 @@ public class BattleTests
     }
 
     [Fact]
+    public void TheRoadGridGivesTheWalkableCellNearestAPoint()
+    {
+        Begin(1);
+        NodeCell cell = RouteNode.GetNearestNode(new Vector3(1.4f, 0, -2.6f));
+        Assert.Equal(2, cell.RowIndex);
+        Assert.Equal(4, cell.ColumnIndex);
+        Assert.True(cell.isRoad);
+    }
+
+    [Fact]
     public void AKilledCreepGivesItsEnergyWithAPopUpAndItsScore()
     {
         Begin(3);
