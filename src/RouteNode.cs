@@ -375,9 +375,8 @@ public class RouteNode : MonoBehaviour
            else
            {
 
-               // Compares against the RoadId kept on the shared NodeCell, which is written only by
-               // the first route to claim it, possibly from another wave.
-               if (Differ(searchNode.RoadId, roadId) > 1)
+               // Compares against this wave's own RoadId for the cell, from its first visit.
+               if (Differ(nodeCellWave[waveId].First(T => T.ID == searchNode.ID).RoadId, roadId) > 1)
                {
                    nodeCellWave[waveId].Add(new NodeCellWave() { ID = searchNode.ID, RoadId = roadId, WaypointId=waypointId,Isbridge = true,WaypointIndex = indexId });
                }

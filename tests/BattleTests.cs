@@ -137,6 +137,30 @@ public class BattleTests
     }
 
     [Fact]
+    public void ASecondRouteCrossingItselfOnTheFirstRoutesCellsMarksItsOwnCrossing()
+    {
+        Battle(1);
+        // The ground's cells (row, column; cell centres at x = column - 2.5, z = row - 4.5): along the first road's row 4,
+        // up, left, then down across row 4 at column 2, which the first road reached eighth and this route third.
+        int[,] cells = { { 4, 0 }, { 4, 3 }, { 6, 3 }, { 6, 2 }, { 2, 2 } };
+        PathTD loop = new GameObject("Loop").AddComponent<PathTD>();
+        loop.waypoints = new Transform[cells.GetLength(0)];
+        for (int i = 0; i < loop.waypoints.Length; i++)
+        {
+            loop.waypoints[i] = new GameObject("Waypoint").transform;
+            loop.waypoints[i].position = new Vector3(cells[i, 1] - 2.5f, 0, cells[i, 0] - 4.5f);
+        }
+        SpawnManager.AllPath().Add(loop);
+        Type("wait 0.1");
+
+        RouteNode routes = BuildManager.buildManager.node;
+        NodeCellWave crossing = Assert.Single(routes.GetnodeCellWave()[1], c => c.Isbridge);
+        Assert.Same(RouteNode.GetNearestNode(new Vector3(-0.5f, 0, -0.5f)), routes.GetNodeGraph()[crossing.ID]);
+        Assert.Equal(8, crossing.RoadId);
+        Assert.Equal(11, routes.GetnodeCellWave()[1].Count);
+    }
+
+    [Fact]
     public void AKilledCreepGivesItsEnergyWithAPopUpAndItsScore()
     {
         Begin(3);
