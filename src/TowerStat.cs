@@ -133,6 +133,7 @@ public class TowerStat{
         stat.strengthen = strengthen.Clone();
         stat.weakEffect = weakEffect.Clone();
 
+		stat.damageShieldOnly=damageShieldOnly;
 		stat.shieldBreaker=shieldBreaker;
 		stat.shieldPiercing=shieldPiercing;
 
@@ -141,8 +142,10 @@ public class TowerStat{
 			stat.incomes[i]=incomes[i];
 
 		stat.buildDuration=buildDuration;
+		stat.defenseDuration=defenseDuration;
 
 		// Scene references are assigned directly; both stats then point at the same objects.
+		stat.shootObject=shootObject;
 		stat.barrelObject=barrelObject;
 		stat.turretObject=turretObject;
 		stat.baseObject=baseObject;
@@ -154,6 +157,7 @@ public class TowerStat{
 		stat.baseFireAnimationObj=baseFireAnimationObj;
 		stat.baseFireAnimationBody=baseFireAnimationBody;
 		stat.baseFireAnimation=baseFireAnimation;
+		stat.fireAnimationSpeed=fireAnimationSpeed;
         stat.desp = desp;
 		return stat;
 	}
@@ -183,6 +187,8 @@ public class Slow{
 		Slow obj=new Slow();
 		obj.slowFactor=slowFactor;
 		obj.duration=duration;
+		obj.probability=probability;
+		obj.isSlow=isSlow;
 		obj.timeEnd=timeEnd;
 		return obj;
 	}

@@ -140,6 +140,25 @@ public class TowersTests
     }
 
     [Fact]
+    public void AClonedStatKeepsItsShotItsSettingsAndItsSlow()
+    {
+        UnitCreep creep;
+        UnitTower ice = FarTower(out creep);
+        TowerStat stat = ice.baseStat;
+        stat.damageShieldOnly = true;
+        stat.fireAnimationSpeed = stat.defenseDuration = 2;
+        stat.strengthen.Slow.isSlow = false;
+        ice.baseStat = stat.Clone();
+        Assert.Same(stat.shootObject, ice.baseStat.shootObject);
+        Assert.True(ice.baseStat.damageShieldOnly);
+        Assert.Equal(2f, ice.baseStat.fireAnimationSpeed);
+        Assert.Equal(2f, ice.baseStat.defenseDuration);
+        Assert.False(ice.baseStat.strengthen.Slow.isSlow);
+        ice.Hit(creep);
+        Assert.Equal(0.5f, creep.moveSpeed);
+    }
+
+    [Fact]
     public void AHitBringsItsLevelsEffects()
     {
         UnitCreep creep;
