@@ -131,8 +131,8 @@ public class DebugShowSelfTD : MonoBehaviour
         {
             Transform body = cs.transform.FindChild("BodyBase");
             if (body == null) return;
-            float eulY = body.transform.localRotation.x;
-            float eulX = body.transform.localRotation.y;
+            float eulY = body.transform.localRotation.eulerAngles.x;
+            float eulX = body.transform.localRotation.eulerAngles.y;
 
             cs.areaDirection = direction;
             if (body.transform.localRotation.z == 0)

@@ -20,6 +20,11 @@ public class Shield: MonoBehaviour
 		GameControl.OnLifeDefense += OnLifeDefense;
 	}
 
+	void OnDestroy()
+	{
+		GameControl.OnLifeDefense -= OnLifeDefense;
+	}
+
 	//使用时
 	public void Use()
 	{
