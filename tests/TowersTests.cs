@@ -140,6 +140,25 @@ public class TowersTests
     }
 
     [Fact]
+    public void AClonedStatKeepsItsShotItsSettingsAndItsSlow()
+    {
+        UnitCreep creep;
+        UnitTower ice = FarTower(out creep);
+        TowerStat stat = ice.baseStat;
+        stat.damageShieldOnly = true;
+        stat.fireAnimationSpeed = stat.defenseDuration = 2;
+        stat.strengthen.Slow.isSlow = false;
+        ice.baseStat = stat.Clone();
+        Assert.Same(stat.shootObject, ice.baseStat.shootObject);
+        Assert.True(ice.baseStat.damageShieldOnly);
+        Assert.Equal(2f, ice.baseStat.fireAnimationSpeed);
+        Assert.Equal(2f, ice.baseStat.defenseDuration);
+        Assert.False(ice.baseStat.strengthen.Slow.isSlow);
+        ice.Hit(creep);
+        Assert.Equal(0.5f, creep.moveSpeed);
+    }
+
+    [Fact]
     public void AHitBringsItsLevelsEffects()
     {
         UnitCreep creep;
@@ -208,6 +227,22 @@ public class TowersTests
             Assert.Contains("SuperTurret\nfood\n", output);
             Assert.EndsWith("\n1\n", output);
             Assert.DoesNotContain("food", Type("wait 1.3", "show " + tower.name));
+        }
+        finally { TowerVegetable.currentVegetable = 0; }
+    }
+
+    [Fact]
+    public void BoostsTakeTheFirstFoodUntilItIsGoneThenTheNext()
+    {
+        Begin(3, () => { Global.Player.SetPlayerLastLevel(5); Global.Player.SetPlayerData(PlayerDataType.Food, 2, 2, false); Global.Player.SetPlayerData(PlayerDataType.Food, 1, 1, false); });
+        try
+        {
+            ResourceManager.GetResourceList()[0].value = 500;
+            UnitTower tower = Build(3, 1);
+            for (int i = 0; i < 4; i++) Type("tap " + tower.name, "click " + Panel + "TowerInfo/ButtonUpgrade");
+            Assert.Equal(0, Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Food, 1));
+            Assert.Equal(1, Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Food, 2));
+            Assert.Equal("1\n", Shown(Panel + "ScHUD/Center/TowerVegetable"));
         }
         finally { TowerVegetable.currentVegetable = 0; }
     }
