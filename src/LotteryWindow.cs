@@ -39,7 +39,7 @@ public class LotteryWindow : MonoBehaviour {
         this.gameObject.SetActive(true);
         lotteryItems = Global.DB.GetLotteryInfoByType((int)LotteryType.Gameing);
         // The table is rewritten from slot 0 on each Init. Slots past the probability total keep
-        // whatever they held before.
+        // whatever they held before, and are never drawn.
         int index = 0;
         foreach (LotteryInfo lottery in lotteryItems)
         {
@@ -106,9 +106,9 @@ public class LotteryWindow : MonoBehaviour {
         iT.enabled = false;
         CloseButton.isEnabled = false;
         
-            // No diamonds are charged here. The lowest drawn number picks one of the 100 slots.
-            List<int> rands = Global.GenerateNumber(0, 99, 2, 0);
-            int index = rands.Min();
+            // No diamonds are charged here. One drawn number picks one of the filled slots.
+            List<int> rands = Global.GenerateNumber(0, lotteryItems.Sum(l => l.LotteryProbability) - 1, 1, 0);
+            int index = rands[0];
             int LotteryItemID = LotteryLists[index];
             foreach (LotteryInfo lottery in lotteryItems)
             {

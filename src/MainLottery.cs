@@ -27,7 +27,8 @@ public class MainLottery : MonoBehaviour {
     private float startSpeed;
     /// <summary>
     /// 100 slots. Each prize fills as many slots as its LotteryProbability, so probabilities act as
-    /// percentages. For example, 30 and 70 fill slots 0–29 and 30–99. Slots left unfilled hold 0.
+    /// percentages. For example, 30 and 70 fill slots 0–29 and 30–99. Slots left unfilled hold 0
+    /// and are never drawn, so a total under 100 is shared out among the prizes.
     /// </summary>
     private int[] LotteryLists = new int[100];
     private List<LotteryInfo> lotteryItems;
@@ -116,9 +117,9 @@ public class MainLottery : MonoBehaviour {
         StartButton.isEnabled = false;
         CloseButton.isEnabled = false;
 
-        // The lowest of the drawn numbers picks the slot, and it must stay within 0–99.
-        List<int> rands = Global.GenerateNumber(0, 99, 2, 0);
-        int index = rands.Min();
+        // One drawn number picks the slot, among the filled ones.
+        List<int> rands = Global.GenerateNumber(0, lotteryItems.Sum(l => l.LotteryProbability) - 1, 1, 0);
+        int index = rands[0];
         int LotteryItemID = LotteryLists[index];
 
         // The cost is charged and the prize granted before any animation, so the outcome does not

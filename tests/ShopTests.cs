@@ -152,6 +152,19 @@ public class ShopTests
     }
 
     [Fact]
+    public void ThePrizesComeAtTheirConfiguredPercentages()
+    {
+        Map(800, "click NGUI/LotteryButton", "wait 1");
+        MainLottery lottery = Find<MainLottery>("NGUI/LotteryPanel");
+        for (int i = 0; i < 400; i++) lottery.OnStartButtonClick(); // the Start button's click, each prize given at once
+
+        // The ability prizes hold 35 of the 100 slots, the last ones (about 140 of 400 spins); the pan and the rolling pin come two at a time.
+        int abilities = Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Skill, 1) / 2 + Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Skill, 2) / 2
+            + Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Skill, 3) + Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Skill, 4);
+        Assert.InRange(abilities, 100, 180);
+    }
+
+    [Fact]
     public void WithoutTwoDiamondsTheWheelOffersTheShopAndComesBackAfterIt()
     {
         string output = Map(1, "click NGUI/LotteryButton", "wait 1", "click NGUI/LotteryPanel/StartButton", "wait 1", "show NGUI/MessageWindow/TipLabel",
