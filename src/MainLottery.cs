@@ -93,6 +93,10 @@ public class MainLottery : MonoBehaviour {
     {
         AudioManager2.Play("关闭返回");
         isStop = true;
+        // Closing stops the win animation, so its effect and icon are removed here.
+        Transform effect = WinningContent.FindChild("GrowthValueEffect");
+        if (effect != null) Destroy(effect.gameObject);
+        if (Winning.gameObject.activeSelf) HideWinningTweenEnd();
         gameObject.SetActive(false);
     }
 

@@ -165,6 +165,21 @@ public class ShopTests
     }
 
     [Fact]
+    public void ClosedDuringAWinTheWheelShowsOnlyTheNextWinsPrize()
+    {
+        Map(4, "click NGUI/LotteryButton", "wait 1", "click NGUI/LotteryPanel/StartButton");
+        MainLottery lottery = Find<MainLottery>("NGUI/LotteryPanel");
+        for (int i = 0; i < 40 && !lottery.StartButton.isEnabled; i++) Type("wait 0.5");
+        Type("wait 1", "click NGUI/LotteryPanel/CloseButton", "wait 1", "click NGUI/LotteryButton", "wait 1", "click NGUI/LotteryPanel/StartButton");
+        for (int i = 0; i < 40 && !lottery.StartButton.isEnabled; i++) Type("wait 0.5");
+        string output = Type("wait 1", "show NGUI/LotteryPanel/Winning");
+
+        int id = int.Parse(output.Split('\n')[1].Substring(5));
+        LotteryInfo prize = Global.DB.GetLotteryInfoByType((int)LotteryType.WorldMap).Find(l => l.LotteryInfoID == id);
+        Assert.Equal("X" + prize.Quantity + "\nprize" + id + "\ngrowth-effect\n", output);
+    }
+
+    [Fact]
     public void WithoutTwoDiamondsTheWheelOffersTheShopAndComesBackAfterIt()
     {
         string output = Map(1, "click NGUI/LotteryButton", "wait 1", "click NGUI/LotteryPanel/StartButton", "wait 1", "show NGUI/MessageWindow/TipLabel",
