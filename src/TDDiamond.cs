@@ -61,7 +61,7 @@ public class TDDiamond : MonoBehaviour
                     maskBox.SetActive(true);
                     iTween.MoveTo(dot, iTween.Hash("name", "moveTodot1", "position", dot1, "time", 0.2f));
                     text = "6元";
-                    FlyToLeft(text, RMBsprite, RMBlabel);
+                    FlyToRight(text, RMBsprite, RMBlabel);
                     FlyToRight("60", diamondSprite, diamondLabel);
                     currentPage = 1;
                     break;
@@ -69,7 +69,7 @@ public class TDDiamond : MonoBehaviour
                     maskBox.SetActive(true);
                     iTween.MoveTo(dot, iTween.Hash("name", "moveTodot2", "position", dot2, "time", 0.2f));
                     text = "10元";
-                    FlyToLeft(text, RMBsprite, RMBlabel);
+                    FlyToRight(text, RMBsprite, RMBlabel);
                     FlyToRight("120", diamondSprite, diamondLabel);
                     currentPage = 2;
                     break;
