@@ -61,6 +61,8 @@ public class RewardWindow : MonoBehaviour {
         else if (type == 1)
         {
             this.UIFoodType.SetActive(true);
+            this.newturrets = new List<TurretInfo>();
+            this.chowHoundInfo = null;
             foreach (PlayerPrefsDataValue food in rewardItem.RewardDatas)
             {
                 Global.Player.SetPlayerData(PlayerDataType.Food, food.KeyId, food.Quantity, true);
@@ -71,8 +73,10 @@ public class RewardWindow : MonoBehaviour {
                     int lastValue = Global.Player.GetPlayerGrowthValue();
                     Global.Player.SetPlayerGrowthValue(foodinfo.CookGrowthValue);
                     int thisValue = Global.Player.GetPlayerGrowthValue();
-                    this.newturrets = Global.DB.GetTurretInfoByNeedGrowthValue(lastValue, thisValue);
-                    this.chowHoundInfo = Global.DB.GetChowHoundInfoByGrowthValue(lastValue, thisValue);
+                    // Each food's unlocks join the earlier foods'; a food that unlocks nothing leaves them.
+                    List<TurretInfo> turrets = Global.DB.GetTurretInfoByNeedGrowthValue(lastValue, thisValue);
+                    if (turrets != null) this.newturrets.AddRange(turrets);
+                    this.chowHoundInfo = Global.DB.GetChowHoundInfoByGrowthValue(lastValue, thisValue) ?? this.chowHoundInfo;
 
                     if (chowHoundInfo != null)
                     {
