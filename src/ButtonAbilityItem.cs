@@ -31,11 +31,10 @@ public class ButtonAbilityItem : MonoBehaviour
         {
             if (GameControl.IsPause()) return;
             timeIncrement += Time.deltaTime;
-            if (timeIncrement >= increment)
+            // Every step the frame's time covers runs, and the leftover carries to the next frame.
+            while (timeIncrement >= increment && ability.cooldown > 0)
             {
-                // The leftover time past a step is dropped and at most one step runs per frame, so
-                // at low frame rates the cooldown takes longer.
-                timeIncrement = 0;
+                timeIncrement -= increment;
                 ability.cooldown -= increment;
                 if (ability.cooldown < 0)
                     ability.cooldown = 0;

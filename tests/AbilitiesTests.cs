@@ -106,6 +106,21 @@ public class AbilitiesTests
     }
 
     [Fact]
+    public void EachUseCoolsDownForItsTwelveSecondsOnly()
+    {
+        Begin(0, Wok);
+        for (int use = 0; use < 2; use++)
+        {
+            Use(Wok);
+            Assert.Contains("pingdiguo-grey", Shown(Button(Wok)));
+            Assert.True(Mask(Wok) > 0.9f);
+            Type("wait 12");
+            Assert.Contains("pingdiguo\n", Shown(Button(Wok)));
+            Assert.True(Mask(Wok) < 0.01f);
+        }
+    }
+
+    [Fact]
     public void WithNoneLeftTheDiamondPriceBuysAUseAndTooFewDiamondsOpenTheDiamondScreen()
     {
         Begin(25);
