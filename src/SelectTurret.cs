@@ -361,14 +361,14 @@ public class SelectTurret : MonoBehaviour
         // Slot buttons are named "SelectTurret" + n; cutting the 12-character prefix and
         // subtracting 1 maps SelectTurret3 to index 2.
         int position = int.Parse(activeButton.gameObject.name.Substring(12)) - 1;
-        int towerId = selectTurretList[position];
-        if (taskTargerIds.Contains(towerId))
-        {
-            return;
-        }
         UISprite maskSprite = activeButton.gameObject.transform.FindChild("Mask").GetComponent<UISprite>();
         // An unmasked slot is empty or its icon is still moving, so there is nothing to remove.
         if (!maskSprite.gameObject.activeSelf)
+        {
+            return;
+        }
+        int towerId = selectTurretList[position];
+        if (taskTargerIds.Contains(towerId))
         {
             return;
         }

@@ -85,6 +85,19 @@ public class BattleTests
     }
 
     [Fact]
+    public void ATapOnAnEmptySlotDoesNothingAndOneOnAPickedTurretPutsItBack()
+    {
+        Battle(16);
+        string picker = Panel + "SelectTurret/";
+        string output = Type("wait 1", "click " + picker + "TurretGrid/Tower6", "wait 1", "click " + picker + "SelectTurret4");
+        Assert.DoesNotContain("Exception", output);
+        Assert.NotNull(GameObject.Find(picker + "TurretGrid/Tower6/Mask"));
+
+        Type("click " + picker + "SelectTurret2");
+        Assert.Null(GameObject.Find(picker + "TurretGrid/Tower6/Mask"));
+    }
+
+    [Fact]
     public void TheCountdownEndsThePauseAndTheFirstWaveComesThreeSecondsLater()
     {
         Battle(3);
