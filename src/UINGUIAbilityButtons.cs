@@ -149,27 +149,47 @@ public class UINGUIAbilityButtons : MonoBehaviour {
         int i = abilityButtons.Count;
         Vector3 posVec3 = Vector3.zero;
         if(buttonOrientation == _Orientation.Right) {
-            // Buttons added later use a spacing of 65 on both axes. With 3 existing buttons, the
-            // new one goes to x = 195 for Right.
-            posVec3 = new Vector3(i * 65, 0, 0);
+            // Buttons added later keep the spacing of the first ones, 120 across and 90 down. With
+            // 3 existing buttons, the new one goes to x = 360 for Right.
+            posVec3 = new Vector3(i * 120, 0, 0);
         }
         else if(buttonOrientation == _Orientation.Left) {
-            posVec3 = new Vector3(-i * 65, 0, 0);
+            posVec3 = new Vector3(-i * 120, 0, 0);
         }
         else if(buttonOrientation == _Orientation.Down) {
-            posVec3 = new Vector3(0, -i * 65, 0);
+            posVec3 = new Vector3(0, -i * 90, 0);
         }
         else if(buttonOrientation == _Orientation.Up) {
-            posVec3 = new Vector3(0, i * 65, 0);
+            posVec3 = new Vector3(0, i * 90, 0);
         }
 
         abilityButtons.Add(abilityButtons[0].CloneItem("AbilityTower" + (i + 1), posVec3));
-        UIEventListener.Get(abilityButtons[i].rootObj).onClick += OnAbilityButton;
 
         // Assumes the new ability was already appended to the active list at the index equal to
         // the old button count, so button i and ability i stay paired.
         Ability ability = AbilityManager.GetActiveAbilityList()[i];
+        // As in InitButtons, only an ability with a visual effect answers a tap.
+        if(ability.visualEffect != null) {
+            UIEventListener.Get(abilityButtons[i].rootObj).onClick += OnAbilityButton;
+        }
+
+        GameObject diamondobj = abilityButtons[i].rootT.FindChild("diamond").gameObject;
+        GameObject countobj = abilityButtons[i].rootT.FindChild("countBG").gameObject;
+        if(ability.count == 0) {
+            diamondobj.SetActive(true);
+            countobj.SetActive(false);
+            diamondobj.transform.FindChild("Count").GetComponent<UILabel>().text = ability.diamondCount.ToString();
+        }
+        else {
+            diamondobj.SetActive(false);
+            countobj.SetActive(true);
+            countobj.transform.FindChild("Count").GetComponent<UILabel>().text = ability.count.ToString();
+        }
+
         abilityButtons[i].spriteIcon.spriteName = ability.iconName;
+        // The clone's ButtonAbilityItem still holds the template's ability until it is given this one.
+        abilityButtons[i].rootT.GetComponent<ButtonAbilityItem>().ability = ability;
+        abilityButtons[i].rootT.GetComponent<ButtonAbilityItem>().spriteIcon = abilityButtons[i].spriteIcon;
 
     }
 
@@ -308,8 +328,7 @@ public class UINGUIAbilityButtons : MonoBehaviour {
             GameObject diamondobj = abilityButtons[i].rootT.FindChild("diamond").gameObject;
             GameObject countobj = abilityButtons[i].rootT.FindChild("countBG").gameObject;
 
-            // A positive stored quantity overwrites ability.count. At zero the old count is kept
-            // and the gem label is not rewritten.
+            // The stored quantity overwrites ability.count; at zero the gem price shows instead.
             int skillCount = Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Skill, ability.ID);
 
             if(skillCount > 0) {
@@ -320,8 +339,11 @@ public class UINGUIAbilityButtons : MonoBehaviour {
                 countobj.transform.FindChild("Count").GetComponent<UILabel>().text = ability.count.ToString();
             }
             else {
+                ability.count = 0;
+
                 countobj.gameObject.SetActive(false);
                 diamondobj.gameObject.SetActive(true);
+                diamondobj.transform.FindChild("Count").GetComponent<UILabel>().text = ability.diamondCount.ToString();
             }
         }
     }
