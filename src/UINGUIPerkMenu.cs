@@ -26,6 +26,7 @@ public class UINGUIPerkMenu : MonoBehaviour
 	
 	private Perk selectedPerk;
 	private int selectedPerkID;
+	private List<Perk> perksList;	// the perks enabled in this level; button i stands for perk i
 
 	public static UINGUIPerkMenu instance;
 
@@ -76,7 +77,8 @@ public class UINGUIPerkMenu : MonoBehaviour
 	//初始化按钮，从第几行第几列开始顺序排列按钮
 	void InitPerkButton()
 	{
-        List<Perk> perksList = PerkManager.GetAllPerks();
+        // A copy, so the manager's list and the perk ids into it stay whole.
+        perksList = new List<Perk>(PerkManager.GetAllPerks());
 
         int i = 0;
         int j = 0;
@@ -141,13 +143,10 @@ public class UINGUIPerkMenu : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Buttons are matched to perks by index, so this relies on GetAllPerks ordering the same way
-	/// as InitPerkButton.
+	/// Buttons are matched by index to the perks enabled in this level, as InitPerkButton lists them.
 	/// </summary>
 	void UpdateAllPerkButtons()//更改按钮的显示背景图片（已解锁，未解锁，未开启三种状态）
 	{
-		List<Perk> perksList = PerkManager.GetAllPerks();
-		
 		for(int i = 0; i < perksList.Count; i++)
 		{
 			var perk = perksList[i];
@@ -176,7 +175,7 @@ public class UINGUIPerkMenu : MonoBehaviour
 		int buttonID = GetButtonID(butObj);
 		selectedHighlight.localPosition = perkButtons[buttonID].rootT.localPosition;
 		
-		selectedPerk = PerkManager.GetAllPerks()[buttonID];
+		selectedPerk = perksList[buttonID];
                 
 		selectedPerkID = buttonID;
 		
@@ -198,7 +197,7 @@ public class UINGUIPerkMenu : MonoBehaviour
 	
 	public void OnUnlockPerk()//点击提交按钮触发的事件：
 	{
-		if(PerkManager.Unlock(selectedPerkID))
+		if(PerkManager.Unlock(PerkManager.GetAllPerks().IndexOf(selectedPerk)))
 		{
 			Utility.SetActive(buttonUnlock, false);
 		
@@ -316,7 +315,7 @@ public class UINGUIPerkMenu : MonoBehaviour
 		isOn = true;
         // Opening always selects the first perk.
         selectedPerkID = 0;
-		selectedPerk = PerkManager.GetAllPerks()[selectedPerkID];
+		selectedPerk = perksList[selectedPerkID];
 		
 		selectedHighlight.localPosition = perkButtons[selectedPerkID].rootT.localPosition;
 		
