@@ -756,10 +756,10 @@ public class UINGUI : MonoBehaviour
         // 720 maximum gives ratio 720 / 1080 ≈ 0.667.
         float uiHeight = Mathf.Clamp(Screen.height, uiRoot.minimumHeight, uiRoot.maximumHeight);
         float ratio = uiHeight / Screen.height;
-        float uiWidth = (Screen.width / Screen.height) * ratio;
+        float uiWidth = (float)Screen.width / Screen.height * uiHeight;
         Vector3 pos2 = Camera.main.WorldToScreenPoint(pos);
         pos2.y *= ratio;
-        pos2.x *= uiWidth;
+        pos2.x *= uiWidth / Screen.width;
 
         // Subtracting half the scaled screen moves the origin to the screen centre; the offset
         // then shifts the result 15 right and 15 down.
