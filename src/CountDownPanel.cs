@@ -74,7 +74,7 @@ public class CountDownPanel : MonoBehaviour
         iTween.ScaleTo(gameObject, iTween.Hash("scale", new Vector3(1.8f, 1.8f, 1f), "time", 0.3f,
             "easetype", iTween.EaseType.easeOutExpo));
         iTween.RotateTo(gameObject,
-            iTween.Hash("z", -90F, "tim", 0.1f, "delay", 0.15f, "easetype", iTween.EaseType.easeOutExpo));
+            iTween.Hash("z", -90F, "time", 0.1f, "delay", 0.15f, "easetype", iTween.EaseType.easeOutExpo));
 
         iTween.ScaleTo(gameObject,
             iTween.Hash("scale", Vector3.zero, "time", 0.2f, "delay", 0.2f, "easetype", iTween.EaseType.linear

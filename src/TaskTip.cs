@@ -129,11 +129,10 @@ public class TaskTip : MonoBehaviour
             return;
         }
         int index = 0;
-        string icon = string.Empty;
-        // icon is declared outside the loop, so a task that sets no icon shows the previous task's
-        // icon.
         taskManager.CurrentLevelTasks.ForEach(task =>
         {
+            // Each row starts with no icon, so a task that sets none shows none.
+            string icon = string.Empty;
 
             GameObject item = Instantiate(TaskPanelItem) as GameObject;
             item.transform.parent = TaskPanel.transform;

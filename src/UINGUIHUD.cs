@@ -212,7 +212,8 @@ public class UINGUIHUD : MonoBehaviour
 			strTotalWaves = "/" + totalWaves;
 		}
 		uiwave.text = SpawnManager.GetCurrentWaveID() + strTotalWaves;
-		if (currentSchedule != null)
+		// With no wave limit (a total of -1) the bar stays as it is.
+		if (currentSchedule != null && totalWaves > 0)
 		{
 			// The bar fills in proportion to waves started. Example: wave 3 of 10 with a full
 			// width of 200 gives 60.

@@ -404,7 +404,7 @@ public class UINGUITowerButtons : MonoBehaviour {
 					
 					if(!usePieMenu){
 						Vector3 butPos=Vector3.zero;
-						buttonTS.localPosition=towerButtons[0].rootT.position + butPos;
+						buttonTS.localPosition=towerButtons[0].rootT.localPosition + butPos;
 					}
 					UnitTower towerInfo=towerList[i];
 					

@@ -108,11 +108,12 @@ public class UINGUITowerInfo : MonoBehaviour {
 	}
 	
 	public	void Show(UnitTower tower){
-		selectedTower=tower;
-		if(selectedTower==null){
+		// Hide runs while the old tower is still selected, so it reports the panel closed.
+		if(tower==null){
 			Hide();
 			return;
 		}
+		selectedTower=tower;
 		
 		isShowTowerInfo=true;
 		
