@@ -18,12 +18,12 @@ public class MainPanel : MonoBehaviour {
 	
 	void Update () {
 
-        // Each press shows MessagePanel and starts its own 2 s reset. The third press quits,
+        // Each press shows MessagePanel and starts its own 2 s reset. The second press quits,
         // provided it comes before the first press's reset zeroes the count.
         if (Input.GetKeyDown(KeyCode.Escape)&& Application.platform == RuntimePlatform.Android)
         {
             MessagePanel.messagePanel.Show();
-            if(escapeTimes > 1)
+            if(escapeTimes > 0)
             {
                 escapeTimes = 0;
                 Application.Quit();

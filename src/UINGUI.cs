@@ -311,9 +311,9 @@ public class UINGUI : MonoBehaviour
         if (Input.GetKeyDown(KeyCode.Escape) && Application.platform == RuntimePlatform.Android)
         {
             MessagePanel.messagePanel.Show();
-            // The count reaches 2 only after two presses inside the 2-second window, so the app
-            // quits on the next press.
-            if (escapeTimes > 1)
+            // The count reaches 1 on the first press, so the app quits on a second press inside
+            // the 2-second window.
+            if (escapeTimes > 0)
             {
                 escapeTimes = 0;
                 Application.Quit();

@@ -133,10 +133,10 @@ public class StartTests
     }
 
     [Fact]
-    public void TheBackKeyShowsTheMessageAndTheThirdPressWithinTwoSecondsQuits()
+    public void TheBackKeyShowsTheMessageAndTheSecondPressWithinTwoSecondsQuits()
     {
         Sandbox.NewPersistentFolder();
-        string output = RunOnAndroid("key escape", "show NGUI/MessagePanel", "key escape", "key escape", "show NGUI/MainPanel");
+        string output = RunOnAndroid("key escape", "show NGUI/MessagePanel", "key escape", "show NGUI/MainPanel");
 
         InOrder(output, "Press back again to quit", "quit");
         Assert.True(Engine.quitRequested);
@@ -200,10 +200,10 @@ public class StartTests
     }
 
     [Fact]
-    public void TheThirdBackPressAfterTwoSecondsDoesNotQuit()
+    public void TheSecondBackPressAfterTwoSecondsDoesNotQuit()
     {
         Sandbox.NewPersistentFolder();
-        string output = RunOnAndroid("key escape", "wait 1", "key escape", "wait 1.2", "key escape", "show NGUI/MessagePanel");
+        string output = RunOnAndroid("key escape", "wait 2.2", "key escape", "show NGUI/MessagePanel");
 
         Assert.False(Engine.quitRequested);
         InOrder(output, "Press back again to quit");
