@@ -106,11 +106,14 @@ public class SeedRevelation : SceneBase {
 				cell = temp;
 			}
 		}
-		Vector3 pos = Camera.main.WorldToScreenPoint(cell.pos);
-		promptBox = Tutorial.instance.GetUICamera().camera.ScreenToWorldPoint(pos);
-		promptBox.z = 0;
-		guide2.transform.position = promptBox;
-		iTween.ScaleTo(guide2, iTween.Hash("scale", Vector3.one, "time", 0.3f, "easetype", iTween.EaseType.easeOutBack));
+		// With no tower built (the level's cannon sold), cell stays null and no second hint is shown.
+		if(cell != null){
+			Vector3 pos = Camera.main.WorldToScreenPoint(cell.pos);
+			promptBox = Tutorial.instance.GetUICamera().camera.ScreenToWorldPoint(pos);
+			promptBox.z = 0;
+			guide2.transform.position = promptBox;
+			iTween.ScaleTo(guide2, iTween.Hash("scale", Vector3.one, "time", 0.3f, "easetype", iTween.EaseType.easeOutBack));
+		}
 		Tutorial.instance.ShowSkipPanel ();
 		endTime = Time.time + 5;
 		while (Time.time <= endTime) {

@@ -90,6 +90,18 @@ public class TutorialsTests
     }
 
     [Fact]
+    public void OnLevelSixWithTheCannonSoldInTheCountdownTheRevelationEndsAndTheWavesGoOn()
+    {
+        Battle(6, 6);
+        Type("wait 2", "tap Cannon(Clone)", "click " + Panel + "TowerInfo/ButtonSell", "wait 7.5");
+        Assert.Empty(GameControl.GetAllTower());
+        Assert.Contains("敌人来了", Hints());
+        Assert.DoesNotContain("Exception", Type("click " + Steps + "Camera/SkipButton", "wait 0.2"));
+        Type("click " + Steps + "Camera/SkipButton", "wait 10");
+        Assert.True(SpawnManager.GetCurrentWaveID() >= 2);
+    }
+
+    [Fact]
     public void OnLevelSevenTheLandsShowAtTheFourthWaveAndASeedIsSownNursedAndHarvestedIntoTheBasket()
     {
         Battle(7, 7);
