@@ -58,7 +58,8 @@ public class TutorialPan : SceneBase
 
     private void SpawnManager_onWaveEndSpawnE(int waveID)
     {
-        // Every wave end starts another Prompt coroutine.
+        // The first wave end starts the one Prompt coroutine; OnEnable subscribes again if the step is shown again.
+        SpawnManager.onWaveEndSpawnE -= SpawnManager_onWaveEndSpawnE;
         StartCoroutine(Prompt());
     }
 

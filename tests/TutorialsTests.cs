@@ -102,6 +102,17 @@ public class TutorialsTests
     }
 
     [Fact]
+    public void OnLevelSixThePanStepPointsAtTheMiceOnceAndASkipEndsIt()
+    {
+        Battle(6, 6);
+        Type("wait 9.5", "click " + Steps + "Camera/SkipButton", "click " + Steps + "Camera/SkipButton");
+        for (int i = 0; i < 600 && !Hints().Contains("老鼠太多了"); i++) { }
+        Type("click " + Steps + "Camera/SkipButton", "wait 0.5");
+        Assert.DoesNotContain("老鼠太多了", Hints());
+        Assert.Contains("点击平底锅", Hints());
+    }
+
+    [Fact]
     public void OnLevelSevenTheLandsShowAtTheFourthWaveAndASeedIsSownNursedAndHarvestedIntoTheBasket()
     {
         Battle(7, 7);
