@@ -392,7 +392,7 @@ public class Tutorial : MonoBehaviour
                 }
             }
 
-            Transform lifeSystem = levelNgui.transform.Find("LifeSystem/Anchor");
+            Transform lifeSystem = levelNgui.transform.Find("LifeSystem/Anchor/Panel");
             foreach (Transform item in lifeSystem)
             {
                 BoxCollider boxCollider = item.GetComponent<BoxCollider>();

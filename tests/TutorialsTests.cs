@@ -256,6 +256,7 @@ public class TutorialsTests
         Type("wait 7");
         Assert.Equal(5, Progress(TutorialType.Level));
         Assert.Null(GameObject.Find("NGUI/FoodSelect"));
+        Assert.True(GameObject.Find("NGUI/LifeSystem/Anchor/Panel/HelpButton").GetComponent<Collider>().enabled);
     }
 
     static void Stars(int stars)
