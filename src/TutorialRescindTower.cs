@@ -93,6 +93,7 @@ public class TutorialRescindTower : SceneBase
             Tutorial.instance.ShowHollowed(hollowedPos);
 
             Vector3 promptBox = Tutorial.instance.GetUICamera().camera.ScreenToWorldPoint(scPos);
+            promptBox.z = 0;
             guide2.transform.localScale = Vector3.zero;
             guide2.transform.position = promptBox;
             guide2.SetActive(true);

@@ -111,8 +111,10 @@ public class TutorialSeedMaintain : SceneBase
                 Tutorial.instance.hollowed.transform.position = hollowedPos;
 
                 disableGuide();
+                Vector3 promptPos = Tutorial.instance.GetUICamera().camera.ScreenToWorldPoint(scPos);
+                promptPos.z = 0;
                 guide2.transform.localScale = Vector3.zero;
-                guide2.transform.position = tfUpgrade.position;
+                guide2.transform.position = promptPos;
                 guide2.SetActive(true);
 
                 iTween.ScaleTo(guide2, iTween.Hash("scale", Vector3.one, "time", 0.3f, "easetype", iTween.EaseType.easeOutBack));

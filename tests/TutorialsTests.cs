@@ -46,6 +46,7 @@ public class TutorialsTests
         Type("click " + Panel + "TowerInfo/ButtonUpgrade", "wait 5.5");
         Assert.Equal(2, tower.GetLevel());
         Assert.Contains("点击炮塔", Hints());
+        Assert.Equal(0, GameObject.Find(Steps + "Camera/RescindTower/Guide2").transform.position.z); // on the UI plane
         Type("tap " + Platforms + "BuildPlatform2", "click " + Panel + "TowerInfo/ButtonSell", "wait 1");
         Assert.Contains("撤销返还一半能量", Hints());
         Assert.True(Paused());
@@ -125,7 +126,11 @@ public class TutorialsTests
 
         Type("tap " + Platforms + "BuildPlatform7", "click " + Panel + "SeedPanel/Table/SeedTypeButton0", "wait 1");
         Assert.Contains("点击种子", Hints());
-        Type("tap Seed1(Clone)", "click " + Panel + "SeedInfo/ButtonUpgrade", "wait 1", "tap Seed1(Clone)", "wait 0.5");
+        Type("tap Seed1(Clone)");
+        Transform upgrade = GameObject.Find(Panel + "SeedInfo/ButtonUpgrade").transform, hint = GameObject.Find(Steps + "Camera/SeedMaintain/Guide2").transform;
+        Vector3 onScreen = Tutorial.instance.GetUICamera().camera.WorldToScreenPoint(hint.position) - UINGUI.uiCam.WorldToScreenPoint(upgrade.position);
+        Assert.True(Mathf.Abs(onScreen.x) < 1 && Mathf.Abs(onScreen.y) < 1, "the hint is off the upgrade button by " + onScreen);
+        Type("click " + Panel + "SeedInfo/ButtonUpgrade", "wait 1", "tap Seed1(Clone)", "wait 0.5");
         Assert.Contains("食材放进了菜篮子", Hints());
         Type("wait 4", "click " + Panel + "ScHUD/Center/AnchorBottomLeft/SeedListButton", "wait 3");
         Assert.Null(GameObject.Find(Steps + "Camera"));
