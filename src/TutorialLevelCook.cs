@@ -21,14 +21,16 @@ public class TutorialLevelCook : LevelBase
 
 	/// <summary>
 	/// Looks up the panel, camera and cook button by name under the "NGUI" object; Show calls it
-	/// before anything else, so these fields are filled before the prompts use them.
+	/// before anything else, so these fields are filled before the prompts use them. With no
+	/// panel the cook button stays unset, and Show hides the tutorial.
 	/// </summary>
 	private void Init()
 	{
 		ngui = GameObject.Find("NGUI");
 		levelCamera = ngui.GetComponentInChildren<UICamera>().camera;
 		levelCookPanel = ngui.transform.Find("LevelCookPanel");
-		cookButton = levelCookPanel.Find("CookButton");
+		if(levelCookPanel != null)
+			cookButton = levelCookPanel.Find("CookButton");
 	}
 
 	protected override void LevelInit()
