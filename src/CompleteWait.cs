@@ -52,8 +52,11 @@ public class CompleteWait : MonoBehaviour {
 		hourRz = Mathf.Abs(hourPointer.rotation.z);
 		minuteRz = Mathf.Abs(minutePointer.rotation.z);
 
-		currentclockBodyRz = clockBody.rotation.z;
-		MaxclockBodyRz = currentclockBodyRz;
+		// The body's tilt in degrees, from -180 to 180; it sways between minus and plus its size.
+		currentclockBodyRz = clockBody.rotation.eulerAngles.z;
+		if (currentclockBodyRz > 180)
+			currentclockBodyRz -= 360;
+		MaxclockBodyRz = Mathf.Abs(currentclockBodyRz);
 		// A body with zero tilt falls back to a sway of plus or minus 2 degrees.
 		if (MaxclockBodyRz == 0)
 		{

@@ -135,7 +135,7 @@ public class FoodBrowsing : LevelBase {
 		guide1.SetActive(false);
 
 		BoxCollider[] boxCollider = foodSelectPanel.Find("FoodList/Grid").GetComponentsInChildren<BoxCollider>();
-		GameObject food = new GameObject();
+		GameObject food = null;
 
 		// Only the first collider under the grid is taken as the highlighted food.
 		for (int i = 0 ; i < boxCollider.Length ; i++)

@@ -164,7 +164,7 @@ public class TutorialBackpack : LevelBase
 		private IEnumerator showPrompt ()
 		{
 				UIButton[] sellButtons = sellPanel.Find ("MaterialPanel/Table").GetComponentsInChildren<UIButton> ();
-				GameObject material = new GameObject ();
+				GameObject material = null;
 				for (int i=0; i<sellButtons.Length; i++) {
 						// Every material button except the first is blocked. The first button's
 						// parent is the item the guide points at.
