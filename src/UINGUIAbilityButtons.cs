@@ -172,19 +172,8 @@ public class UINGUIAbilityButtons : MonoBehaviour {
         if(ability.visualEffect != null) {
             UIEventListener.Get(abilityButtons[i].rootObj).onClick += OnAbilityButton;
         }
-
-        GameObject diamondobj = abilityButtons[i].rootT.FindChild("diamond").gameObject;
-        GameObject countobj = abilityButtons[i].rootT.FindChild("countBG").gameObject;
-        if(ability.count == 0) {
-            diamondobj.SetActive(true);
-            countobj.SetActive(false);
-            diamondobj.transform.FindChild("Count").GetComponent<UILabel>().text = ability.diamondCount.ToString();
-        }
-        else {
-            diamondobj.SetActive(false);
-            countobj.SetActive(true);
-            countobj.transform.FindChild("Count").GetComponent<UILabel>().text = ability.count.ToString();
-        }
+        // The new button's count or gem price, from the stored quantity as for the others.
+        UpdateAllAbilityButtons();
 
         abilityButtons[i].spriteIcon.spriteName = ability.iconName;
         // The clone's ButtonAbilityItem still holds the template's ability until it is given this one.
