@@ -107,6 +107,7 @@ public class TutorialsTests
     {
         Battle(6, 6);
         Type("wait 9.5", "click " + Steps + "Camera/SkipButton", "click " + Steps + "Camera/SkipButton");
+        // Each look at the hints plays 0.1 s; with Until's 1 s steps a second prompt's return goes unseen.
         for (int i = 0; i < 600 && !Hints().Contains("老鼠太多了"); i++) { }
         Type("click " + Steps + "Camera/SkipButton", "wait 0.5");
         Assert.DoesNotContain("老鼠太多了", Hints());
