@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// The Battle end issue's jobs, played through the host: the pause menu and the lives, the level tasks, the lose and
+// A battle's end, played through the host: the pause menu and the lives, the level tasks, the lose and
 // win screens, the free lottery and the gift pack.
 public class BattleEndTests
 {

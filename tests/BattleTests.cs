@@ -3,7 +3,8 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// The Battle start issue's jobs, played through the host in the "map1-1" scene.
+// A battle from its start (the turret picker, the countdown, the waves) to its win or loss, played through the host in the
+// "map1-1" scene.
 public class BattleTests
 {
     const string Panel = "NGUI/Camera/Panel/";
