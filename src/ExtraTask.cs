@@ -44,11 +44,11 @@ public class ExtraTask : LevelBase {
 	public override void Show () {
 		Init();
 		// Saved progress below tutorialTag means this step is not yet done.
-		int a =  Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Tutorial, (int)tutorialType);
+		int tutorialProgress =  Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Tutorial, (int)tutorialType);
 
 		if (levelInfoPanel.IsPanelShow())
 		{
-			if (levelInfoPanel.levelid == currentLevel && a < tutorialTag )
+			if (levelInfoPanel.levelid == currentLevel && tutorialProgress < tutorialTag )
 			{
 				base.Show ();
 			}

@@ -26,10 +26,10 @@ public class ExtraTaskSchedule : SceneBase
 	}
 
 	public override void Show () {
-		int a =  Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Tutorial, (int)tutorialType);
+		int tutorialProgress =  Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Tutorial, (int)tutorialType);
 
 		// Progress below 3 means this step is still pending.
-		if (a < levelId)
+		if (tutorialProgress < levelId)
 		{
 			base.Show ();
 		}

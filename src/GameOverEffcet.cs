@@ -17,8 +17,8 @@ public class GameOverEffcet : MonoBehaviour {
     public void Show(bool isSuccess)
     {
         this.gameObject.SetActive(true);
-        Animator ator = this.GetComponent<Animator>();
-        ator.SetBool("IsSuccess", isSuccess);
+        Animator animator = this.GetComponent<Animator>();
+        animator.SetBool("IsSuccess", isSuccess);
         // Both effects are cleared first so a reused overlay never shows the previous result.
         FailureEffect.SetActive(false);
         SuccessEffect.SetActive(false);

@@ -43,7 +43,7 @@ public class TaskManager : MonoBehaviour {
         TaskDatas = new List<TaskResult>();
 		// True when any TowerCount task exists; those start out complete because having no towers
 		// satisfies an upper limit.
-		bool bl = false;
+		bool hasTowerCountTask = false;
 		for(int i=0;i< CurrentLevelTasks.Count;i++)
 		{
 			//Determine task objectives
@@ -54,7 +54,7 @@ public class TaskManager : MonoBehaviour {
 					taskId = CurrentLevelTasks[i].LevelTaskId,
 					isComplete = true
 				});
-				bl = true;
+				hasTowerCountTask = true;
 			}else{
 				TaskDatas.Add(new TaskResult{ 
 					taskId = CurrentLevelTasks[i].LevelTaskId
@@ -64,7 +64,7 @@ public class TaskManager : MonoBehaviour {
 
 		// Listeners may subscribe after Start, so the first refresh waits until OnTaskItemUpdate
 		// has a subscriber.
-		if (bl) {
+		if (hasTowerCountTask) {
 			StartCoroutine(DefaultRefreshTask());
 		}
 		

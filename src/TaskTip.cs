@@ -225,8 +225,8 @@ public class TaskTip : MonoBehaviour
             UISprite rewardIco = rewardObj.transform.FindChild("RewardIco").GetComponent<UISprite>();
 
             //採用檢測Al片中是否存在指定的Sprite
-            UISpriteData dada = rewardIco.atlas.GetSprite(materialInfo.ImgName);
-            if (dada == null)
+            UISpriteData spriteData = rewardIco.atlas.GetSprite(materialInfo.ImgName);
+            if (spriteData == null)
             {
                 rewardIco.spriteName = "sc-15";
             }

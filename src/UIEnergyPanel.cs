@@ -37,9 +37,9 @@ public class UIEnergyPanel : MonoBehaviour
 	void onCreepGainResourceE (GainResourcePos grp)
 	{
 		// A creep may yield several resource values; only positive ones get a popup.
-		foreach (int vreVal in grp.value) {
-			if (vreVal > 0)
-				AddEnergy (grp.pos, vreVal);
+		foreach (int gain in grp.value) {
+			if (gain > 0)
+				AddEnergy (grp.pos, gain);
 		}
 	}
 

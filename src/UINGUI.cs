@@ -71,8 +71,8 @@ public class UINGUI : MonoBehaviour
         gameObject.transform.localPosition = new Vector3(6.3676f, 0, 0);
 
         // the life system ngui
-        LifeSystem CLfSys = gameObject.AddComponent<LifeSystem>();
-        CLfSys.Initialize();
+        LifeSystem lifeSystem = gameObject.AddComponent<LifeSystem>();
+        lifeSystem.Initialize();
     }
 
     void Start()
@@ -396,7 +396,7 @@ public class UINGUI : MonoBehaviour
                 Unit enemy = GameControl.SelectCreep(Input.mousePosition, selectCreepEffect);
                 UnitTower tower = GameControl.Select(Input.mousePosition);
                 UnitSeed seed = GameControl.SelectSeed(Input.mousePosition);
-                AbilityBase lf_stone = GameControl.SelectAbility(Input.mousePosition);
+                AbilityBase ability = GameControl.SelectAbility(Input.mousePosition);
                 // hidden all build tower
                 uiTowerButtons.Hide();
                 uiSeedPanel.Hide();
@@ -469,7 +469,7 @@ public class UINGUI : MonoBehaviour
                     }
 			
                     // characters can use ability, otherwise just clear selection
-                    if (lf_stone != null)
+                    if (ability != null)
                     {
                         GameControl.ClearIndicator();
                         BuildManager.ClearBuildPoint();

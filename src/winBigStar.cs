@@ -52,10 +52,10 @@ public class winBigStar : MonoBehaviour
     /// <summary>
     /// Expects two entries: star count and a "true"/"false" draw flag. Fewer entries throw.
     /// </summary>
-    public void OnScaleComplete3(string[] prar)
+    public void OnScaleComplete3(string[] args)
     {
-        string StarCount = prar[0];
-        string CanDraw = prar[1];
+        string StarCount = args[0];
+        string CanDraw = args[1];
         OnScaleComplete2(StarCount);
         GameObject obj = Resources.Load("Prefabs/Animator/FoodCooking/GrowthValueEffect") as GameObject;
         GameObject objClone = Instantiate(obj) as GameObject;
