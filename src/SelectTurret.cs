@@ -86,9 +86,9 @@ public class SelectTurret : MonoBehaviour
         {
             return;
         }
-        // Only tasks with TaskTypeId 2 are used, and their TargerId is looked up as a Tower item
+        // Only BuildTurret tasks are used, and their TargerId is looked up as a Tower item
         // name.
-        List<LevelTask> turretTasks = taskManager.CurrentLevelTasks.FindAll(task => task.TaskTypeId == 2);
+        List<LevelTask> turretTasks = taskManager.CurrentLevelTasks.FindAll(task => task.TaskTypeId == (int)TaskType.BuildTurret);
         if (turretTasks == null)
         {
             return;

@@ -64,7 +64,7 @@ public class TurretDetailPanel : MonoBehaviour
 
 	void Show()
 	{
-		transform.localPosition = (Vector2)new Vector2(12f,0f);
+		transform.localPosition = new Vector2(12f,0f);
 		// Starts at zero scale so the tween pops the panel in; ShowTweenEnd runs when the tween
 		// finishes.
 		transform.localScale = Vector3.zero;

@@ -453,7 +453,7 @@ public class UINGUIGameOverWin : MonoBehaviour
         Utility.SetActive(gameObject,false);
         // The window is parked off-screen at y 1400. Show moves it back to the origin before
         // activating it.
-        gameObject.transform.localPosition = (Vector3)new Vector2(0,1400);
+        gameObject.transform.localPosition = new Vector2(0,1400);
     }
 
     public void MoveButtonOnPress(GameObject g,bool isPress)

@@ -33,7 +33,7 @@ public class UINGUIHUD : MonoBehaviour
 		UIAnchor[] anchors = this.gameObject.GetComponentsInChildren<UIAnchor>();
 		for (int i = 0; i < anchors.Length; i++)
 		{
-			(anchors[i] as Behaviour).enabled = true;
+			anchors[i].enabled = true;
 		}
 		if (this.Wave != null)
 		{

@@ -292,7 +292,7 @@ public class UINGUITowerButtons : MonoBehaviour {
 	
 		// The ring's circumference is about 2.1*size per button. For num=4 and size=50,
 		// radius≈66.8.
-		float radius = num*size*2.1f/(2*3.141592653f);
+		float radius = num*size*2.1f/(2*Mathf.PI);
 		int divisionNum = Mathf.Max(1, num-1);
 		// Integer division. Button 0 sits radius below pos, and each next one turns by 360/num
 		// degrees.

@@ -78,7 +78,7 @@ public class winBigStar : MonoBehaviour
     {
         yield return new WaitForSeconds(1.5f);
         
-        MessageTip.Tip.Show("恭喜您获得了一次抽奖机会", MessageTip.Tip.DefaultTextColor, new Color32((byte)87, (byte)204, (byte)243, (byte)180), MessageTip.Location.Bottom, true);
+        MessageTip.Tip.Show("恭喜您获得了一次抽奖机会", MessageTip.Tip.DefaultTextColor, new Color32(87, 204, 243, 180), MessageTip.Location.Bottom, true);
         Lottery.Init();
     }
 }
