@@ -14,7 +14,7 @@ public class ExtraTask : LevelBase {
 
 	private Camera levelCamera;
 	private LevelInfoPanel		levelInfoPanel;
-	private Transform cookButton;
+	private Transform startButton;
 	private int currentLevel = 3;
 	private int tutorialTag = 2;
 
@@ -28,8 +28,8 @@ public class ExtraTask : LevelBase {
 		BoxCollider closeBtn =levelInfoPanel.transform.Find("CloseButton").GetComponent<BoxCollider>();
 		closeBtn.enabled = false;
 
-		BoxCollider cookCollider = cookButton.GetComponent<BoxCollider>();
-		cookCollider.enabled = false;
+		BoxCollider startCollider = startButton.GetComponent<BoxCollider>();
+		startCollider.enabled = false;
 
 		StartCoroutine(ChowhoundPrompt());
 	}
@@ -38,7 +38,7 @@ public class ExtraTask : LevelBase {
 		ngui = GameObject.Find("NGUI");
 		levelInfoPanel = ngui.transform.Find("LevelInfoPanel").GetComponent<LevelInfoPanel>();
 		levelCamera = ngui.GetComponentInChildren<UICamera>().camera;
-		cookButton = levelInfoPanel.transform.Find("StartButton");
+		startButton = levelInfoPanel.transform.Find("StartButton");
 	} 
 
 	public override void Show () {
@@ -79,10 +79,10 @@ public class ExtraTask : LevelBase {
 
 	IEnumerator ChowhoundPrompt()
 	{
-		Transform tfFood = levelInfoPanel.transform.Find("TaskPanel/Item0");
+		Transform tfTask = levelInfoPanel.transform.Find("TaskPanel/Item0");
 		// Maps the panel element through screen space into the tutorial UI camera. z is zeroed to
 		// keep the pointer on the UI plane.
-		Vector3 scPos = levelCamera.WorldToScreenPoint(tfFood.position);
+		Vector3 scPos = levelCamera.WorldToScreenPoint(tfTask.position);
 		Vector3 promptPos = Tutorial.instance.GetUICamera().camera.ScreenToWorldPoint(scPos);
 		promptPos.z = 0;
 
@@ -133,10 +133,10 @@ public class ExtraTask : LevelBase {
 		// The last step has no timeout and ends only when the start button event fires.
 		Tutorial.instance.hollowed.SetActive(true);
 
-		BoxCollider cookCollider = cookButton.GetComponent<BoxCollider>();
-		cookCollider.enabled = true;
+		BoxCollider startCollider = startButton.GetComponent<BoxCollider>();
+		startCollider.enabled = true;
 
-		scPos = levelCamera.WorldToScreenPoint(cookButton.position);
+		scPos = levelCamera.WorldToScreenPoint(startButton.position);
 		Vector3 hollowedPos = Tutorial.instance.maskCamera.ScreenToWorldPoint(scPos);
 		hollowedPos.y = 0;
 		Tutorial.instance.hollowed.transform.position  = hollowedPos;

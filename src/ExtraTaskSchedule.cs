@@ -8,7 +8,7 @@ public class ExtraTaskSchedule : SceneBase
 {
 	public GameObject guide1;
 
-	private TaskTip tfTaskPanel ;
+	private TaskTip taskTip ;
 	private CompleteWait completeWait;
 	private int levelId = 3;
 
@@ -42,25 +42,25 @@ public class ExtraTaskSchedule : SceneBase
 
 	void OnEnable ()
 	{
-		tfTaskPanel = UINGUI.instance.transform.Find("Camera/Panel/TaskTip").GetComponent<TaskTip>();
-		tfTaskPanel.OnShowTaskE += tfTaskPanel_OnShowTaskE;
+		taskTip = UINGUI.instance.transform.Find("Camera/Panel/TaskTip").GetComponent<TaskTip>();
+		taskTip.OnShowTaskE += taskTip_OnShowTaskE;
 		completeWait.onCompleteE += completeWait_onCompleteE;
 
 	}
 
 	void OnDisable ()
 	{
-		tfTaskPanel.OnShowTaskE -= tfTaskPanel_OnShowTaskE;
+		taskTip.OnShowTaskE -= taskTip_OnShowTaskE;
 		completeWait.onCompleteE -= completeWait_onCompleteE;
 	}
 
 	void completeWait_onCompleteE ()
 	{
-		tfTaskPanel.Hide();
+		taskTip.Hide();
 		GameControl.GameResume();
 	}
 
-	void tfTaskPanel_OnShowTaskE ()
+	void taskTip_OnShowTaskE ()
 	{
 		CompletePrompt();
 	}
