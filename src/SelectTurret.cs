@@ -313,12 +313,12 @@ public class SelectTurret : MonoBehaviour
     private void OnMoveTweenEnd(Object[] obj)
     {
         UISprite sprite = obj[0] as UISprite;
-        GameObject trans = obj[1] as GameObject;
+        GameObject slot = obj[1] as GameObject;
         // The slot's mask appears only after the icon lands; OnSelectTurretClick needs that mask
         // before it will remove the turret.
-        sprite.transform.parent = trans.transform;
+        sprite.transform.parent = slot.transform;
         sprite.transform.localScale = Vector3.one;
-        UISprite selectMaskSprite = trans.transform.FindChild("Mask").GetComponent<UISprite>();
+        UISprite selectMaskSprite = slot.transform.FindChild("Mask").GetComponent<UISprite>();
         selectMaskSprite.gameObject.SetActive(true);
         // Start is enabled only here, so it turns on only when a flown icon completes the fifth
         // slot.

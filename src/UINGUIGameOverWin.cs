@@ -325,16 +325,16 @@ public class UINGUIGameOverWin : MonoBehaviour
             }else{
                 countLabel.text = taskResult.Count+"/"+task.TargerNumber;
             }
-            string path = string.Empty;
+            string checkSpriteName = string.Empty;
             if (taskResult.isComplete) {
-                path = "yes";
+                checkSpriteName = "yes";
                 countLabel.color = new Color32 (255, 255, 255, 255);
             } else {
-                path = "no";
+                checkSpriteName = "no";
                 countLabel.color = new Color32 (120, 120, 120, 255);//灰色
                 taskComplete = false;// 是否有未完成任务
             }
-            task_obj.transform.FindChild ("Sprite").GetComponent<UISprite> ().spriteName = path;
+            task_obj.transform.FindChild ("Sprite").GetComponent<UISprite> ().spriteName = checkSpriteName;
             index++;
         });
         TaskPanel.GetComponent<UIGrid>().repositionNow = true;

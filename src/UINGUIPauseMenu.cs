@@ -33,20 +33,20 @@ public class UINGUIPauseMenu : MonoBehaviour {
         UIToggle tg = t.GetComponent<UIToggle>();
         // Toggle shows "on" when not muted, so it is the inverse of the mute flag.
         tg.startsActive = !CAudioManager.instance.isBgVolumeMute;
-        // Despite the name, true means the shared toggle delegate is not yet on the button; the
+        // True while the shared toggle delegate is not yet on the button; the
         // check stops a second Start from adding it twice.
-        bool IsExistListenter = true;
+        bool needsListener = true;
        
         foreach (EventDelegate ed in bt.onClick)
         {
             // Reference comparison: only the exact same delegate instance counts as already added.
             if ((object)ed == (object)CAudioManager.instance.OnBgVolumeToggle_EventDelegate)
             {
-                IsExistListenter = false;
+                needsListener = false;
                 break;
             }
         }
-        if (IsExistListenter)
+        if (needsListener)
         {
             bt.onClick.Add(CAudioManager.instance.OnBgVolumeToggle_EventDelegate);
         }
@@ -55,16 +55,16 @@ public class UINGUIPauseMenu : MonoBehaviour {
         UIButton bt2 = t2.GetComponent<UIButton>();
         UIToggle tg2 = t2.GetComponent<UIToggle>();
         tg2.startsActive = !CAudioManager.instance.isEffectVolumeMute;
-        bool IsExistListenter2 = true;
+        bool needsListener2 = true;
         foreach (EventDelegate ed in bt2.onClick)
         {
             if ((object)ed == (object)CAudioManager.instance.OnEffectVolumeToggle_EventDelegate)
             {
-                IsExistListenter2 = false;
+                needsListener2 = false;
                 break;
             }
         }
-        if (IsExistListenter2)
+        if (needsListener2)
         {
             bt2.onClick.Add(CAudioManager.instance.OnEffectVolumeToggle_EventDelegate);
         }

@@ -78,13 +78,13 @@ public class UINGUISeedInfo : MonoBehaviour
             IsNegative = true;
         }
         //设定提交按钮左右边的坐标点
-        Vector3 rightbottom = new Vector3(t.position.x - bnd.size.x / 2, t.position.y - bnd.size.y / 2, 0);
-        Vector3 rightbottom_screen = UICamera.mainCamera.WorldToScreenPoint(rightbottom);
-        Vector3 lefttop = new Vector3(t.position.x + bnd.size.x / 2, t.position.y + bnd.size.y / 2, 0);
-        Vector3 lefttop_screen = UICamera.mainCamera.WorldToScreenPoint(lefttop);
+        Vector3 leftbottom = new Vector3(t.position.x - bnd.size.x / 2, t.position.y - bnd.size.y / 2, 0);
+        Vector3 leftbottom_screen = UICamera.mainCamera.WorldToScreenPoint(leftbottom);
+        Vector3 righttop = new Vector3(t.position.x + bnd.size.x / 2, t.position.y + bnd.size.y / 2, 0);
+        Vector3 righttop_screen = UICamera.mainCamera.WorldToScreenPoint(righttop);
 
-        float ScreenWidth = lefttop_screen.x - rightbottom_screen.x;//提交按钮的宽度
-        float ScreenHeight = rightbottom_screen.y - target.y;//提交按钮的高度
+        float ScreenWidth = righttop_screen.x - leftbottom_screen.x;//提交按钮的宽度
+        float ScreenHeight = leftbottom_screen.y - target.y;//提交按钮的高度
         //确定提交按钮化学试剂坐标x,y
         Vector2 offset = Vector2.zero;
         int relativeoffsetvalue = IsNegative == true ? offsetVal : -offsetVal;
