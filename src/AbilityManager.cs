@@ -46,9 +46,9 @@ public class AbilityManager : MonoBehaviour {
 			UnselectAbility();
 			return 100;
 		}
-		int flag = abilityManager.Check(ID);
-		if (flag == 0) abilityManager.selectedID = ID;
-		return flag;
+		int status = abilityManager.Check(ID);
+		if (status == 0) abilityManager.selectedID = ID;
+		return status;
 	}
 
 	int Check(int ID) {

@@ -68,7 +68,7 @@ public class GameControl : MonoBehaviour {
 
 	public static int GetPlayerLife() { return gameControl.playerLife; }
 	public static int GetPlayerLifeCap() { return gameControl.playerLifeCap; }
-	public static void SetPlayerLifeDefense(bool flag) { lifeDefense = flag; }
+	public static void SetPlayerLifeDefense(bool on) { lifeDefense = on; }
 
 	// Life given back (by perks), up to the cap.
 	public static void GainLife(int val) {
