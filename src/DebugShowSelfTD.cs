@@ -131,17 +131,17 @@ public class DebugShowSelfTD : MonoBehaviour
         {
             Transform body = cs.transform.FindChild("BodyBase");
             if (body == null) return;
-            float eulY = body.transform.localRotation.eulerAngles.x;
-            float eulX = body.transform.localRotation.eulerAngles.y;
+            float eulX = body.transform.localRotation.eulerAngles.x;
+            float eulY = body.transform.localRotation.eulerAngles.y;
 
             cs.areaDirection = direction;
             if (body.transform.localRotation.z == 0)
             {
-                body.transform.localRotation = Quaternion.Euler(new Vector3(eulY, eulX, 180));
+                body.transform.localRotation = Quaternion.Euler(new Vector3(eulX, eulY, 180));
             }
             else
             {
-                body.transform.localRotation = Quaternion.Euler(new Vector3(eulY, eulX, 0));
+                body.transform.localRotation = Quaternion.Euler(new Vector3(eulX, eulY, 0));
             }
         }
     }
