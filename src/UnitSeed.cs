@@ -51,8 +51,8 @@ public class UnitSeed : Unit
 	{
 		// Starting true lets the first stage grow without a payment.
 		isNextStatus = true;
-		RectMaskEffect a=seedGrowEffect.transform.FindChild("Mask").GetComponent<RectMaskEffect>();
-        a.StartEffect(seed.MaterialType.SeedNursingTime);
+		RectMaskEffect mask=seedGrowEffect.transform.FindChild("Mask").GetComponent<RectMaskEffect>();
+        mask.StartEffect(seed.MaterialType.SeedNursingTime);
         StartCoroutine(Grow());
 	}
 
@@ -80,33 +80,33 @@ public class UnitSeed : Unit
 
 	
 
-		Vector3 go=UINGUI.uiCam.ViewportToWorldPoint(v);
+		Vector3 pos=UINGUI.uiCam.ViewportToWorldPoint(v);
 		
 		GameObject eneryIcon=GameObject.FindGameObjectWithTag("eneryIcon");
 
 		enerySpInstance.transform.parent=eneryIcon.transform.parent;
 
-		enerySpInstance.transform.position = new Vector3(go.x,go.y,0);
+		enerySpInstance.transform.position = new Vector3(pos.x,pos.y,0);
 
 		enerySpInstance.transform.localScale=(eneryIcon.transform.localScale*1.2f);
 
-		NGUItest t=enerySpInstance.GetComponentInChildren<NGUItest>();
+		NGUItest fly=enerySpInstance.GetComponentInChildren<NGUItest>();
 		
-		t.SetTarget(eneryIcon.transform);
+		fly.SetTarget(eneryIcon.transform);
 
-		UISprite c=enerySpInstance.GetComponentInChildren<UISprite>();
-		c.depth=2;
+		UISprite sprite=enerySpInstance.GetComponentInChildren<UISprite>();
+		sprite.depth=2;
 		
 		string num=seed.MaterialType.SeedHarvestingEnergy.ToString();;
 		
-		UILabel tm=enerySpInstance.GetComponentInChildren<UILabel>();
+		UILabel label=enerySpInstance.GetComponentInChildren<UILabel>();
 		
-		tm.text=num;
+		label.text=num;
 		
-		tm.gameObject.SetActive(false);
+		label.gameObject.SetActive(false);
 
 		// The jump-out tween starts at zero scale, so nothing shows until PlayPts runs.
-		t.jumpOutScaleTweens.transform.localScale=new Vector3(0,0,0);
+		fly.jumpOutScaleTweens.transform.localScale=new Vector3(0,0,0);
 	}
 
 	void InitShicaiInstance()
@@ -115,24 +115,24 @@ public class UnitSeed : Unit
 
 		Vector3 v=Camera.main.WorldToViewportPoint(new Vector3(thisT.position.x,thisT.position.y,thisT.position.z+0.1f));
 
-		Vector3 go=UINGUI.uiCam.ViewportToWorldPoint(v);
+		Vector3 pos=UINGUI.uiCam.ViewportToWorldPoint(v);
 
 		GameObject shicaiIcon=GameObject.FindGameObjectWithTag("shicaiIcon");
 
 		shicaiInstance.transform.parent=shicaiIcon.transform.parent;
 
-		shicaiInstance.transform.position=new Vector3(go.x,go.y,0);
+		shicaiInstance.transform.position=new Vector3(pos.x,pos.y,0);
 
 		shicaiInstance.transform.localScale=shicaiIcon.transform.localScale*1.5f;
 
-		NGUItest t=shicaiInstance.GetComponentInChildren<NGUItest>();
+		NGUItest fly=shicaiInstance.GetComponentInChildren<NGUItest>();
 		
-		t.SetTarget(shicaiIcon.transform);
+		fly.SetTarget(shicaiIcon.transform);
 
-		t.jumpOutScaleTweens.transform.localScale=new Vector3(0,0,0);
+		fly.jumpOutScaleTweens.transform.localScale=new Vector3(0,0,0);
 
-		UISprite c=shicaiInstance.GetComponentInChildren<UISprite>();
-		c.depth=10;
+		UISprite sprite=shicaiInstance.GetComponentInChildren<UISprite>();
+		sprite.depth=10;
 
 	}
 
@@ -284,8 +284,8 @@ public class UnitSeed : Unit
 			SeedSprite.renderer.material.mainTexture = StatusSprites [currentStatus];
 			GameControl.GainResource (-seed.MaterialType.SeedNursingEnergy); 
 			seedGrowEffect.SetActive(true);
-			RectMaskEffect a=seedGrowEffect.transform.FindChild("Mask").GetComponent<RectMaskEffect>();
-            a.StartEffect(seed.MaterialType.SeedNursingTime);
+			RectMaskEffect mask=seedGrowEffect.transform.FindChild("Mask").GetComponent<RectMaskEffect>();
+            mask.StartEffect(seed.MaterialType.SeedNursingTime);
 			upgradeEffect.SetActive(false);
 			if (CurrentUpgrade != null) {
 				Destroy (CurrentUpgrade);
@@ -381,11 +381,11 @@ public class UnitSeed : Unit
 
 	IEnumerator PlayDouzi ()
 	{
-		NGUItest t=enerySpInstance.GetComponentInChildren<NGUItest>();
+		NGUItest fly=enerySpInstance.GetComponentInChildren<NGUItest>();
 
-		if(t!=null)
+		if(fly!=null)
 		{
-			t.PlayPts();
+			fly.PlayPts();
 		}
 
 		yield return null;
@@ -393,11 +393,11 @@ public class UnitSeed : Unit
 
 	IEnumerator PlayShicai ()
 	{
-		NGUItest t=shicaiInstance.GetComponentInChildren<NGUItest>();
+		NGUItest fly=shicaiInstance.GetComponentInChildren<NGUItest>();
 		
-		if(t!=null)
+		if(fly!=null)
 		{
-			t.PlayPts();
+			fly.PlayPts();
 		}
 		
 		yield return null;
