@@ -561,18 +561,18 @@ public class RouteNode : MonoBehaviour
     /// </summary>
     static public NodeCell GetNearestNode(Vector3 point, NodeCell[] graph, int searchMode = (int)NodeSearchMode.ALL)
     {
-        float hDistance = float.PositiveInfinity;
-        float minDistSqr = float.PositiveInfinity;
+        float dist = float.PositiveInfinity;
+        float minDist = float.PositiveInfinity;
         NodeCell closestNode = null;
         foreach (var node in graph)
         {
 
             if (searchMode == (int)NodeSearchMode.ALL)
             {
-                hDistance = Vector3.Distance(point, node.pos);
-                if (hDistance < minDistSqr)
+                dist = Vector3.Distance(point, node.pos);
+                if (dist < minDist)
                 {
-                    minDistSqr = hDistance;
+                    minDist = dist;
                     closestNode = node;
                 }
 
@@ -581,10 +581,10 @@ public class RouteNode : MonoBehaviour
             {
                 if (node.walkable)
                 {
-                    hDistance = Vector3.Distance(point, node.pos);
-                    if (hDistance < minDistSqr)
+                    dist = Vector3.Distance(point, node.pos);
+                    if (dist < minDist)
                     {
-                        minDistSqr = hDistance;
+                        minDist = dist;
                         closestNode = node;
                     }
                 }
@@ -593,10 +593,10 @@ public class RouteNode : MonoBehaviour
             {
                 if (!node.walkable)
                 {
-                    hDistance = Vector3.Distance(point, node.pos);
-                    if (hDistance < minDistSqr)
+                    dist = Vector3.Distance(point, node.pos);
+                    if (dist < minDist)
                     {
-                        minDistSqr = hDistance;
+                        minDist = dist;
                         closestNode = node;
                     }
                 }
