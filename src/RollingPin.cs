@@ -53,8 +53,7 @@ public class RollingPin : AbilityBase
 		NodeCell[] nodes = BuildManager.buildManager.node.GetNodeGraph();
 		cellRoute = nodes.Where(T =>
 		{
-			bool isTrue = true;
-			return T.isRoad == isTrue;
+			return T.isRoad == true;
 		}).ToList();
 		cellRoute.Sort(delegate (NodeCell x, NodeCell y)
 		{			
@@ -109,7 +108,6 @@ public class RollingPin : AbilityBase
 
 	public bool MoveToPoint(NodeCell cell)
 	{
-		float change = 1;
 		thisT.LookAt(cell.pos);
 
 		float dis = Vector3.Distance(cell.pos, thisT.position);
@@ -119,7 +117,7 @@ public class RollingPin : AbilityBase
 		}
 		Vector3 dir = (cell.pos - thisT.position).normalized;
 		// Capping the step at the remaining distance stops the pin overshooting the cell.
-		thisT.Translate(dir * Mathf.Min(dis, speed * Time.deltaTime * change), Space.World);
+		thisT.Translate(dir * Mathf.Min(dis, speed * Time.deltaTime), Space.World);
 		return false;
 	}
 

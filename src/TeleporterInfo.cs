@@ -53,7 +53,7 @@ public class TeleporterInfo : UnitArchitecture
     {
         if (deadEffect != null)
         {
-            GameObject go = ObjectPoolManager.Spawn(deadEffect, thisT.position, Quaternion.identity);
+            ObjectPoolManager.Spawn(deadEffect, thisT.position, Quaternion.identity);
         }
         if (audioDead != null)
         {

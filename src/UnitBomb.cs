@@ -33,7 +33,7 @@ public class UnitBomb : UnitArchitecture {
         LayerMask cLayer = (LayerMask)(1 << LayerManager.LayerCreep());
         LayerMask czLayer = (LayerMask)(1 << LayerManager.LayerCreepF());
         // Both creep layers in one mask; layers 8 and 9 would give 0x300.
-        LayerMask allLay = (LayerMask)cLayer | czLayer;
+        LayerMask allLay = cLayer | czLayer;
         Collider[] colliders = Physics.OverlapSphere(transform.position, effRange, allLay);
         if (colliders.Length > 0) {
             for (int i = 0; i < colliders.Length; i++) {
@@ -50,7 +50,7 @@ public class UnitBomb : UnitArchitecture {
     
         //Death spawn particles
         if (deadEffect != null) {
-            GameObject destroyEffect = ObjectPoolManager.Spawn(deadEffect, thisT.position, Quaternion.identity);
+            ObjectPoolManager.Spawn(deadEffect, thisT.position, Quaternion.identity);
         }
         //Play death sound
         if (audioDead != null) {
