@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// The Abilities issue's jobs, played through the host in the battle scene "map1-1".
+// The abilities' jobs, played through the host in the battle scene "map1-1".
 public class AbilitiesTests
 {
     const string Panel = "NGUI/Camera/Panel/";
@@ -65,7 +65,7 @@ public class AbilitiesTests
         return near.Exists(c => c.GetCurrentHP() < 1000);
     }
 
-    // Job 1: the bar.
+    // The ability bar.
 
     [Fact]
     public void TheBarShowsEachAbilitysCountOrItsDiamondPriceFromTheSecondLevelOn()
@@ -83,7 +83,7 @@ public class AbilitiesTests
         Assert.Equal("ButtonAbility1\nFreezing\nmask\n3\n", Shown(Button(Freeze)));
     }
 
-    // Job 2: using one.
+    // Using an ability.
 
     [Fact]
     public void AnAbilityWithoutTargetFiresAtOnceUsesOneAndThenCoolsDown()
@@ -156,7 +156,7 @@ public class AbilitiesTests
         Assert.Contains("Temptation-grey", Shown(Button(Lure)));
     }
 
-    // Job 3: the effects.
+    // The abilities' effects.
 
     [Fact]
     public void TheRollingPinRollsUpTheRoadAndHitsEachCreepOnceForAHundred()
@@ -296,7 +296,7 @@ public class AbilitiesTests
         Assert.Equal(1, Count(Ripening));
     }
 
-    // Job 4: perks.
+    // Perks.
 
     [Fact]
     public void UnlockedPerksGiveLifeForAClearedWaveAndLifeAndEnergyEachSecond()
@@ -343,7 +343,7 @@ public class AbilitiesTests
         Assert.Equal(0, ResourceManager.GetResourceList()[0].value);
     }
 
-    // Job 5: the diamond purchase.
+    // The diamond purchase.
 
     [Fact]
     public void TheDiamondScreenChoosesAPriceAndOnlyAPaidBillingGivesItsDiamonds()

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// The Seeds issue's jobs, played through the host in the battle scene.
+// The seeds' jobs, played through the host in the battle scene.
 public class SeedsTests
 {
     const string Panel = "NGUI/Camera/Panel/";

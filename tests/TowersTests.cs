@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// The Towers issue's jobs, played through the host in the "map1-1" scene.
+// The towers' jobs, played through the host in the "map1-1" scene.
 public class TowersTests
 {
     const string Panel = "NGUI/Camera/Panel/", Platforms = "Scene/SceneItems/BuildPlatforms/";
