@@ -1,4 +1,4 @@
-// The map's Cooking panels as their scripts find them: the dish request, the cook panel with four material slots, the
+// The map's cooking panels as their scripts find them: the dish request, the cook panel with four material slots, the
 // cookbook, the backpack with its coins, the new turret tip, the turret gallery with the pets, their item prefabs, the
 // cooking animations and the sounds they play.
 using System;

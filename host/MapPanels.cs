@@ -1,4 +1,4 @@
-// The map's panels under NGUI: the lives bar and the "no lives" popup, and the panels of the Cooking and Shop issues
+// The map's panels under NGUI: the lives bar and the "no lives" popup, and the cooking and shop panels
 // (cook, cookbook, backpack, shop, new turret tip, dish request) as far as the toolbar and the roadblocks hold them,
 // with the reward window of the reward nodes.
 using UnityEngine;

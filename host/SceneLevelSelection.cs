@@ -1,6 +1,6 @@
 // The world map "LevelSelection": the level buttons along a road with the player's head, roadblocks and clouds, the
-// map camera, the toolbar, the level popup, the lives panels, the pop-ups, the music and the UI sounds. The Cooking and
-// Shop panels are only there as far as the map's scripts hold them.
+// map camera, the toolbar, the level popup, the lives panels, the pop-ups, the music and the UI sounds. The cooking and
+// shop panels are only there as far as the map's scripts hold them.
 using UnityEngine;
 
 public static class SceneLevelSelection

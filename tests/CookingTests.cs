@@ -3,7 +3,8 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// The Cooking issue's jobs, played through the host on the world map (Start on the main menu opens it).
+// The cooking panels' jobs (dish request, cook panel, cookbook, backpack, turret gallery and pets), played through the
+// host on the world map (Start on the main menu opens it).
 public class CookingTests
 {
     const string Cook = "NGUI/FoodCooking/", Slots = Cook + "Cooking/FoodMaterialContent/", Gallery = "NGUI/TurretDetailPanel/";

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// The Shop issue's jobs, played through the host on the world map.
+// The shop's and the lottery wheel's jobs, played through the host on the world map.
 public class ShopTests
 {
     const string Shop = "NGUI/ShopWindow/Content/";

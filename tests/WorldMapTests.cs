@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// The World map issue's jobs, played through the host: the player opens the map with Start on the main menu.
+// The world map's jobs, played through the host: the player opens the map with Start on the main menu.
 public class WorldMapTests
 {
     // A new save whose last level is lastLevel, past the map's tutorials, with the map's globals as a fresh start leaves them.
@@ -31,7 +31,7 @@ public class WorldMapTests
         Assert.Equal(right, Find("Clouds/Cloud" + level + "/Right").localPosition.x, 2);
     }
 
-    // The battle scene opens through "loading" (built or not, by the Battle issue's progress).
+    // The battle scene opens through "loading" (whether the host builds it or not).
     static void BattleOpened(string output, int level)
     {
         int loading = output.IndexOf("scene: loading", StringComparison.Ordinal);
