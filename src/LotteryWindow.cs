@@ -45,7 +45,7 @@ public class LotteryWindow : MonoBehaviour {
         {
             for (int j = 0; j < lottery.LotteryProbability; j++)
             {
-                LotteryLists[index] = (int)lottery.LotteryInfoID;
+                LotteryLists[index] = lottery.LotteryInfoID;
                 index++;
             }
         }
@@ -78,8 +78,8 @@ public class LotteryWindow : MonoBehaviour {
             {
                 int angle = (int)Turntable.localRotation.eulerAngles.z;
                 // Angles are indexed by prize id minus 1, so id 1 uses element 0.
-                if (angle >= LotteryItemsAngle[(int)Prize.LotteryInfoID - 1] - 2 &&
-                    angle <= LotteryItemsAngle[(int)Prize.LotteryInfoID - 1] + 2)
+                if (angle >= LotteryItemsAngle[Prize.LotteryInfoID - 1] - 2 &&
+                    angle <= LotteryItemsAngle[Prize.LotteryInfoID - 1] + 2)
                 {
                     isStop = true;
                     StopLightAnimation();
@@ -112,7 +112,7 @@ public class LotteryWindow : MonoBehaviour {
             int LotteryItemID = LotteryLists[index];
             foreach (LotteryInfo lottery in lotteryItems)
             {
-                if (LotteryItemID == (int)lottery.LotteryInfoID)
+                if (LotteryItemID == lottery.LotteryInfoID)
                 {
                     Prize = lottery;
                     ReceivePrizes();
@@ -135,10 +135,10 @@ public class LotteryWindow : MonoBehaviour {
             switch (Prize.LotteryType)
             {
                 case "Diamond":
-                    Global.Player.SetDiamond((int)Prize.Quantity);
+                    Global.Player.SetDiamond(Prize.Quantity);
                     break;
                 case "Gold":
-                    Global.Player.SetPlayerGold((int)Prize.Quantity);
+                    Global.Player.SetPlayerGold(Prize.Quantity);
                     break;
                 case "Ability":
                     Global.Player.SetPlayerData(PlayerDataType.Skill, Prize.TargerId, Prize.Quantity,true);

@@ -43,7 +43,7 @@ public class MainLottery : MonoBehaviour {
         {
             for (int j = 0; j < lottery.LotteryProbability; j++)
             {
-                LotteryLists[index] = (int)lottery.LotteryInfoID;
+                LotteryLists[index] = lottery.LotteryInfoID;
                 index++;
             }
         }
@@ -72,8 +72,8 @@ public class MainLottery : MonoBehaviour {
             {
                 int angle = (int)Turntable.localRotation.eulerAngles.z;
                 // Angles are indexed by prize id minus 9, so world-map prize id 9 uses element 0.
-                if (angle >= LotteryItemsAngle[(int)Prize.LotteryInfoID - 9] - 2 &&
-                    angle <= LotteryItemsAngle[(int)Prize.LotteryInfoID - 9] + 2)
+                if (angle >= LotteryItemsAngle[Prize.LotteryInfoID - 9] - 2 &&
+                    angle <= LotteryItemsAngle[Prize.LotteryInfoID - 9] + 2)
                 {
                     isStop = true;
                     StopLightAnimation();
@@ -105,7 +105,7 @@ public class MainLottery : MonoBehaviour {
         AudioManager2.Play("执行操作");
         // Without enough diamonds a message box appears instead. A positive answer closes the
         // wheel and opens the shop.
-        if (Global.Player.GetDiamond() < (int)DiamondConsume)
+        if (Global.Player.GetDiamond() < DiamondConsume)
         {
             MessageWindow.MessageBox.Show("钻石不足,是否需要购买！",MessageButtonType.Ok,(int result)=>
             {
@@ -132,7 +132,7 @@ public class MainLottery : MonoBehaviour {
 
         foreach (LotteryInfo lottery in lotteryItems)
         {
-            if (LotteryItemID == (int)lottery.LotteryInfoID)
+            if (LotteryItemID == lottery.LotteryInfoID)
             {
                 Prize = lottery;
                 ReceivePrizes();
@@ -159,10 +159,10 @@ public class MainLottery : MonoBehaviour {
             switch (Prize.LotteryType)
             {
                 case "Diamond":
-                    Global.Player.SetDiamond((int)Prize.Quantity);
+                    Global.Player.SetDiamond(Prize.Quantity);
                     break;
                 case "Gold":
-                    Global.Player.SetPlayerGold((int)Prize.Quantity);
+                    Global.Player.SetPlayerGold(Prize.Quantity);
                     break;
                 case "Ability":
                     Global.Player.SetPlayerData(PlayerDataType.Skill, Prize.TargerId, Prize.Quantity, true);
