@@ -103,11 +103,11 @@ public class RewardWindow : MonoBehaviour {
             this.UIAbilityType.SetActive(true);
             foreach (PlayerPrefsDataValue ability in rewardItem.RewardDatas)
             {
-                Ability abilityIapNode = this.GetAbilityByName(ability.KeyId);
+                Ability rewardAbility = this.GetAbilityById(ability.KeyId);
 
-                UIAbilityType.transform.FindChild("MaterialIco").GetComponent<UISprite>().spriteName = abilityIapNode.iconName;
+                UIAbilityType.transform.FindChild("MaterialIco").GetComponent<UISprite>().spriteName = rewardAbility.iconName;
                 UIAbilityType.transform.FindChild("RewardCount").GetComponent<UILabel>().text = "×" + ability.Quantity.ToString();
-                UIAbilityType.transform.FindChild("MaterialDetailed").GetComponent<UILabel>().text = "获得了" + abilityIapNode.CNname;
+                UIAbilityType.transform.FindChild("MaterialDetailed").GetComponent<UILabel>().text = "获得了" + rewardAbility.CNname;
                 Global.Player.SetPlayerData(PlayerDataType.Skill, ability.KeyId, ability.Quantity, true);
             }
         }
@@ -133,7 +133,7 @@ public class RewardWindow : MonoBehaviour {
         this.isNewturret = false;
     }
 
-    private Ability GetAbilityByName(int id)
+    private Ability GetAbilityById(int id)
     {
         Ability ability = null;
         AbilityListPrefab skillListPrefab = Global.GetAllAbilityPrefab();
