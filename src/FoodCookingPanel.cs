@@ -284,8 +284,8 @@ public class FoodCookingPanel : MonoBehaviour {
 					// The count label reads "needed/held", where held is capped at needed. For
 					// example, need 3 and own 5 gives "3/3"; own 1 gives "3/1". The number after
 					// "/" is what is compared.
-					int quantity2 = int.Parse(label.text.Substring(label.text.IndexOf("/") + 1));
-					if(quantity2 >= quantity){
+					int heldQuantity = int.Parse(label.text.Substring(label.text.IndexOf("/") + 1));
+					if(heldQuantity >= quantity){
 						button.gameObject.SetActive(false);
 						price.gameObject.SetActive(false);
 					}
@@ -691,18 +691,17 @@ public class FoodCookingPanel : MonoBehaviour {
 	private void InitNewTurretBar(int growthValue){
 		//获取本地数据库中成长值小于当前成长值的最大成长值
 		float barMaxValues;
-		TurretInfo InfoTemp = Global.DB.GetMaxTurretInfoByGrowthValue (growthValue);
-		TurretInfo InfoTemp2 = Global.DB.GetMinTurretInfoByGrowthValue (growthValue);
+		TurretInfo nextTurret = Global.DB.GetMaxTurretInfoByGrowthValue (growthValue);
+		TurretInfo currentTurret = Global.DB.GetMinTurretInfoByGrowthValue (growthValue);
 		//如果没有了则证示成长条已经满了?
-		if(InfoTemp == null){
+		if(nextTurret == null){
 			UIProgressBar.fillAmount = 1;
 			NextTurretSprite.gameObject.SetActive(false);
 			endValue = 100000;
 		}else{
-			// InfoTemp supplies the next threshold and InfoTemp2 the current one.
-			NextTurretSprite.spriteName = InfoTemp.TurretIconName;
-			startValue = InfoTemp2.NeedGrowthValue;
-			endValue = InfoTemp.NeedGrowthValue;
+			NextTurretSprite.spriteName = nextTurret.TurretIconName;
+			startValue = currentTurret.NeedGrowthValue;
+			endValue = nextTurret.NeedGrowthValue;
 			barMaxValues = endValue - startValue;
 			barIncrementByGrowthValue = barMaxValues * 0.01f;//1%
 			// The fill is (growth - start) / (end - start). For example, start 100, end 300 and
@@ -802,10 +801,10 @@ public class FoodCookingPanel : MonoBehaviour {
 	/// 金币增加动画
 	/// </summary>
 	public void GoldIconTweenBegin(){
-		iTween b = GoldIcon.GetComponent<iTween> ();
+		iTween punch = GoldIcon.GetComponent<iTween> ();
 		// When a punch is still running it is stopped and the scale reset, so punches never
 		// compound. The index cycles 0..10 to give each tween a new name.
-		if (b != null) {
+		if (punch != null) {
 			index++;
 			iTween.Stop(GoldIcon);
 			GoldIcon.transform.localScale = Vector3.one;

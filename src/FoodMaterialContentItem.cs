@@ -64,10 +64,10 @@ public class FoodMaterialContentItem : MonoBehaviour {
 		Global.Player.SetPlayerGold (-Price);
 		CookPanel.UpdatePlayerResource();
 		UILabel label = transform.FindChild("count").GetComponent<UILabel>();
-		int quantity2 = int.Parse(label.text.Substring(label.text.IndexOf("/") + 1));
+		int heldQuantity = int.Parse(label.text.Substring(label.text.IndexOf("/") + 1));
 		// This bumps the held side, so "3/1" becomes "3/2".
-		label.text = Quantity.ToString() + "/" + (quantity2 + 1);
-		if (quantity2 + 1 >= Quantity) {
+		label.text = Quantity.ToString() + "/" + (heldQuantity + 1);
+		if (heldQuantity + 1 >= Quantity) {
 			BuyButton.gameObject.SetActive (false);
 			this.Price.gameObject.SetActive(false);
 		}
