@@ -50,10 +50,10 @@ public class FoodSelect : MonoBehaviour
     {
         foodtypeSv = FoodType.transform.parent.gameObject.GetComponent<UIScrollView>();
         fooddetailedSv = FoodDetailedLabel.panel.GetComponent<UIScrollView>();
-        UIEventListener.Get(TypeLeftButton).onPress = FoodTypeLeftButton;
+        UIEventListener.Get(TypeLeftButton).onPress = FoodTypeMoveButton;
         // Both arrows share one handler, which tells them apart by the object name
         // "LeftMoveButton".
-        UIEventListener.Get(TypeRightButton).onPress = FoodTypeLeftButton;
+        UIEventListener.Get(TypeRightButton).onPress = FoodTypeMoveButton;
 
         InitFoodTypeGrid();
 	}
@@ -75,7 +75,7 @@ public class FoodSelect : MonoBehaviour
         UIEventListener.Get(recommend).onClick = FoodTypeClick;
 
 
-        foreach (Cuisine food in Global.GetFoodCuisineAll())
+        foreach (Cuisine cuisine in Global.GetFoodCuisineAll())
         {
             GameObject foodtype = (GameObject)Instantiate(FoodTypeItem);
             foodtype.transform.parent = FoodType.transform;
@@ -83,8 +83,8 @@ public class FoodSelect : MonoBehaviour
             foodtype.transform.localPosition = Vector3.zero;
             // The numeric suffix is parsed back in FoodTypeClick, so the name must stay "FoodType"
             // plus an integer.
-            foodtype.name = "FoodType" + food.CuisineId;
-            foodtype.transform.FindChild("Label").GetComponent<UILabel>().text = food.CuisineName;
+            foodtype.name = "FoodType" + cuisine.CuisineId;
+            foodtype.transform.FindChild("Label").GetComponent<UILabel>().text = cuisine.CuisineName;
             UIEventListener.Get(foodtype).onClick = FoodTypeClick;
         }
         FoodType.GetComponent<UIGrid>().repositionNow = true;
@@ -312,7 +312,7 @@ public class FoodSelect : MonoBehaviour
         }
     }
 
-    public void FoodTypeLeftButton(GameObject g, bool isPress)
+    public void FoodTypeMoveButton(GameObject g, bool isPress)
     {
         if (g.name == "LeftMoveButton")
         {
