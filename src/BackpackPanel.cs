@@ -168,10 +168,10 @@ public class BackpackPanel : MonoBehaviour
 		AudioManager2.Play("金币减少");
         // The button must be a direct child of the item root, whose name and SellPrice label are
         // read below.
-        GameObject materialInfo = UIButton.current.transform.parent.gameObject;
-        var sellPriceLabel = materialInfo.transform.FindChild("SellPrice").GetComponent<UILabel>();
+        GameObject uiMaterialItem = UIButton.current.transform.parent.gameObject;
+        var sellPriceLabel = uiMaterialItem.transform.FindChild("SellPrice").GetComponent<UILabel>();
         string sellPrice = sellPriceLabel.text;
-        int materialId = int.Parse(materialInfo.name.Substring(8));
+        int materialId = int.Parse(uiMaterialItem.name.Substring(8));
         Global.Player.SetPlayerData(PlayerDataType.Material, materialId, -1, true);
         Global.Player.SetPlayerGold(int.Parse(sellPrice));
         UpdatePlayerResource();
@@ -182,16 +182,16 @@ public class BackpackPanel : MonoBehaviour
         OnSell();
 		// The coroutine runs up to its first yield right away, and Destroy only takes effect at
 		// the end of the frame, so the coin position is read before the row is gone.
-		StartCoroutine(JinbiFei(materialInfo));
+		StartCoroutine(JinbiFei(uiMaterialItem));
 
     }
 	//金币动画
-	private IEnumerator JinbiFei(GameObject button)
+	private IEnumerator JinbiFei(GameObject item)
 	{
 		GameObject jinbi_s=Instantiate(jinbi) as GameObject;
 		jinbi_s.transform.parent=jinbiPanel;
 		jinbi_s.transform.localScale=new Vector3 (0.3528797f,0.3528797f,0.3528797f);
-		jinbi_s.transform.position=button.GetComponentInChildren<JinbiPos>().transform.position;
+		jinbi_s.transform.position=item.GetComponentInChildren<JinbiPos>().transform.position;
 		yield return new WaitForEndOfFrame ();
 		
 		jinbi_s.GetComponent<Jinbi>().Play();
@@ -211,21 +211,21 @@ public class BackpackPanel : MonoBehaviour
     private bool UpdateMaterialById(int materialid, int value)
     {
         var isChange = false;
-        var materialInfo = materialTable.transform.FindChild("Material" + materialid);
-        if (materialInfo != null)
+        var uiMaterialItem = materialTable.transform.FindChild("Material" + materialid);
+        if (uiMaterialItem != null)
         {
             var matrialCount =
-                    int.Parse(materialInfo.FindChild("MaterialCount").GetComponent<UILabel>().text);
+                    int.Parse(uiMaterialItem.FindChild("MaterialCount").GetComponent<UILabel>().text);
 
             matrialCount += value;
             if (matrialCount <= 0)
             {
-                Destroy(materialInfo.gameObject);
+                Destroy(uiMaterialItem.gameObject);
                 isChange = true;
             }
             else
             {
-                materialInfo.FindChild("MaterialCount").GetComponent<UILabel>().text = matrialCount.ToString();
+                uiMaterialItem.FindChild("MaterialCount").GetComponent<UILabel>().text = matrialCount.ToString();
             }
         }
         return isChange;
