@@ -208,17 +208,17 @@ public class ToolButtonPanel : MonoBehaviour {
    void  MenuBtnEnable(bool isenable,UIButton btn){
         btn.enabled = isenable;
        string imgName = btn.transform.GetComponent<UISprite>().spriteName;
-       string imgName2=string.Empty;
+       string newImgName=string.Empty;
        if (isenable)
        {
-           imgName2 = imgName.Replace("2", "1");
+           newImgName = imgName.Replace("2", "1");
 
        }
        else { 
-       imgName2 = imgName.Replace("1", "2");
+       newImgName = imgName.Replace("1", "2");
 
        }
-        btn.transform.GetComponent<UISprite>().spriteName = imgName2;
+        btn.transform.GetComponent<UISprite>().spriteName = newImgName;
     }
    /// <summary>
     /// 禁用所有菜单按钮
@@ -228,10 +228,10 @@ public class ToolButtonPanel : MonoBehaviour {
            foreach (Transform item in panel.transform)
            {
 
-               UIButton ustbtn = item.GetComponent<UIButton>();
-               if (ustbtn != null)
+               UIButton button = item.GetComponent<UIButton>();
+               if (button != null)
                {
-                   MenuBtnEnable(false, ustbtn);
+                   MenuBtnEnable(false, button);
                }
            }
    }
