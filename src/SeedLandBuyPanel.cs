@@ -54,11 +54,11 @@ public class SeedLandBuyPanel : MonoBehaviour {
             }
             DiamondQuantityLabel.text = sli.UnlockDiamondQuantity.ToString();
 
-            BuildableInfo sm = BuildManager.GetBuildInfo();
+            BuildableInfo buildInfo = BuildManager.GetBuildInfo();
            
             // Maps the build spot into NGUI camera space, then lifts the pop-up 100 local units
             // above it.
-            Vector3 pos = Camera.main.WorldToScreenPoint(sm.position);
+            Vector3 pos = Camera.main.WorldToScreenPoint(buildInfo.position);
             Vector3 target = UICamera.mainCamera.ScreenToWorldPoint(pos);
             gameObject.transform.position = target;
             gameObject.transform.localPosition = new Vector2(gameObject.transform.localPosition.x, gameObject.transform.localPosition.y + 100f);
