@@ -80,14 +80,14 @@ public class ShopWindow : MonoBehaviour
         StartCoroutine(UpdateAllOriginal());
     }
 
-    private LifeSystemUI1 l1;
+    private LifeSystemUI1 lifeUI1;
     /// <summary>
     /// Same as Show but remembers the life panel instead of invokeObj, so ReturnCookPanel reopens
     /// that panel.
     /// </summary>
-    public void OpenFromLifeShop(LifeSystemUI1 l, int pageIndex)
+    public void OpenFromLifeShop(LifeSystemUI1 lifeUI, int pageIndex)
     {
-        l1 = l;
+        lifeUI1 = lifeUI;
         transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
 
         TweenScale[] bgTs = bgScale.GetComponents<TweenScale>();
@@ -196,12 +196,12 @@ public class ShopWindow : MonoBehaviour
             invokeObj = null;
         }
 
-        if (l1 != null)
+        if (lifeUI1 != null)
         {
-            l1.gameObject.SetActive(true);
-            l1.UpdateLabel();
-            l1.UpdateLifeIcons();
-            l1 = null;
+            lifeUI1.gameObject.SetActive(true);
+            lifeUI1.UpdateLabel();
+            lifeUI1.UpdateLifeIcons();
+            lifeUI1 = null;
         }
     }
 
