@@ -90,7 +90,7 @@ public class Exchange : MonoBehaviour {
             });
 
             if (i == 0)
-                p.OnClick2();
+                p.Select();
         }
 		
 		yield return new WaitForEndOfFrame ();

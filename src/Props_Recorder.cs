@@ -25,10 +25,10 @@ public class Props_Recorder : MonoBehaviour
     public void OnClick()
     {
         AudioManager2.Play("执行操作");
-        OnClick2();
+        Select();
     }
 
-    public void OnClick2()
+    public void Select()
     {
         // Only one recorder keeps its highlight on, and the exchange button is told which one is
         // selected.
