@@ -92,11 +92,10 @@ public class LevelCookPanel : MonoBehaviour
         // previous values.
         if(lsf != null)
         {
-            LevelSelectFood sf = lsf;
-            FoodInfo info = Global.GetFoodInfoAll().FirstOrDefault(f => f.FoodId == sf.FoodId);
+            FoodInfo info = Global.GetFoodInfoAll().FirstOrDefault(f => f.FoodId == lsf.FoodId);
             if(info != null)
             {
-                CookButton.GetComponent<CookingButtonClick>().FoodId = sf.FoodId;
+                CookButton.GetComponent<CookingButtonClick>().FoodId = lsf.FoodId;
                 UISpriteData data = FoodSprite.atlas.GetSprite(info.ImgName);
                 if (data == null)
                 {
