@@ -243,8 +243,7 @@ public class Tutorial : MonoBehaviour
             // which gives a size of about 6.37.
             float screenBEHeight = ScreenHeight / ScreenWidth;
             float screenBE = Height1 / Width1;
-            float orthographicSize1 = (screenBEHeight / screenBE) * HHeight;
-            maskCamera.orthographicSize = orthographicSize1;
+            maskCamera.orthographicSize = (screenBEHeight / screenBE) * HHeight;
         }
 
         UIRoot root = base.GetComponentInChildren<UIRoot>();
@@ -751,10 +750,10 @@ public class Tutorial : MonoBehaviour
             }
             // The platform position is carried from the main camera's world through screen space
             // into the mask camera's world, so the hole lines up with the platform on screen.
-            Vector3 gg = Camera.main.WorldToScreenPoint(platFormTD.transform.position);
-            gg = maskCamera.ScreenToWorldPoint(gg);
-            gg.y = 0;
-            hollowed.transform.position = gg;
+            Vector3 hollowedPos = Camera.main.WorldToScreenPoint(platFormTD.transform.position);
+            hollowedPos = maskCamera.ScreenToWorldPoint(hollowedPos);
+            hollowedPos.y = 0;
+            hollowed.transform.position = hollowedPos;
         }
     }
     public void RecoveryPlatformTD()
