@@ -45,10 +45,10 @@ public class FoodBrowsing : LevelBase {
 	/// </summary>
 	public override void Show () {
 		Init();
-		int a =  Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Tutorial, (int)tutorialType);
-		int m = Global.Player.GetPlayerLastLevel();
+		int tutorialQuantity =  Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Tutorial, (int)tutorialType);
+		int playerLastLevel = Global.Player.GetPlayerLastLevel();
 
-		if (m == currentLevel && a < tutorialTag)
+		if (playerLastLevel == currentLevel && tutorialQuantity < tutorialTag)
 		{
 			if (!foodSelect.isShow)
 			{

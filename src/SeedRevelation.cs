@@ -94,16 +94,16 @@ public class SeedRevelation : SceneBase {
 		NodeCell cell = null;
 		distance = 0;
 		foreach(UnitTower tower in GameControl.GetAllTower()){
-			NodeCell temp = RouteNode.GetNearestNode(tower.thisT.position, nodeList, 0);
-			float dis = Vector3.Distance(child.transform.position, temp.pos);
+			NodeCell towerNode = RouteNode.GetNearestNode(tower.thisT.position, nodeList, 0);
+			float dis = Vector3.Distance(child.transform.position, towerNode.pos);
 			// A distance of 0 marks "none chosen yet", so the first tower always sets the starting
 			// cell.
 			if(distance == 0){
 				distance = dis;
-				cell = temp;
+				cell = towerNode;
 			}else if(dis < distance){
 				distance = dis;
-				cell = temp;
+				cell = towerNode;
 			}
 		}
 		// With no tower built (the level's cannon sold), cell stays null and no second hint is shown.

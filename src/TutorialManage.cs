@@ -113,25 +113,25 @@ public class TutorialManage : MonoBehaviour
     {
         int levelId = Global.Player.GetPlayerLastLevel();
 
-        List<TutorialInfo> tutorial0 = Global.DB.GetLevelTutorial(levelId, "Level");
+        List<TutorialInfo> tutorials = Global.DB.GetLevelTutorial(levelId, "Level");
         // "Strengthen" drops the level's own steps, so only the upgrade steps added by
         // TutorialByOrder can remain.
         if (input == "Strengthen")
         {
-            tutorial0 = null;
+            tutorials = null;
         }
 
         // TutorialByOrder always returns a list, possibly empty, never null.
-        tutorial0 = TutorialByOrder(tutorial0);
+        tutorials = TutorialByOrder(tutorials);
 
-        if (tutorial0 != null)
+        if (tutorials != null)
         {
             // Any input other than "all" starts the tutorial only if some step has that Operation.
             // Otherwise nothing is shown.
-            if (input == "all" || tutorial0.Count(T => T.Operation == input) > 0)
+            if (input == "all" || tutorials.Count(T => T.Operation == input) > 0)
             {
                 turorial.gameObject.SetActive(true);
-                turorial.Init(tutorial0);
+                turorial.Init(tutorials);
             }
         }
         else
@@ -147,13 +147,13 @@ public class TutorialManage : MonoBehaviour
 
     private void InitTutorialScene(string input)
     {
-        List<TutorialInfo> tutorial0 = Global.DB.GetLevelTutorial(Global.CurrentLevelId, "Scene");
-        if (tutorial0 != null)
+        List<TutorialInfo> tutorials = Global.DB.GetLevelTutorial(Global.CurrentLevelId, "Scene");
+        if (tutorials != null)
         {
-            if (input == "all" || tutorial0.Count(T => T.Operation == input) > 0)
+            if (input == "all" || tutorials.Count(T => T.Operation == input) > 0)
             {
                 turorial.gameObject.SetActive(true);
-                turorial.Init(tutorial0);
+                turorial.Init(tutorials);
             }
         }
         else

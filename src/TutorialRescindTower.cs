@@ -72,17 +72,17 @@ public class TutorialRescindTower : SceneBase
         // 0 marks that no tower has been measured yet.
         foreach (UnitTower tower in GameControl.GetAllTower())
         {
-            NodeCell temp = RouteNode.GetNearestNode(tower.thisT.position, nodeList, 0);
-            float dis = Vector3.Distance(child.transform.position, temp.pos);
+            NodeCell towerNode = RouteNode.GetNearestNode(tower.thisT.position, nodeList, 0);
+            float dis = Vector3.Distance(child.transform.position, towerNode.pos);
             if (distance == 0)
             {
                 distance = dis;
-                cell = temp;
+                cell = towerNode;
             }
             else if (dis < distance)
             {
                 distance = dis;
-                cell = temp;
+                cell = towerNode;
             }
         }
 

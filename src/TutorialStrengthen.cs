@@ -48,9 +48,9 @@ public class TutorialStrengthen : LevelBase
         // This step runs only with at least 6 stars, at least 2 food, and the Tutorial flag for
         // this type still at 0. Otherwise it passes straight on to the next tutorial.
         int mStars = Global.Player.GetHavingStars();
-        int mTimes= Global.Player.GetHavingFoodCount();
-        int level = Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Tutorial, (int)tutorialType);
-        if (mStars>= 6 && mTimes >= 2&&level==0)
+        int foodCount= Global.Player.GetHavingFoodCount();
+        int tutorialQuantity = Global.Player.GetPlayerDataQuantityByKey(PlayerDataType.Tutorial, (int)tutorialType);
+        if (mStars>= 6 && foodCount >= 2&&tutorialQuantity==0)
         {
             base.Show();
         }

@@ -61,12 +61,12 @@ public class TutorialUpgradeTower : SceneBase
 		disableGuide ();
 		// Maps the tower's world position through screen space into UI camera space so Guide1 sits
 		// over it.
-		Vector3 pos1 = Camera.main.WorldToScreenPoint (child.transform.position);
-		Vector3 pos2 = Tutorial.instance.GetUICamera ().camera.ScreenToWorldPoint (pos1);
-		pos2.z = 0;
+		Vector3 scPos = Camera.main.WorldToScreenPoint (child.transform.position);
+		Vector3 promptPos = Tutorial.instance.GetUICamera ().camera.ScreenToWorldPoint (scPos);
+		promptPos.z = 0;
 		// Starts at zero scale so the ScaleTo tween pops the guide in.
 		Guide1.transform.localScale = Vector3.zero;
-		Guide1.transform.position = pos2;
+		Guide1.transform.position = promptPos;
 		Guide1.SetActive (true);
 		//play action
 		iTween.ScaleTo (Guide1, iTween.Hash ("scale", Vector3.one, "time", 0.3f, "easetype", iTween.EaseType.easeOutBack));
@@ -110,11 +110,11 @@ public class TutorialUpgradeTower : SceneBase
 	{
 		if (GameControl.selectedTower != null) {
 			Transform buttonUpgrade = UINGUI.instance.uiTowerInfo.gameObject.transform.FindChild ("ButtonUpgrade");
-			Vector3 pos = UINGUI.uiCam.WorldToScreenPoint (buttonUpgrade.position);
-			Vector3 pos1 = Tutorial.instance.maskCamera.ScreenToWorldPoint (pos);
+			Vector3 scPos = UINGUI.uiCam.WorldToScreenPoint (buttonUpgrade.position);
+			Vector3 hollowedPos = Tutorial.instance.maskCamera.ScreenToWorldPoint (scPos);
 			// The hole is placed on the mask camera's ground plane, so y is flattened, not z.
-			pos1.y = 0;
-			Tutorial.instance.hollowed.transform.position = pos1;
+			hollowedPos.y = 0;
+			Tutorial.instance.hollowed.transform.position = hollowedPos;
 			// The sell button is turned off during this step so the player can only upgrade; Hide
 			// turns it back on.
 			Transform buttonCancel = UINGUI.instance.uiTowerInfo.transform.FindChild ("ButtonSell");
@@ -124,9 +124,9 @@ public class TutorialUpgradeTower : SceneBase
 			}
 			disableGuide ();
 			Guide2.transform.localScale = Vector3.zero;
-			Vector3 pos2 = Tutorial.instance.GetUICamera ().camera.ScreenToWorldPoint (pos);
-			pos2.z = 0;
-			Guide2.transform.position = pos2;
+			Vector3 promptPos = Tutorial.instance.GetUICamera ().camera.ScreenToWorldPoint (scPos);
+			promptPos.z = 0;
+			Guide2.transform.position = promptPos;
 			Guide2.SetActive (true);
 			//play action
 			iTween.ScaleTo (Guide2, iTween.Hash ("scale", Vector3.one, "time", 0.3f, "easetype", iTween.EaseType.easeOutBack));
