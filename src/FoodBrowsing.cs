@@ -26,8 +26,7 @@ public class FoodBrowsing : LevelBase {
 		Tutorial.instance.Init();
 		// The close button stays disabled until all three highlights are done.
 		Transform closeBtn =foodSelectPanel.Find("CloseButton");
-		BoxCollider tmpC = closeBtn.GetComponent<BoxCollider>();
-		tmpC.enabled = false;
+		closeBtn.GetComponent<BoxCollider>().enabled = false;
 		StartCoroutine(showPrompt());
 	}
 
@@ -208,8 +207,7 @@ public class FoodBrowsing : LevelBase {
 		Tutorial.instance.hollowed.SetActive(false);
 
 		Transform tfClose = foodSelectPanel.Find("CloseButton");
-		BoxCollider tmpC = tfClose.GetComponent<BoxCollider>();
-		tmpC.enabled = true;
+		tfClose.GetComponent<BoxCollider>().enabled = true;
 
 		yield return new WaitForSeconds(1);
 		ToolButtonPanel tfToolPanel = ngui.transform.Find("ToolPanel").GetComponent<ToolButtonPanel>();

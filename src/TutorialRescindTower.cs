@@ -122,10 +122,9 @@ public class TutorialRescindTower : SceneBase
                     but = UINGUI.instance.uiTowerInfo.transform.FindChild("ButtonUpgrade");
                     if (but != null)
                     {
-                        UIButton b = but.GetComponent<UIButton>();
                         // The upgrade button stays disabled while the sell hint shows.
                         // GameControl_onTowerSellE enables it again.
-                        b.enabled = false;
+                        but.GetComponent<UIButton>().enabled = false;
                     }
 
                     Vector3 promptBox = Tutorial.instance.GetUICamera().camera.ScreenToWorldPoint(scPos);
@@ -146,8 +145,7 @@ public class TutorialRescindTower : SceneBase
         Transform but = UINGUI.instance.uiTowerInfo.transform.FindChild("ButtonUpgrade");
         if (but != null)
         {
-            UIButton b = but.GetComponent<UIButton>();
-            b.enabled = true;
+            but.GetComponent<UIButton>().enabled = true;
         }
         Tutorial.instance.hollowed.SetActive(false);
         guide3.SetActive(false);

@@ -102,8 +102,7 @@ public class TutorialSeedMaintain : SceneBase
             if (tfUpgrade.GetComponent<UIButton>().enabled)
             {
 
-                Vector3 posALl = UINGUI.uiCam.WorldToScreenPoint(tfUpgrade.position);
-                Vector3 scPos = posALl;
+                Vector3 scPos = UINGUI.uiCam.WorldToScreenPoint(tfUpgrade.position);
                 Vector3 hollowedPos = Tutorial.instance.maskCamera.ScreenToWorldPoint(scPos);
                 // The hollow sits on the mask camera's y = 0 plane, while prompts on the UI camera
                 // use z = 0.

@@ -119,8 +119,7 @@ public class TutorialUpgradeTower : SceneBase
 			// turns it back on.
 			Transform buttonCancel = UINGUI.instance.uiTowerInfo.transform.FindChild ("ButtonSell");
 			if (buttonCancel != null) {
-				UIButton uiBtn = buttonCancel.GetComponent<UIButton> ();
-				uiBtn.enabled = false;
+				buttonCancel.GetComponent<UIButton> ().enabled = false;
 			}
 			disableGuide ();
 			Guide2.transform.localScale = Vector3.zero;
@@ -139,8 +138,7 @@ public class TutorialUpgradeTower : SceneBase
 		// Turns the sell button back on, since UpgradeTower turned it off.
 		Transform buttonCancel = UINGUI.instance.uiTowerInfo.transform.FindChild ("ButtonSell");
 		if (buttonCancel != null) {
-			UIButton uiBtn = buttonCancel.GetComponent<UIButton> ();
-			uiBtn.enabled = true;
+			buttonCancel.GetComponent<UIButton> ().enabled = true;
 		}
 	}
 
