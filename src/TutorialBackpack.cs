@@ -63,7 +63,7 @@ public class TutorialBackpack : LevelBase
 				// Runs only when the player's last level is 5 and the saved progress for this
 				// tutorial type is below tutorialTag (4). Otherwise it passes straight to the next
 				// tutorial.
-				if (playerLastLevel == 5 && tutorialQuantity < tutorialTag) {
+				if (playerLastLevel == currentLevel && tutorialQuantity < tutorialTag) {
 						// If the backpack is closed, it is opened only on the selected level
 						// matching currentLevel and unlocked. Any other selection skips this
 						// tutorial.
