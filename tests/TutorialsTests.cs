@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// The Tutorials issue's jobs, played through the host: the battle steps in "map1-1", the map steps on "LevelSelection".
+// The tutorials, played through the host: the battle steps in "map1-1", the map steps on "LevelSelection".
 public class TutorialsTests
 {
     const string Panel = "NGUI/Camera/Panel/", Platforms = "Scene/SceneItems/BuildPlatforms/", Steps = "TutorialManage/Tutorial/";
