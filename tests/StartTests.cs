@@ -4,7 +4,8 @@ using UnityEngine;
 using Xunit;
 using static Play;
 
-// The Start issue's jobs, played through the host as a player types them.
+// The start: the splash, the main menu with its settings, help, about and back key, the loading scene and the
+// message boxes, played through the host as a player types them.
 public class StartTests
 {
     // The program from a clean engine (in the current save folder) over the commands, without the Start click of Play.Run; returns what it printed.
