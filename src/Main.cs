@@ -99,8 +99,7 @@ public class Main : MonoBehaviour
         GameObject chowObj = Resources.Load("Prefabs/ChowHound/ChowHound" + Global.Player.GetSelectChowHoundId(), typeof(GameObject)) as GameObject;
         GameObject chowObjCopy = Instantiate(chowObj) as GameObject;
         chowObjCopy.name = "ChowHound";
-        Transform aaa = Background.transform.FindChild("background-Chowhound");
-        chowObjCopy.transform.parent = aaa;
+        chowObjCopy.transform.parent = Background.transform.FindChild("background-Chowhound");
         chowObjCopy.transform.localPosition = Vector3.zero;
         chowObjCopy.transform.localRotation = Quaternion.Euler(-90,0,0);
 
@@ -457,9 +456,8 @@ public class Main : MonoBehaviour
         List<LevelDefaultTurret> ldts = Global.DB.GetLevelDefaultTurretByLevelId(Global.CurrentLevelId);
         if (ldts == null) return;
 
-        foreach (var item in ldts)
+        foreach (var ld in ldts)
         {
-            LevelDefaultTurret ld = item;
             // The platform is matched by object name "BuildPlatform" plus BuildPlatformId; rows
             // with no such platform are skipped.
             Transform platform = buildm.platforms.FirstOrDefault(pf => { return pf.gameObject.name == "BuildPlatform" + ld.BuildPlatformId; });
