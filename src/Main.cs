@@ -655,10 +655,10 @@ public class Main : MonoBehaviour
         CreepListPrefab clp = Global.GetAllCreepPrefab();
         if (clp != null)
         {
-            UnitCreep unitTower = clp.creepList.FirstOrDefault(c => { return c.unitName == name; });
-            if (unitTower != null)
+            UnitCreep unitCreep = clp.creepList.FirstOrDefault(c => { return c.unitName == name; });
+            if (unitCreep != null)
             {
-                obj = unitTower.gameObject;
+                obj = unitCreep.gameObject;
             }
         }
 
