@@ -392,7 +392,7 @@ public class DBaccess  {
 		// This parameter is built from a boxed int and not with an explicit DbType like the other
 		// queries, so its type comes from the value.
 		SqliteParameter[] parameters=new SqliteParameter[] { 
-			new SqliteParameter("@LevelId",(object)id),
+			new SqliteParameter("@LevelId",id),
 		};
 		DataSet ds = SqliteHelper.ExecuteDataSet(connection, tablename, "LevelInfo", condition, CommandType.Text, parameters);
 		if (!isNull(ds))

@@ -47,7 +47,7 @@ public class MainPanel : MonoBehaviour {
     public void OnStartButtonClick()
     {
 
-        int LastLevel = (int)Global.Player.GetPlayerLastLevel();
+        int LastLevel = Global.Player.GetPlayerLastLevel();
         // Only last levels 1 and 2 start the battle directly. Any other value opens level
         // selection.
         switch(LastLevel)
@@ -57,7 +57,7 @@ public class MainPanel : MonoBehaviour {
                 Global.BackMapFromTDsceneByWin = false;
                 Global.BackMapFromTDsceneByLose = false;
                 Global.IsNextButDown = false;
-                Global.PlayedOldLevel = !(LastLevel == (int)Global.Player.GetPlayerLastLevel());
+                Global.PlayedOldLevel = !(LastLevel == Global.Player.GetPlayerLastLevel());
 
 
                 Global.CurrentLevelId = LastLevel;

@@ -27,7 +27,7 @@ public class TestScript : MonoBehaviour
             scale.duration = 0.8f;
             // The curve rises to 1.1 at 0.8 of the tween and settles at 1 by the end, which gives
             // a pop-in overshoot.
-            scale.animationCurve = new AnimationCurve(new Keyframe((float)0.0, (float)0.0, 0f, 1f), new Keyframe((float)0.8, 1.1f), new Keyframe((float)1.0, 1f));
+            scale.animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(0.8f, 1.1f), new Keyframe(1f, 1f));
             EventDelegate.Add(scale.onFinished, new EventDelegate.Callback(OnShowEnd));
         }
         else
@@ -40,7 +40,7 @@ public class TestScript : MonoBehaviour
             tween_scale.from = Vector3.one;
             tween_scale.to = new Vector3(0.8f, 0.8f, 0.8f);
             tween_scale.duration = 0.5f;
-            tween_scale.animationCurve = new AnimationCurve(new Keyframe((float)0.0, (float)0.0, 0f, 1f), new Keyframe((float)0.1, 1.1f), new Keyframe((float)1.0, 1f));
+            tween_scale.animationCurve = new AnimationCurve(new Keyframe(0f, 0f, 0f, 1f), new Keyframe(0.1f, 1.1f), new Keyframe(1f, 1f));
             // Only the scale tween's finish triggers OnHideEnd. That call clears isShow and
             // removes both tween components.
             EventDelegate.Add(tween_scale.onFinished, new EventDelegate.Callback(OnHideEnd));

@@ -102,12 +102,12 @@ public class UIRootExtend : MonoBehaviour {
         // 1080x1920: 640/1080*1920 = 1138.
         if (ScreenHeight / ScreenWidth > standardHeight / standardWidth)//设备屏幕偏长
         {
-            _UIRoot.manualHeight = (int)Mathf.RoundToInt(standardWidth / ScreenWidth * ScreenHeight);
+            _UIRoot.manualHeight = Mathf.RoundToInt(standardWidth / ScreenWidth * ScreenHeight);
         }
         else
         {
             // Wider or equal screens fix the height at 960, so the width shrinks to fit instead.
-            _UIRoot.manualHeight = (int)Mathf.RoundToInt(standardHeight);
+            _UIRoot.manualHeight = Mathf.RoundToInt(standardHeight);
         }
     }
 
