@@ -212,10 +212,10 @@ public class DBaccess  {
 
         if (!isNull(ds))
         {
-            List<TurretInfo> foodInfoAll = JsonMapper.ToObject<List<TurretInfo>>(SqliteHelper.DataTableToJson(ds.Tables[0]));
-            if (foodInfoAll != null && foodInfoAll.Count > 0)
+            List<TurretInfo> retList = JsonMapper.ToObject<List<TurretInfo>>(SqliteHelper.DataTableToJson(ds.Tables[0]));
+            if (retList != null && retList.Count > 0)
             {
-                return foodInfoAll[0];
+                return retList[0];
             }
         }
         return null;
@@ -253,10 +253,10 @@ public class DBaccess  {
         if (!isNull(ds))
         {
             // When no monster has this id, the method returns null instead of throwing.
-            List<MonsterInfo> levelFoodAll = JsonMapper.ToObject<List<MonsterInfo>>(SqliteHelper.DataTableToJson(ds.Tables[0]));
-            if (levelFoodAll != null && levelFoodAll.Count > 0)
+            List<MonsterInfo> retList = JsonMapper.ToObject<List<MonsterInfo>>(SqliteHelper.DataTableToJson(ds.Tables[0]));
+            if (retList != null && retList.Count > 0)
             {
-                return levelFoodAll[0];
+                return retList[0];
             }
         }
         return null;
@@ -441,10 +441,10 @@ public class DBaccess  {
         DataSet ds = SqliteHelper.ExecuteDataSet(connection, tablename, "MaterialLevelInfo", "where MaterialLeveId=@levelid", CommandType.Text, sp);
         if (!isNull(ds))
         {
-            List<MaterialLevelInfo> foodInfoAll = JsonMapper.ToObject<List<MaterialLevelInfo>>(SqliteHelper.DataTableToJson(ds.Tables[0]));
-            if (foodInfoAll != null && foodInfoAll.Count > 0)
+            List<MaterialLevelInfo> retList = JsonMapper.ToObject<List<MaterialLevelInfo>>(SqliteHelper.DataTableToJson(ds.Tables[0]));
+            if (retList != null && retList.Count > 0)
             {
-                return foodInfoAll[0];
+                return retList[0];
             }
         }
         return null;
@@ -844,10 +844,10 @@ public class DBaccess  {
 
         if (!isNull(ds))
         {
-            List<SeedLandInfo> levelFoodAll = JsonMapper.ToObject<List<SeedLandInfo>>(SqliteHelper.DataTableToJson(ds.Tables[0]));
-            if (levelFoodAll != null && levelFoodAll.Count > 0)
+            List<SeedLandInfo> retList = JsonMapper.ToObject<List<SeedLandInfo>>(SqliteHelper.DataTableToJson(ds.Tables[0]));
+            if (retList != null && retList.Count > 0)
             {
-                return levelFoodAll[0];
+                return retList[0];
             }
         }
         return null;
@@ -867,10 +867,10 @@ public class DBaccess  {
 
         if (!isNull(ds))
         {
-            List<SeedLandInfo> levelFoodAll = JsonMapper.ToObject<List<SeedLandInfo>>(SqliteHelper.DataTableToJson(ds.Tables[0]));
-            if (levelFoodAll != null && levelFoodAll.Count > 0)
+            List<SeedLandInfo> retList = JsonMapper.ToObject<List<SeedLandInfo>>(SqliteHelper.DataTableToJson(ds.Tables[0]));
+            if (retList != null && retList.Count > 0)
             {
-                return levelFoodAll[0];
+                return retList[0];
             }
         }
         return null;
@@ -912,10 +912,10 @@ public class DBaccess  {
 
         if (!isNull(ds))
         {
-            List<ChowHoundInfo> levelFoodAll = JsonMapper.ToObject<List<ChowHoundInfo>>(SqliteHelper.DataTableToJson(ds.Tables[0]));
-            if (levelFoodAll != null && levelFoodAll.Count > 0)
+            List<ChowHoundInfo> retList = JsonMapper.ToObject<List<ChowHoundInfo>>(SqliteHelper.DataTableToJson(ds.Tables[0]));
+            if (retList != null && retList.Count > 0)
             {
-                return levelFoodAll[0];
+                return retList[0];
             }
         }
         return null;
@@ -954,10 +954,10 @@ public class DBaccess  {
 
         if (!isNull(ds))
         {
-            List<LevelTeleporter> levelFoodAll = JsonMapper.ToObject<List<LevelTeleporter>>(SqliteHelper.DataTableToJson(ds.Tables[0]));
-            if (levelFoodAll != null && levelFoodAll.Count > 0)
+            List<LevelTeleporter> retList = JsonMapper.ToObject<List<LevelTeleporter>>(SqliteHelper.DataTableToJson(ds.Tables[0]));
+            if (retList != null && retList.Count > 0)
             {
-                return levelFoodAll[0];
+                return retList[0];
             }
         }
         return null;
