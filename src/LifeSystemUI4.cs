@@ -8,7 +8,7 @@ public class LifeSystemUI4 : MonoBehaviour {
 
     public LifeSystemUI1 lifeSystemUI1;
 
-    LifeSystem l;
+    LifeSystem lifeSystem;
 
     /// <summary>
     /// Shows "Full" only when lives are full. Otherwise the time label keeps its current text until
@@ -16,23 +16,23 @@ public class LifeSystemUI4 : MonoBehaviour {
     /// </summary>
     void Start()
     {
-        l = FindObjectOfType<LifeSystem>();
-        if (l != null)
+        lifeSystem = FindObjectOfType<LifeSystem>();
+        if (lifeSystem != null)
         {
-            l.OnUpdateTimeLabelEvent += new LifeSystem.OnUpdateTimeLabel(l_OnUpdateTimeLabelEvent);
-            l.OnLifeCountChangedEvent += new LifeSystem.OnLifeCountChanged(l_OnLifeCountChangedEvent);
-            if (l.IsFull())
+            lifeSystem.OnUpdateTimeLabelEvent += new LifeSystem.OnUpdateTimeLabel(l_OnUpdateTimeLabelEvent);
+            lifeSystem.OnLifeCountChangedEvent += new LifeSystem.OnLifeCountChanged(l_OnLifeCountChangedEvent);
+            if (lifeSystem.IsFull())
             {
                 timeLabel.text = "Full";
             }
-            count.text = l.GetCurrentLifeCount().ToString();
+            count.text = lifeSystem.GetCurrentLifeCount().ToString();
         }
 
         DiamondCountLabel.text = Global.Player.GetDiamond().ToString();
     }
 
     /// <summary>
-    /// The parameter hides the field l, so the labels follow the instance sent with the event.
+    /// The labels follow the instance sent with the event.
     /// </summary>
     void l_OnLifeCountChangedEvent(LifeSystem l)
     {
@@ -50,9 +50,9 @@ public class LifeSystemUI4 : MonoBehaviour {
     {
         // Depends on Start having found a LifeSystem; with none, timer events leave the label
         // unchanged.
-        if (l != null)
+        if (lifeSystem != null)
         {
-            if (l.IsFull())
+            if (lifeSystem.IsFull())
             {
                 timeLabel.text = "Full";
             }
