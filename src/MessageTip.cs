@@ -75,8 +75,7 @@ public class MessageTip : MonoBehaviour
     {
         if (isShow)
         {
-            var t = gameObject.GetComponent<iTween>();
-            Destroy(t);
+            Destroy(gameObject.GetComponent<iTween>());
             isShow = false;
             Hide();
         }
